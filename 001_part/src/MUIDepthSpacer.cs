@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component; its presence is all it carries.
+/// </summary>
+public class MUIDepthSpacer : MonoBehaviour {
+}

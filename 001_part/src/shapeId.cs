@@ -1,0 +1,26 @@
+using UnityEngine;
+
+class ShapeId
+{
+	/// <summary>
+	/// id = construct*1000 + shape, so (7, 42) gives 7042. This round-trips only for a shape index
+	/// from 0 to 999.
+	/// </summary>
+	internal static int Calculate(Construct c, ShapeDetail sd)
+	{
+		int id = c.myIndex * 1000 + sd.indexInConstruct;
+		return id;
+	}
+	
+	internal static int ExtractConstructIndex (int id)
+	{
+		int cIndex = id / 1000;
+		return cIndex;
+	}
+	
+	internal static int ExtractIndexOfShape(int id)
+	{
+		int shapeIndex = id % 1000;
+		return shapeIndex;
+	}
+}
