@@ -58,12 +58,6 @@ public enum BuildPlatform {
     iPhone,
     Android
 }
-public enum BundleType
-{
-    Level,
-    Assets,
-    Music
-}
 #endregion
 
 #region BaseObject

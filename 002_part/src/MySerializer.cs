@@ -2030,7 +2030,7 @@ public sealed class MySerializer : TypeModel {
     /// types 0–12 arrive here under keys 13–18. The direct cases 0–12 write a subtype's fields with
     /// no wrapper. A base-typed read skips those fields and returns a plain base instance.
     /// </summary>
-    protected internal override void Serialize(int key, object obj, ProtoWriter dest) {
+    protected override void Serialize(int key, object obj, ProtoWriter dest) {
         switch (key) {
             case 0: Write((MaterialInventory)obj, dest); break;
             case 1: Write((TileInfo)obj, dest); break;
@@ -2074,7 +2074,7 @@ public sealed class MySerializer : TypeModel {
     /// Mirror of Serialize. The cast of obj fails only if the caller passes an instance of another
     /// type. A null obj makes each Read create its instance on the first field it meets.
     /// </summary>
-    protected internal override object Deserialize(int key, object obj, ProtoReader source) {
+    protected override object Deserialize(int key, object obj, ProtoReader source) {
         switch (key) {
             case 0: return Read((MaterialInventory) obj, source);
             case 1: return Read((TileInfo) obj, source);

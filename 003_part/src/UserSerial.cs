@@ -74,10 +74,10 @@ public sealed class  UserSerial : ProtoBuf.Meta.TypeModel
 	/// The key is the index in knownTypes: 0 for UserInfo, -1 otherwise.
 	/// </summary>
 	protected override int  GetKeyImpl(global::System.Type type) {return ((global::System.Collections.IList) this.knownTypes).IndexOf((object) type);}
-	protected internal override void  Serialize(int key,object value,ProtoBuf.ProtoWriter writer) {switch(key) {
+	protected override void  Serialize(int key,object value,ProtoBuf.ProtoWriter writer) {switch(key) {
 		case 0:	UserSerial.Write( (global::userData.UserInfo) value, writer); break;
 	}}
-	protected internal override object Deserialize(int key,object value,ProtoBuf.ProtoReader reader) {switch(key) {
+	protected override object Deserialize(int key,object value,ProtoBuf.ProtoReader reader) {switch(key) {
 		case 0:	return (object) UserSerial.Read( (global::userData.UserInfo) value, reader);
 		default:	return null;
 	}}

@@ -1,0 +1,3 @@
+public class ClusterInventoryInfoList {
+	public ClusterInventoryInfo[] infos;
+}

@@ -1,0 +1,3 @@
+public class ConstructionInfoList : ConstructionInfoListBase {
+	public ConstructInfoBase[] infos;
+}

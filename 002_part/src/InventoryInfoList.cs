@@ -1,0 +1,3 @@
+public class InventoryInfoList {
+	public InventoryInfo[] infos;
+}

@@ -1,0 +1,3 @@
+public class MaterialInventory : MaterialInventoryBase {
+	public int[] inventory;
+}

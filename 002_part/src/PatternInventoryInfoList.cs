@@ -1,0 +1,3 @@
+public class PatternInventoryInfoList {
+	public PatternInventoryInfo[] infos;
+}

@@ -1,0 +1,4 @@
+public class PlanetInfo {
+	public SerializableVector3 spawnPoint;
+	public SerializableQuat spawnRotation;
+}

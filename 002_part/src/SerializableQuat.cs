@@ -1,0 +1,6 @@
+public class SerializableQuat {
+	public float x;
+	public float y;
+	public float z;
+	public float w;
+}

@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public class ShapeInfoList : ShapeInfoListBase {
+	public List<ShapeInfoBase> infos;
+}

@@ -1,0 +1,5 @@
+public class TileInfo : TileInfoBase {
+	public int type;
+	public int[] connections;
+	public float[] angles;
+}
