@@ -595,7 +595,7 @@ public class BundleManager : Saveable {
 					}
 				}
 				// Among bundles still waiting, the lowest loadPriority starts next.
-				if (bd.streamer == null && !bd.levelFromPlayer) {
+				if (bd.loading && bd.streamer == null && !bd.levelFromPlayer) {
 					if (lowPriority==null || (lowPriority.loadPriority > bd.loadPriority)) {
 						lowPriority = bd;
 					}

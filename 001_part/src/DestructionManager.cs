@@ -24,6 +24,22 @@ public class DestructionManager : MonoBehaviour {
 	public Transform radialExplosionVFX;
 	public Transform shapeExplosionVFX;
 	
+	// Explosion settings, read by ExplosionEvent.
+	// Above 0, a blast also takes the breakable shapes of other constructs within its radius.
+	public float constructRadiusFalloffFactor = 1.0f;
+	// Shapes lying behind a blocker are blanked out of their construct, with no debris, instead
+	// of popped.
+	public bool emptyAffectedTiles = false;
+	// Half the size of the cube blanked out around such a shape; 0.5 takes a unit shape alone.
+	public float squareVoxelBoundary = 0.5f;
+	public bool clearReferencesToDestroyedShapes = true;
+	// Squared distance from the origin within which a shape shields the shapes behind it.
+	public float distanceClosenessToAddAsExplosionBlocker = 1.0f;
+	public bool splitTouchedConstructs = true;
+	// Speed given to thrown-off pieces per unit of height above the blast centre.
+	public float momentumFactor = 3.0f;
+	public bool reconstructAfterExplosion = true;
+	
 	LayerMask worldLayers;
 	
 	// Use this for initialization
@@ -77,6 +93,18 @@ public class DestructionManager : MonoBehaviour {
 			return vfxObject;
 		}
 		return null;
+	}
+	
+	/// <summary>
+	/// One tile of the face's mineable substance goes straight to the player.
+	/// </summary>
+	internal void TileBreakReward(ShapeDetail sd, int face)
+	{
+		Transform tile;
+		Vector3 tilePos;
+		Quaternion tileRot;
+		MineableDetail.GetShapeFaceTile(sd, face, out tile, out tilePos, out tileRot);
+		Gatherables.instance.CaptureWithoutCollision(tile, sd.GetMineableSubstance(face), tilePos, tileRot);
 	}
 	
 	static IEnumerator DelayDestroy(GameObject vfxObject, float animLength)

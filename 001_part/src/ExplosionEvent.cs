@@ -123,6 +123,29 @@ public class ExplosionEvent : DestructionEvent {
         internal float angle;
     }
 
+    /// <summary>
+    /// Dudes within dudePushRadiusFactor times the blast radius are thrown straight away from the
+    /// origin, at dudePushForceFactor at the origin falling off to nothing at the edge.
+    /// </summary>
+    protected IEnumerator PushDudes() {
+        float pushRadius = radiusOfExplosion * dudePushRadiusFactor;
+        foreach (Dude dude in Object.FindObjectsOfType(typeof(Dude))) {
+            Vector3 v = dude.transform.position - originOfExplosion;
+            Rigidbody rb = dude.rigidbody;
+            if (rb == null || v.sqrMagnitude >= pushRadius * pushRadius) {
+                continue;
+            }
+            float falloff = 1f - v.magnitude / pushRadius;
+            rb.velocity += v.normalized * (dudePushForceFactor * falloff);
+        }
+        yield break;
+    }
+
+    // Not a MonoBehaviour itself, so its coroutines run on the DestructionManager.
+    Coroutine StartCoroutine(IEnumerator routine) {
+        return DestructionManager.instance.StartCoroutine(routine);
+    }
+
     private struct ExplosionTile {
         internal Transform xform;
         internal Vector3 pos;
@@ -215,10 +238,10 @@ public class ExplosionEvent : DestructionEvent {
                                     WorldConstructionBench.instance.ClearSelectionIfOnConstruct(explodedShape.c, explodedShape.sd.indexInConstruct);
                                 }
                             }
-                        }
                         int skipFactor = GameManager.instance.conservativeTileMode ? 1 : FacesSkippedPerCollectibleSpawn;
                         for (int face = 0; face < explodedShape.sd.GetNumFaces(); face += skipFactor) {
                             DestructionManager.instance.TileBreakReward(explodedShape.sd, face);
+                        }
                         }
                     }
                 }

@@ -5,7 +5,6 @@ using System;
 using UnityEngine;
 using MyClassLibrary;
 using ProtoBuf;
-using MySerializer;
 using MyExtensions;
 
 public partial class PrimManager : MonoBehaviour
@@ -153,7 +152,7 @@ public partial class PrimManager : MonoBehaviour
 
 	void Update() {
 		// Debug keys exist only in non-PROD builds.
-		if(GeneratedBuildData.instance.type != GeneratedBuildData.BUILD_TYPE.PROD ) {
+		if(GeneratedBuildData.instance.type != BuildMode.final ) {
 			if(InputEx.GetKeyDown(KeyCode.F1)) {
 				RemoveShapesFromMasterInventory();
 				ResetTiles();
@@ -353,125 +352,125 @@ public partial class PrimManager : MonoBehaviour
 		else if(IsThorn(tileInfos)) {
 			primType = BasicPrimitive.THORN;
 		}
-		else if(IsHexAntiprism(tiles)) {
+		else if(IsHexAntiprism(tileInfos)) {
 			primType = BasicPrimitive.HEX_ANTIPRISM;
 		}
-		else if(IsTriDipyramid(tiles)) {
+		else if(IsTriDipyramid(tileInfos)) {
 			primType = BasicPrimitive.TRI_DIPYRAMID;
 		}
-		else if(IsTallTriDipyramid(tiles)) {
+		else if(IsTallTriDipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_TRI_DIPYRAMID;
 		}
-		else if(IsHybridTriDipyramid(tiles)) {
+		else if(IsHybridTriDipyramid(tileInfos)) {
 			primType = BasicPrimitive.HYBRID_TRI_DIPYRAMID;
 		}
-		else if(IsCuboctahedron(tiles)) {
+		else if(IsCuboctahedron(tileInfos)) {
 			primType = BasicPrimitive.CUBOCTAHEDRON;
 		}
-		else if(IsHybridOctahedron(tiles)) {
+		else if(IsHybridOctahedron(tileInfos)) {
 			primType = BasicPrimitive.HYBRID_OCTAHEDRON;
 		}
-		else if(IsTallHexAntiprism(tiles)) {
+		else if(IsTallHexAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_HEX_ANTIPRISM;
 		}
-		else if(IsPentBipyramid(tiles)) {
+		else if(IsPentBipyramid(tileInfos)) {
 			primType = BasicPrimitive.PENT_BIPYRAMID;
 		}
-		else if(IsTallPentBipyramid(tiles)) {
+		else if(IsTallPentBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_PENT_BIPYRAMID;
 		}
-		else if(IsSquareBicupola(tiles)) {
+		else if(IsSquareBicupola(tileInfos)) {
 			primType = BasicPrimitive.SQUARE_BICUPOLA;
 		}
-		else if(IsSquareBicupolaPrism(tiles)) {
+		else if(IsSquareBicupolaPrism(tileInfos)) {
 			primType = BasicPrimitive.SQUARE_BICUPOLA_PRISM;
 		}
-		else if(IsSquareBicupolaAntiprism(tiles)) {
+		else if(IsSquareBicupolaAntiprism(tileInfos)) {
 			primType = BasicPrimitive.SQUARE_BICUPOLA_ANTIPRISM;
 		}
 
-		else if(IsTallHeptBipyramid(tiles)) {
+		else if(IsTallHeptBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_HEPT_BIPYRAMID;
 		}
-		else if(IsTallOctBipyramid(tiles)) {
+		else if(IsTallOctBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_OCT_BIPYRAMID;
 		}
-		else if(IsTallNonaBipyramid(tiles)) {
+		else if(IsTallNonaBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_NONA_BIPYRAMID;
 		}
-		else if(IsTallDecaBipyramid(tiles)) {
+		else if(IsTallDecaBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_DECA_BIPYRAMID;
 		}
-		else if(IsTallHendecaBipyramid(tiles)) {
+		else if(IsTallHendecaBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_HENDECA_BIPYRAMID;
 		}
-		else if(IsTallDodecaBipyramid(tiles)) {
+		else if(IsTallDodecaBipyramid(tileInfos)) {
 			primType = BasicPrimitive.TALL_DODECA_BIPYRAMID;
 		}
-		else if(IsPentBipyramidPrism(tiles)) {
+		else if(IsPentBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.PENT_BIPYRAMID_PRISM;
 		}
-		else if(IsTallPentBipyramidPrism(tiles)) {
+		else if(IsTallPentBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_PENT_BIPYRAMID_PRISM;
 		}
-		else if(IsTallHeptBipyramidPrism(tiles)) {
+		else if(IsTallHeptBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_HEPT_BIPYRAMID_PRISM;
 		}
-		else if(IsTallOctBipyramidPrism(tiles)) {
+		else if(IsTallOctBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_OCT_BIPYRAMID_PRISM;
 		}
-		else if(IsTallNonaBipyramidPrism(tiles)) {
+		else if(IsTallNonaBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_NONA_BIPYRAMID_PRISM;
 		}
-		else if(IsTallDecaBipyramidPrism(tiles)) {
+		else if(IsTallDecaBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_DECA_BIPYRAMID_PRISM;
 		}
-		else if(IsTallHendecaBipyramidPrism(tiles)) {
+		else if(IsTallHendecaBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_HENDECA_BIPYRAMID_PRISM;
 		}
-		else if(IsTallDodecaBipyramidPrism(tiles)) {
+		else if(IsTallDodecaBipyramidPrism(tileInfos)) {
 			primType = BasicPrimitive.TALL_DODECA_BIPYRAMID_PRISM;
 		}
-		else if(IsHexPrism(tiles)) {
+		else if(IsHexPrism(tileInfos)) {
 			primType = BasicPrimitive.HEX_PRISM;
 		}
-		else if(IsPentBipyramidAntiprism(tiles)) {
+		else if(IsPentBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.PENT_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallPentBipyramidAntiprism(tiles)) {
+		else if(IsTallPentBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_PENT_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallHeptBipyramidAntiprism(tiles)) {
+		else if(IsTallHeptBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_HEPT_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallOctBipyramidAntiprism(tiles)) {
+		else if(IsTallOctBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_OCT_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallNonaBipyramidAntiprism(tiles)) {
+		else if(IsTallNonaBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_NONA_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallDecaBipyramidAntiprism(tiles)) {
+		else if(IsTallDecaBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_DECA_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallHendecaBipyramidAntiprism(tiles)) {
+		else if(IsTallHendecaBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_HENDECA_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallDodecaBipyramidAntiprism(tiles)) {
+		else if(IsTallDodecaBipyramidAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_DODECA_BIPYRAMID_ANTIPRISM;
 		}
-		else if(IsTallDodecaBipyramidIsocAntiprism(tiles)) {
+		else if(IsTallDodecaBipyramidIsocAntiprism(tileInfos)) {
 			primType = BasicPrimitive.TALL_DODECA_BIPYRAMID_ISOC_ANTIPRISM;
 		}
-		else if(IsVellatraHedron(tiles)) {
-			primType = BasicPrimitive.VELLATRA_HEDRON;
+		else if(IsVellatraHedron(tileInfos)) {
+			primType = BasicPrimitive.LESLIE_HEDRON;
 		}
-		else if(IsLormetorHedron(tiles)) {
-			primType = BasicPrimitive.LORMETOR_HEDRON;
+		else if(IsLormetorHedron(tileInfos)) {
+			primType = BasicPrimitive.BURKE_HEDRON;
 		}
-		else if(IsAxehead(tiles)) {
+		else if(IsAxehead(tileInfos)) {
 			primType = BasicPrimitive.AXEHEAD;
 		}
-		else if(IsDoorstop(tiles)) {
+		else if(IsDoorstop(tileInfos)) {
 			primType = BasicPrimitive.DOORSTOP;
 		}
 
@@ -687,10 +686,10 @@ public partial class PrimManager : MonoBehaviour
 		case BasicPrimitive.TALL_DODECA_BIPYRAMID_ISOC_ANTIPRISM:
 			s = CreateTallDodecaBipyramidIsocAntiprism();
 			break;
-		case BasicPrimitive.VELLATRA_HEDRON:
+		case BasicPrimitive.LESLIE_HEDRON:
 			s = CreateVellatraHedron();
 			break;
-		case BasicPrimitive.LORMETOR_HEDRON:
+		case BasicPrimitive.BURKE_HEDRON:
 			s = CreateLormetorHedron();
 			break;
 		case BasicPrimitive.AXEHEAD:

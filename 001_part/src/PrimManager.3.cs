@@ -53,7 +53,7 @@ public partial class PrimManager : MonoBehaviour
 		// tiles is a shared field and the shape is built from everything it holds, so it must be
 		// empty when a builder starts.
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		// Each builder in this file sets a different primIndex.
 		shape.primIndex=3;
 		// This leaves the shared list empty for the next builder. If CreateShape throws, this line
@@ -102,7 +102,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=6;
 		tiles.Clear();
 		return shape;
@@ -141,7 +141,7 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[3].backEdgeToMe=new int[]{2,4, 3,2, 1};
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=5;
 		tiles.Clear();
 		return shape;
@@ -200,7 +200,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=7;
 		tiles.Clear();
 		return shape;
@@ -245,7 +245,7 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[4].backEdgeToMe=new int[]{3,4, 3,2, 1};
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=8;
 		tiles.Clear();
 		return shape;
@@ -307,7 +307,7 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[7].backEdgeToMe=new int[]{00,2,1};
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=9;
 		tiles.Clear();
 		return shape;
@@ -384,7 +384,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=10;
 		tiles.Clear();
 		return shape;
@@ -459,7 +459,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=11;
 		tiles.Clear();
 		return shape;
@@ -522,7 +522,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=12;
 		tiles.Clear();
 		return shape;
@@ -611,7 +611,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=13;
 		tiles.Clear();
 		return shape;
@@ -694,7 +694,7 @@ public partial class PrimManager : MonoBehaviour
 
 		var list=Shape.BuildTileListFromTileInfos( tileInfos);
 		tiles.AddRange(	list);
-		var shape=CreateShape(tiles, Vector3.zero, serialise: true);
+		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		shape.primIndex=14;
 		tiles.Clear();
 		return shape;

@@ -570,7 +570,7 @@ public partial class PrimManager : MonoBehaviour
 			iil.infos[i] = ii;
 		}
 		
-		PlayerPrefs.SetString("PlayerShapeInventory_"+PatternsSaveInterface.saveName, string.Empty);
+		PlayerPrefs.SetString("PlayerShapeInventory"+PatternsSaveInterface.saveName, string.Empty);
 
 		return iil;
 	}

@@ -50,4 +50,16 @@ public static class Util
 		}
 		go.SetActive(active);
 	}
+
+	// Hands each value to the Replaceables under root (inactive ones and root's own included)
+	// whose replacementKey names it.
+	public static void DoReplacements(Transform root, System.Collections.Generic.Dictionary<string, object> replacements)
+	{
+		foreach (Replaceable r in root.GetComponentsInChildren<Replaceable>(true))
+		{
+			object replacement;
+			if (r.replacementKey != null && replacements.TryGetValue(r.replacementKey, out replacement))
+				r.Replace(r.replacementKey, replacement);
+		}
+	}
 }

@@ -1,0 +1,188 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class UiTests
+    {
+        static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Frame(); }
+
+        // An orthographic UI camera at z -10 looking along +z, half a view 5 units high, with the
+        // input system on it.
+        static Camera MakeUICamera()
+        {
+            GameObject go = new GameObject("UICamera");
+            go.transform.position = new Vector3(0f, 0f, -10f);
+            Camera cam = go.AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = 5f;
+            go.AddComponent<MUISystem>();
+            return cam;
+        }
+
+        // The screen pixel over a world point on the UI plane.
+        static Vector3 ScreenOf(Camera cam, float x, float y)
+        {
+            float halfWidth = cam.orthographicSize * cam.aspect;
+            return new Vector3((x / halfWidth + 1f) * 0.5f * Screen.width, (y / cam.orthographicSize + 1f) * 0.5f * Screen.height, 0f);
+        }
+
+        static GameObject Box(string name, Vector3 size)
+        {
+            GameObject go = new GameObject(name);
+            go.AddComponent<BoxCollider>().size = size;
+            return go;
+        }
+
+        [Fact]
+        public void MUIList_DragPastThresholdTurnsPageAndSpringsOntoIt()
+        {
+            EngineLoop.Reset();
+            Camera cam = MakeUICamera();
+            MUIList list = new GameObject("List").AddComponent<MUIList>();
+            list.scrollDirection = MUIListDirection.Horizontal;
+            list.width = 4f;
+            list.height = 2f;
+            List<int> pages = new List<int>();
+            list.MUIListPageChanged += pages.Add;
+            EngineLoop.Frame();
+
+            for (int i = 0; i < 3; i++) list.AddListElement(Box("Page" + i, new Vector3(4f, 2f, 0.1f)));
+            Transform listParent = list.transform.Find("ListParent");
+            Assert.Equal(3, list.GetDynamicLength());
+            Assert.Equal(4f, list.GetDynamicElement(1).collider.bounds.center.x, 3);
+
+            // Press on the list, drag 2 units left in four steps, let go.
+            Input.SetMousePosition(ScreenOf(cam, 0f, 0f));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Frame();
+            for (int i = 1; i <= 4; i++)
+            {
+                Input.SetMousePosition(ScreenOf(cam, -0.5f * i, 0f));
+                EngineLoop.Frame();
+            }
+            Assert.Equal(-4f, listParent.position.x, 2);
+            Input.SetMouseButton(0, false);
+            EngineLoop.Frame();
+            Assert.Equal(new[] { 1 }, pages.ToArray());
+
+            // The page spring carries the list on until page 1 sits where page 0 was.
+            Frames(90);
+            Assert.Equal(-6f, listParent.position.x, 1);
+        }
+
+        [Fact]
+        public void MUIImage_NineSliceKeepsBorders_SharesMaterial_SwapsThroughReplace()
+        {
+            EngineLoop.Reset();
+            Texture2D tex = new Texture2D(256, 128), otherTex = new Texture2D(64, 64);
+            MUITextureAsset asset = ScriptableObject.CreateInstance<MUITextureAsset>();
+            asset.texture = tex;
+            asset.scale9GridBorderLeft = asset.scale9GridBorderRight = 32;
+            asset.scale9GridBorderTop = asset.scale9GridBorderBottom = 16;
+            MUITextureAsset other = ScriptableObject.CreateInstance<MUITextureAsset>();
+            other.name = "other";
+            other.texture = otherTex;
+            new GameObject("Assets").AddComponent<AssetManager>().AddAsset(other);
+
+            MUIImage a = new GameObject("A").AddComponent<MUIImage>();
+            MUIImage b = new GameObject("B").AddComponent<MUIImage>();
+            a.transform.localScale = new Vector3(2f, 2f, 1f);
+            a.replacementKey = "icon";
+            a.SetImageTexture(asset);
+            b.SetImageTexture(asset);
+            EngineLoop.Frame();
+
+            Mesh mesh = a.mf.sharedMesh;
+            Assert.Equal(16, mesh.vertices.Length);
+            Assert.Equal(54, mesh.triangles.Length);
+            // A 32 px border is 0.32 units in the world, so 0.16 locally at scale 2.
+            Assert.Equal(0.16f, mesh.vertices[1].x - mesh.vertices[0].x, 4);
+            Material shared = a.mr.sharedMaterial;
+            Assert.Same(shared, b.mr.sharedMaterial);
+            Assert.Same(tex, shared.mainTexture);
+
+            Object.Destroy(b.gameObject);
+            EngineLoop.Frame();
+            Assert.True(shared != null);
+
+            Util.DoReplacements(a.transform, new Dictionary<string, object> { { "icon", "mui_hide" } });
+            Assert.False(a.renderer.enabled);
+            Util.DoReplacements(a.transform, new Dictionary<string, object> { { "icon", "mui_show" } });
+            Assert.True(a.renderer.enabled);
+            Util.DoReplacements(a.transform, new Dictionary<string, object> { { "icon", "other" } });
+            EngineLoop.Frame();
+            Material swapped = a.mr.sharedMaterial;
+            Assert.Same(otherTex, swapped.mainTexture);
+            Assert.Equal(4, a.mf.sharedMesh.vertices.Length);
+
+            // The last user of a material gives it back and it is destroyed.
+            Object.Destroy(a.gameObject);
+            EngineLoop.Frame();
+            Assert.True(swapped == null);
+        }
+
+        [Fact]
+        public void UIHelpScreen_OpeningPausesAndShowsHelpText_ClosingResumes()
+        {
+            EngineLoop.Reset();
+            string helpFile = Application.dataPath + "/StreamingAssets/help.txt";
+            Assert.True(File.Exists(helpFile));
+            GameObject root = new GameObject("Disabled");
+            root.AddComponent<ParentOfDisabled>();
+            GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
+            GameObject main = new GameObject("MainScreen");
+            main.transform.parent = root.transform;
+            main.SetActive(false);
+            main.AddComponent<UIMainScreen>().mainButtons = new MUIButton[0];
+
+            GameObject help = new GameObject("Help");
+            help.transform.parent = root.transform;
+            help.SetActive(false);
+            UIHelpScreen screen = help.AddComponent<UIHelpScreen>();
+            screen.closeButton = Box("Close", new Vector3(1f, 1f, 0f)).AddComponent<MUIButton>();
+            screen.closeButton.transform.parent = help.transform;
+            screen.textBody = new GameObject("Body").AddComponent<BitmapTextRenderer>();
+            screen.textBody.transform.parent = help.transform;
+
+            Util.SetActive(help, true);
+            EngineLoop.Frame();
+            Assert.True(gm.paused);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(File.ReadAllText(helpFile), screen.textBody.text);
+
+            screen.closeButton.DoEvent(MUIEvent.Click);
+            Assert.False(help.activeSelf);
+            Assert.False(gm.paused);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void MouseSensitivity_SliderShowsSavedValue_PressSavesAndAppliesNewOne()
+        {
+            EngineLoop.Reset();
+            Camera cam = MakeUICamera();
+            PlayerPrefs.SetFloat("Mouse Sensitivity", 0.55f);
+            GameObject go = Box("Slider", new Vector3(2f, 0.5f, 0f));
+            MouseSensitivity slider = go.AddComponent<MouseSensitivity>();
+            slider.thumb = new GameObject("Thumb").transform;
+            slider.thumb.position = new Vector3(-1f, 0f, 0f);
+            EngineLoop.Frame();
+            Assert.Equal(0.5f, slider.GetSliderValue(), 4);
+            Assert.Equal(0f, slider.thumb.position.x, 4);
+
+            // A press three quarters along the slider.
+            Input.SetMousePosition(ScreenOf(cam, 0.5f, 0f));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Frame();
+            Input.SetMouseButton(0, false);
+            EngineLoop.Frame();
+            Assert.Equal(0.775f, PlayerPrefs.GetFloat("Mouse Sensitivity", 0f), 3);
+            Assert.Equal(0.75f, slider.GetSliderValue(), 3);
+            Assert.Equal(0.5f, slider.thumb.position.x, 3);
+        }
+    }
+}
