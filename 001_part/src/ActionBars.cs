@@ -127,6 +127,10 @@ public class ActionBars
 	public int GetButtonIndex(MUIElement elem)
 	{
 		string data = (string)elem.customData;
+		// The HUD names its quick slots in its Start, after its first OnEnable has already asked
+		// for their items; until then a quick slot is found by its place in the HUD.
+		if (data == null)
+			return System.Array.IndexOf(UIInGameHud.instance.quickSlot, elem);
 		return int.Parse(data.Substring(GetButtonType(elem).Length));
 	}
 
@@ -162,6 +166,7 @@ public class ActionBars
 		int from = GetButtonIndex(elem);
 		int to = GetButtonIndex(target);
 		ActionBarItem previous = bars[QUICK_BAR].GetItemInSlot(to);
+		// Dropped back on its own slot (from == to), the item stays there.
 		bars[QUICK_BAR].SetItemInSlot(to, draggedItem);
 		bars[QUICK_BAR].SetItemInSlot(from, previous);
 	}

@@ -119,6 +119,12 @@ public class Dude : Entity
         {
             gatherables.AddDude(this);
         }
+        // The character's gear: the hand first, from the gear table.
+        GearManager gear = GearManager.instance;
+        if (gear != null && gear.DamageTable == null)
+        {
+            gear.Init();
+        }
     }
 
     protected override void Update()

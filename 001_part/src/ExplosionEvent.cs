@@ -238,10 +238,6 @@ public class ExplosionEvent : DestructionEvent {
                                     WorldConstructionBench.instance.ClearSelectionIfOnConstruct(explodedShape.c, explodedShape.sd.indexInConstruct);
                                 }
                             }
-                        int skipFactor = GameManager.instance.conservativeTileMode ? 1 : FacesSkippedPerCollectibleSpawn;
-                        for (int face = 0; face < explodedShape.sd.GetNumFaces(); face += skipFactor) {
-                            DestructionManager.instance.TileBreakReward(explodedShape.sd, face);
-                        }
                         }
                     }
                 }

@@ -55,7 +55,7 @@ public class HandsAnim {
   public string GetLoopAnim() {
     switch( Mining.ActiveTarget ) {
       case Mining.Target.TOP:
-        return TOP_LEFT_LOOP;
+        return TOP_LOOP;
       case Mining.Target.TOP_RIGHT:
         return TOP_RIGHT_LOOP;
       case Mining.Target.TOP_LEFT:

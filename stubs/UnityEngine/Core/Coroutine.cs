@@ -71,6 +71,9 @@ namespace UnityEngine
                         Debug.LogException(e);
                         break;
                     }
+                    // Stopped by its own step (its object switched off or destroyed).
+                    if (m_done)
+                        return;
                     if (!more)
                     {
                         m_stack.Pop();
