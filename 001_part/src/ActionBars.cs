@@ -167,8 +167,8 @@ public class ActionBars
 		int to = GetButtonIndex(target);
 		ActionBarItem previous = bars[QUICK_BAR].GetItemInSlot(to);
 		// Dropped back on its own slot (from == to), the item stays there.
-		bars[QUICK_BAR].SetItemInSlot(to, draggedItem);
 		bars[QUICK_BAR].SetItemInSlot(from, previous);
+		bars[QUICK_BAR].SetItemInSlot(to, draggedItem);
 	}
 
 	private static ActionBarItem NewItem(ActionBarItem.ActionBarItemType type, int index)

@@ -40,7 +40,7 @@ public class Formation : MonoBehaviour, IChildTriggerInterface, IConstructShapeR
 
     void IChildTriggerInterface.ChildTriggerExit(Collider coll)
     {
-		if (IsDudeColliderReallyInside(coll))
+		if (!IsDudeColliderReallyInside(coll))
 		{
 			Trigger(false);
 		}

@@ -34,6 +34,8 @@ public class Pool {
 	public static void Destroy(GameObject go) {
 		Transform prefab;
 		if (!prefabOf.TryGetValue(go, out prefab)) {
+			// Off its parent at once as well, for the callers that empty a parent child by child.
+			go.transform.parent = null;
 			Object.Destroy(go);
 			return;
 		}

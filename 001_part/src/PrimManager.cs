@@ -76,9 +76,9 @@ public partial class PrimManager : MonoBehaviour
 
 	/// <summary>
 	/// Being static, this counter is shared and persists across scene loads.
-	/// AddShapeToMasterInventory never hands out indices below 9.
+	/// AddShapeToMasterInventory never hands out indices below 56, the catalogue's own.
 	/// </summary>
-	private static int nextShapeID = 9;
+	private static int nextShapeID = 56;
 	public static bool doneLoading = false;
 
 	public static void ResetForScene()
@@ -113,10 +113,10 @@ public partial class PrimManager : MonoBehaviour
 		}
 
         // The per-bar keys items_0 to items_(NUM_BARS-1) are not in resetdata, so they are cleared
-        // here after all the callbacks have run.
+        // here after all the callbacks have run; bar 3 is kept in the save's own folder.
         for (int i = 0; i < ActionBars.NUM_BARS; ++i )
         {
-            PatternsSaveInterface.instance.Reset("items_" + i, false);
+            PatternsSaveInterface.instance.Reset("items_" + i, i == 3);
         }
 	}
 	
@@ -321,7 +321,7 @@ public partial class PrimManager : MonoBehaviour
 		int shapeIndex = DetectShape(shape.tileInfos);
 		if (shapeIndex == 0) //non compactly indexed shape, let's get a new index
 		{
-			// New indices run from 9 up to 251 inclusive, which allows at most 243 shapes that
+			// New indices run from 56 up to 251 inclusive, which allows at most 196 shapes that
 			// DetectShape does not recognise. Past that the shape is refused with -1 and is not
 			// parented or stored.
 			if (nextShapeID > 251) 

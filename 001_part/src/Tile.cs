@@ -1615,7 +1615,7 @@ public class Tile : Prim {
                     if (dist < radiusSqr) {
                         minEdgeHands = j;
                         minEdgeCurrent = k;
-                        TTD.Add(new TileToTileDist(i, curConstructTile, minEdgeHands, minEdgeCurrent, radiusSqr));
+                        TTD.Add(new TileToTileDist(i, curConstructTile, minEdgeHands, minEdgeCurrent, dist));
                     }
                 }
             }

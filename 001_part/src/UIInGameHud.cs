@@ -104,7 +104,7 @@ public class UIInGameHud : MonoBehaviour
             {
                 if (buttonSubstances[i] == substance)
                 {                    
-                    return SubstanceButtons[i];
+                    return substanceButtons[i];
                 }
             }
         return null;
@@ -892,7 +892,7 @@ public class UIInGameHud : MonoBehaviour
         }
 
         primitiveMesh.localPosition = shapeInitialPosition;
-        primitiveMesh.rotation = shapeInitialRotation;
+        primitiveMesh.localRotation = shapeInitialRotation;
         primitiveMesh.localScale = shapeInitialScale;
 
         elem.GetComponent<MUIButton>().SetOn(false);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +56,39 @@ namespace Game.Tests
             return new GameObject("PrimManager").AddComponent<PrimManager>();
         }
 
+        // Workbench tile prefabs: a magnet ball on each corner (and half way up each long side of
+        // the isosceles), which is all the tile factory needs to lay tiles out.
+        static PrimManager MakeManagerWithTiles()
+        {
+            PrimManager pm = MakeManager();
+            Vector3 i0 = Tile.isoscelesPoint0, i1 = Tile.isoscelesPoint1, i2 = Tile.isoscelesPoint2;
+            Vector3[][] corners = {
+                new[] { Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2 },
+                new[] { i0, i1, (i1 + i2) / 2, i2, (i2 + i0) / 2 },
+                new[] { Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3 } };
+            string[] fields = { "workbenchEquilateral", "workbenchIsosceles", "workbenchSquare" };
+            for (int t = 0; t < 3; t++)
+            {
+                GameObject go = new GameObject(fields[t]);
+                EngineLoop.MakePrefab(go);
+                go.AddComponent<MeshFilter>();
+                Material mat = new Material(Shader.Find("Diffuse"));
+                go.AddComponent<MeshRenderer>().sharedMaterial = mat;
+                Tile tile = go.AddComponent<Tile>();
+                tile.tileType = (Tile.TYPE)t;
+                tile.baseMat = mat;
+                for (int i = 0; i < corners[t].Length; i++)
+                {
+                    GameObject ball = new GameObject("Ball " + i);
+                    ball.transform.parent = go.transform;
+                    ball.transform.localPosition = corners[t][i];
+                    ball.AddComponent<MagnetBall>().order = i;
+                }
+                typeof(PrimManager).GetField(fields[t], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, go.transform);
+            }
+            return pm;
+        }
+
         [Fact]
         public void PresentSolid_RecognisedAfterShuffling()
         {
@@ -86,6 +120,31 @@ namespace Game.Tests
             bent[0].angles[0] = 100f;
             bent[neighbour].angles[back] = 100f;
             Assert.False(pm.IsCube(bent));
+        }
+
+        // Issue 3 job 3: every catalogue solid, built by the game's own builder, is recognised from
+        // its tiles as itself: from the shape's tile infos, and from the tiles laid out again, where
+        // CreateShape hands back the catalogue copy; the template is then found under its index.
+        [Fact]
+        public void EveryBuiltSolid_RecognisedAsItself()
+        {
+            PrimManager pm = MakeManagerWithTiles();
+            int built = 0;
+            for (int i = 1; i < (int)PrimManager.BasicPrimitive.PRIMITIVE_COUNT; i++)
+            {
+                PrimManager.BasicPrimitive bp = (PrimManager.BasicPrimitive)i;
+                Shape s = pm.CreateShape(bp);
+                if (s == null)
+                    continue;
+                built++;
+                Assert.Equal(bp, pm.GetPrimitiveType(s.tileInfos));
+                List<Tile> tiles = new List<Tile>(Shape.BuildTileListFromTileInfos(s.tileInfos.ToArray()));
+                Shape copy = pm.CreateShape(tiles, Vector3.zero, false);
+                Assert.Equal(i, (int)copy.primIndex);
+                Assert.Equal(i, pm.AddShapeToMasterInventory(s));
+                Assert.Same(s, pm.GetPrimTemplate(i));
+            }
+            Assert.Equal(50, built);
         }
     }
 }

@@ -1,21 +1,23 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // The session's saves: action bars, substance inventory and discovered-shape hints, written
-    // to files under a fresh persistentDataPath and read back through PrimManager.
+    // The session: starting and continuing a game, saving all and resetting, the pattern library,
+    // action bars, substances, discovered-shape hints and the debug keys, with the saves written
+    // under a fresh persistentDataPath and read back through PrimManager.
     [Collection("Engine")]
     public class SessionTests
     {
         const string Save = "planetA";
 
         readonly string root;
-        readonly PrimManager pm;
-        readonly UIInGameHud hud;
-        readonly RecordingReplaceable counter;
+        PrimManager pm;
+        UIInGameHud hud;
+        RecordingReplaceable counter;
 
         class RecordingReplaceable : Replaceable
         {
@@ -29,8 +31,13 @@ namespace Game.Tests
 
         public SessionTests()
         {
-            EngineLoop.Reset();
             root = Path.Combine(Path.GetTempPath(), "SessionTests", Path.GetRandomFileName());
+            Build();
+        }
+
+        void Build()
+        {
+            EngineLoop.Reset();
             Application.SetPersistentDataPath(root);
             PatternsSaveInterface.saveName = Save;
             ActionBars.instance.Reset();
@@ -168,6 +175,386 @@ namespace Game.Tests
             Assert.False(next.HaveWeDiscovered(PrimManager.BasicPrimitive.CUBE));
             next.LoadDiscoveredShapes();
             Assert.False(next.HaveWeDiscovered(PrimManager.BasicPrimitive.CUBE));
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent.transform;
+            return go;
+        }
+
+        static T Panel<T>(GameObject parent, bool active) where T : Component
+        {
+            GameObject go = Child(parent, typeof(T).Name);
+            go.SetActive(active);
+            return go.AddComponent<T>();
+        }
+
+        // A workbench tile: the tile's slab mesh and its corner balls in Tile.Awake's order.
+        static Transform TilePrefab(PrimManager pm, Tile.TYPE type)
+        {
+            GameObject go = new GameObject("Tile " + type);
+            EngineLoop.MakePrefab(go);
+            PrimManager.MeshInfo info = pm.GetTileMeshInfo(type);
+            Mesh mesh = new Mesh();
+            mesh.vertices = info.vertices;
+            mesh.normals = info.normals;
+            mesh.uv = info.uvs;
+            mesh.triangles = info.indices;
+            go.AddComponent<MeshFilter>().sharedMesh = mesh;
+            go.AddComponent<MeshRenderer>().sharedMaterial = pm.uberMaterial;
+            go.AddComponent<MeshCollider>().sharedMesh = mesh;
+            go.AddComponent<Tile>().tileType = type;
+            Vector3[] corners = type == Tile.TYPE.SQUARE ? new[] { Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3 }
+                : type == Tile.TYPE.ISOSCELES ? new[] { Tile.isoscelesPoint0, Tile.isoscelesPoint1, (Tile.isoscelesPoint1 + Tile.isoscelesPoint2) / 2, Tile.isoscelesPoint2, (Tile.isoscelesPoint2 + Tile.isoscelesPoint0) / 2 }
+                : new[] { Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2 };
+            for (int i = 0; i < corners.Length; i++)
+            {
+                GameObject ball = Child(go, "Ball " + i);
+                ball.transform.localPosition = corners[i];
+                ball.AddComponent<MagnetBall>().order = i;
+            }
+            return go.transform;
+        }
+
+        static void SetBuild(BuildMode mode)
+        {
+            GeneratedBuildData build = ScriptableObject.CreateInstance<GeneratedBuildData>();
+            build.type = mode;
+            Resources.Register("GeneratedBuildData", build);
+        }
+
+        // The rest of the game's scene, then the game started as the main screen's play button does
+        // and run until it has loaded.
+        void Launch(bool newGame)
+        {
+            SetBuild(BuildMode.debug);
+            new GameObject("MasterObject").AddComponent<MasterObject>();
+            new GameObject("GUIInitializer").AddComponent<GUIInitializer>();
+            new GameObject("WorldConstructionBench").AddComponent<WorldConstructionBench>();
+            new GameObject("CharacterBench").AddComponent<CharacterBench>();
+            pm.uberMaterial = pm.highlightMaterial = new Material(Shader.Find("Diffuse"));
+            foreach (Tile.TYPE t in new[] { Tile.TYPE.EQUILATERAL, Tile.TYPE.ISOSCELES, Tile.TYPE.SQUARE })
+                typeof(PrimManager).GetField("workbench" + t.ToString()[0] + t.ToString().Substring(1).ToLower(), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, TilePrefab(pm, t));
+            GameObject h = hud.gameObject;
+            hud.cameraButton = Child(h, "Camera").AddComponent<MUIButton>();
+            hud.menuButton = Child(h, "Menu").AddComponent<MUIButton>();
+            hud.repeatButton = Child(h, "Repeat").AddComponent<MUIButton>();
+            hud.substanceButton = Child(h, "Substance").AddComponent<MUIButton>();
+            hud.unequipButton = Child(h, "Unequip").AddComponent<MUIButton>();
+            hud.inventoryButton = Child(h, "Inventory").AddComponent<MUIButton>();
+            hud.quickSlot = new MUIButton[10];
+            for (int i = 0; i < 10; i++)
+            {
+                hud.quickSlot[i] = Child(h, "Slot " + i).AddComponent<MUIButton>();
+                GameObject icon = Child(hud.quickSlot[i].gameObject, "PrimitiveMesh");
+                icon.AddComponent<MeshFilter>();
+                icon.AddComponent<MeshRenderer>();
+            }
+            GameObject screens = h.transform.parent.gameObject;
+            Panel<UIMainScreen>(screens, true).mainButtons = new MUIButton[0];
+            Panel<UILoadingScreen>(screens, true);
+            Panel<UIInventoryScreen>(screens, false).inventorySlots = new MUIButton[0];
+            Panel<UIOptionsScreen>(screens, false).planetControls = new GameObject[0];
+            Panel<UISubstanceScreen>(screens, false).substanceEntries = new Transform[0];
+            Panel<UIWorkBench>(screens, false);
+            UIMainMenu menu = Panel<UIMainMenu>(screens, false);
+            menu.saveSuccessfulDialog = Child(menu.gameObject, "Saved");
+            menu.saveSuccessfulDialog.SetActive(false);
+
+            PrimManager.doneLoading = false;
+            EngineLoop.Frame();
+            pm.LaunchGame(newGame);
+            for (int i = 0; i < 100 && !PrimManager.doneLoading; i++)
+                EngineLoop.Frame();
+            Assert.True(PrimManager.doneLoading);
+        }
+
+        static Construct Cube(Substance.Type substance, Vector3 position)
+        {
+            Construct c = Construct.CreateEmpty("Cube");
+            c.transform.position = position;
+            c.AddShapeDetail(new ShapeDetail(6, substance, (int)PrimManager.BasicPrimitive.CUBE), position, Quaternion.identity);
+            c.RecreateRenderMesh();
+            return c;
+        }
+
+        static Substance.Type SubstanceOf(Construct c)
+        {
+            Assert.Equal(1, c.GetNumShapes());
+            return c.GetShapeDetail(0).substance;
+        }
+
+        static Cluster TwoCubeCluster()
+        {
+            ClusterInfo01 info = new ClusterInfo01 { anchorConstructSeqIndex = 0, constructs = new ConstructInfoBase[2] };
+            for (int i = 0; i < 2; i++)
+            {
+                Construct c = Cube(Substance.Type.TYPE_10 + i, Vector3.zero);
+                info.constructs[i] = c.ConstructToInfoWithConstructConnection();
+                Object.DestroyImmediate(c.gameObject);
+            }
+            return Cluster.FromClusterInfo(info, Vector3.zero, Quaternion.identity, false, true);
+        }
+
+        bool Saved(string key, bool forThisSave)
+        {
+            return PatternsSaveInterface.instance.Exists(key, forThisSave);
+        }
+
+        static void Press(KeyCode key)
+        {
+            Input.SetKey(key, true);
+            EngineLoop.Frame();
+            Input.SetKey(key, false);
+        }
+
+        [Fact]
+        public void Launch_NewGameThenContinue_BringsTheSessionBack()
+        {
+            Launch(true);
+            Assert.True(hud.gameObject.activeSelf);
+            Assert.False(UILoadingScreen.instance.gameObject.activeSelf);
+            Assert.False(UIMainScreen.instance.gameObject.activeSelf);
+
+            WorldConstructionBench bench = WorldConstructionBench.instance;
+            Construct ground = Cube(Substance.Type.TYPE_05, new Vector3(0, -1, 0));
+            ground.masterConstruct = true;
+            bench.AddToWorldConstructs(ground);
+            Construct rock = Cube(Substance.Type.TYPE_07, new Vector3(3, 4, 5));
+            rock.gameObject.AddComponent<Rigidbody>();
+            bench.AddToWorldConstructs(rock);
+            CharacterBench.instance.constructs.Add(Cube(Substance.Type.TYPE_09, Vector3.zero));
+            pm.SavePlayerPattern(Cube(Substance.Type.TYPE_03, Vector3.zero));
+            pm.SavePlayerPattern(TwoCubeCluster());
+            pm.scenePatternInventory.Add(Cube(Substance.Type.TYPE_08, Vector3.zero));
+            pm.playerSubstanceInventory.amount[4] = 40;
+            PatternsSaveInterface.instance.SaveBinaryData(() => new PlanetInfo { spawnPoint = new SerializableVector3 { x = 1, y = 2, z = 3 } }, "planetInfo");
+            UIMainMenu.instance.gameObject.SetActive(true);
+            PrimManager.SaveAll();
+            WorldEditManager.instance.SaveScenePatternInventory();
+            WorldEditManager.instance.SaveArtistPatternInventory();
+
+            Build();
+            Launch(false);
+
+            Construct[] world = WorldConstructionBench.instance.GetWorldConstructs();
+            Assert.Equal(2, world.Length);
+            Construct g = world.Single(c => c.masterConstruct);
+            Assert.Equal(Substance.Type.TYPE_05, SubstanceOf(g));
+            Assert.Equal(new Vector3(0, -1, 0), g.transform.position);
+            Assert.Null(g.rigidbody);
+            Construct r = world.Single(c => !c.masterConstruct);
+            Assert.Equal(Substance.Type.TYPE_07, SubstanceOf(r));
+            Assert.Equal(new Vector3(3, 4, 5), r.transform.position);
+            Assert.NotNull(r.rigidbody);
+            Assert.Equal(Substance.Type.TYPE_09, SubstanceOf(CharacterBench.instance.constructs.Single()));
+
+            Assert.Equal(2, pm.playerPatternInventory.Count);
+            Construct pattern = Assert.IsType<Construct>(pm.GetPattern(1));
+            Assert.Equal(Substance.Type.TYPE_03, SubstanceOf(pattern));
+            Assert.False(pattern.gameObject.activeSelf);
+            Cluster cluster = Assert.IsType<Cluster>(pm.GetPattern(2));
+            Assert.Equal(2, cluster.GetNumConstructs());
+            Assert.Equal(Substance.Type.TYPE_11, SubstanceOf(cluster.GetConstruct(1)));
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(ActionBarItem.ActionBarItemType.PATTERN, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, i).itemType);
+                Assert.Equal(i + 1, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, i).indexForType);
+            }
+            Assert.Equal(Substance.Type.TYPE_08, SubstanceOf((Construct)pm.scenePatternInventory.Single()));
+            Assert.Equal(40, pm.playerSubstanceInventory.amount[4]);
+            Assert.Equal(new Vector3(1, 2, 3), WorldEditManager.instance.spawnPoint);
+            Assert.Equal(new Vector3(1, 2, 3), GameManager.instance.dude.transform.position);
+        }
+
+        [Fact]
+        public void SaveAll_WritesTheSaveAndTheSharedRecords_ResetForSceneClearsTheWorldNotTheLibrary()
+        {
+            Launch(true);
+            WorldConstructionBench.instance.AddToWorldConstructs(Cube(Substance.Type.TYPE_05, Vector3.zero));
+            CharacterBench.instance.constructs.Add(Cube(Substance.Type.TYPE_09, Vector3.zero));
+            pm.SavePlayerPattern(Cube(Substance.Type.TYPE_03, Vector3.zero));
+            pm.playerSubstanceInventory.amount[4] = 40;
+            pm.DiscoverPrimitive(PrimManager.BasicPrimitive.CUBE);
+            UIMainMenu.instance.gameObject.SetActive(true);
+
+            PrimManager.SaveAll();
+            foreach (string key in new[] { "data", "debris", "character", "substances", "items_3" })
+                Assert.True(Saved(key, true), key);
+            foreach (string key in new[] { "patterns", "items_0", "items_1", "items_2" })
+                Assert.True(Saved(key, false), key);
+            Assert.True(UIMainMenu.instance.saveSuccessfulDialog.activeSelf);
+
+            PrimManager.ResetForScene();
+            foreach (string key in new[] { "data", "debris", "character", "substances" })
+                Assert.False(Saved(key, true), key);
+            Assert.True(Saved("items_3", true));
+            Assert.True(Saved("patterns", false));
+            Assert.Empty(WorldConstructionBench.instance.GetWorldConstructs());
+            Assert.Empty(CharacterBench.instance.constructs);
+            Assert.Equal(0, pm.playerSubstanceInventory.amount[4]);
+            Assert.False(pm.HaveWeDiscovered(PrimManager.BasicPrimitive.CUBE));
+            Assert.NotNull(pm.GetPattern(1));
+            Assert.Equal(ActionBarItem.ActionBarItemType.PATTERN, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, 0).itemType);
+        }
+
+        [Fact]
+        public void ArtEditMode_SaveAllWritesOnlyPatternsAndBars_ResetForSceneKeepsTheSubstances()
+        {
+            Launch(true);
+            WorldEditManager.instance.inArtEditMode = true;
+            WorldConstructionBench.instance.AddToWorldConstructs(Cube(Substance.Type.TYPE_05, Vector3.zero));
+            pm.SavePlayerPattern(Cube(Substance.Type.TYPE_03, Vector3.zero));
+            pm.playerSubstanceInventory.amount[4] = 40;
+
+            PrimManager.SaveAll();
+            Assert.True(Saved("patterns", false));
+            Assert.True(Saved("items_0", false));
+            Assert.False(Saved("data", true));
+            Assert.False(Saved("substances", true));
+            Assert.False(UIMainMenu.instance.saveSuccessfulDialog.activeSelf);
+
+            PrimManager.ResetForScene();
+            Assert.Empty(WorldConstructionBench.instance.GetWorldConstructs());
+            Assert.Equal(40, pm.playerSubstanceInventory.amount[4]);
+        }
+
+        [Fact]
+        public void ResetAll_EmptiesTheLibraryTheBarsAndEveryRecord()
+        {
+            Launch(true);
+            Construct pattern = Cube(Substance.Type.TYPE_03, Vector3.zero);
+            pm.SavePlayerPattern(pattern);
+            ActionBarItem hotkey = new ActionBarItem { itemType = ActionBarItem.ActionBarItemType.TILE, indexForType = (int)PrimManager.BasicPrimitive.SQUARE };
+            ActionBars.instance.SetItemInSlot(ActionBars.HOTKEY_BAR, 1, hotkey);
+            pm.playerSubstanceInventory.amount[4] = 40;
+            UIMainMenu.instance.gameObject.SetActive(true);
+            PrimManager.SaveAll();
+
+            PrimManager.ResetAll();
+            Assert.Empty(pm.playerPatternInventory);
+            Assert.False(pattern.gameObject.activeSelf);
+            Assert.Equal(0, pattern.GetNumShapes());
+            Assert.Equal(ActionBarItem.ActionBarItemType.EMPTY, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, 0).itemType);
+            Assert.Equal(0, pm.playerSubstanceInventory.amount[4]);
+            foreach (string key in new[] { "patterns", "items_0", "items_1", "items_2" })
+                Assert.False(Saved(key, false), key);
+            foreach (string key in new[] { "data", "substances", "items_3" })
+                Assert.False(Saved(key, true), key);
+
+            // Nothing comes back in the next session.
+            Build();
+            Launch(false);
+            Assert.Empty(pm.playerPatternInventory);
+            Assert.Equal(ActionBarItem.ActionBarItemType.EMPTY, ActionBars.instance.GetItemInSlot(ActionBars.HOTKEY_BAR, 1).itemType);
+        }
+
+        [Fact]
+        public void SavePlayerPattern_NumbersHidesAndSlotsEachPattern_AnEqualOneKeepsTheFirstIndex()
+        {
+            Launch(true);
+            Construct a = Cube(Substance.Type.TYPE_03, new Vector3(2, 0, 0));
+            pm.SavePlayerPattern(a);
+            Assert.True(a.isPattern);
+            Assert.Equal(1, a.patternIndex);
+            Assert.Same(a, pm.GetPattern(1));
+            Assert.Equal("Master Pattern Inventory", a.transform.parent.name);
+            Assert.False(a.gameObject.activeSelf);
+            Assert.True(a.GetMesh().vertexCount > 0);
+            Assert.Equal(ActionBarItem.ActionBarItemType.PATTERN, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, 0).itemType);
+            Assert.Equal(1, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, 0).indexForType);
+
+            // The same shapes in the same substance, wherever they stand, are that pattern.
+            Construct same = Cube(Substance.Type.TYPE_03, new Vector3(9, 0, 0));
+            Assert.Equal(1, pm.AddPatternToPlayerInventory(same, -1));
+            Assert.Null(same.transform.parent);
+            Assert.Single(pm.playerPatternInventory);
+
+            // A loaded index is kept, and later patterns are numbered after it; clusters are never copies.
+            Assert.Equal(7, pm.AddPatternToPlayerInventory(Cube(Substance.Type.TYPE_04, Vector3.zero), 7));
+            pm.SavePlayerPattern(Cube(Substance.Type.TYPE_05, Vector3.zero));
+            Assert.Equal(Substance.Type.TYPE_05, SubstanceOf((Construct)pm.GetPattern(8)));
+            Assert.Equal(8, ActionBars.instance.GetItemInSlot(ActionBars.PATTERN_INVENTORY_BAR, 1).indexForType);
+            pm.SavePlayerPattern(TwoCubeCluster());
+            pm.SavePlayerPattern(TwoCubeCluster());
+            Assert.IsType<Cluster>(pm.GetPattern(10));
+        }
+
+        [Fact]
+        public void EditorSaves_ScenePatternsLoadAddedOrReplacing_ArtistLibraryWithTheStoredName()
+        {
+            Launch(true);
+            WorldEditManager wem = WorldEditManager.instance;
+            Construct scene = Cube(Substance.Type.TYPE_08, Vector3.zero);
+            pm.scenePatternInventory.Add(scene);
+            wem.savedPatternInventory = new UnityPatternInventoryInfo[2];
+            wem.SaveScenePatternInventory();
+            Assert.Empty(wem.savedPatternInventory);
+            Assert.Same(scene, pm.scenePatternInventory.Single());
+
+            ArtConstructManager.LoadPatternInventory(false);
+            Assert.Equal(2, pm.scenePatternInventory.Count);
+            Construct copy = (Construct)pm.scenePatternInventory[1];
+            Assert.Equal(Substance.Type.TYPE_08, SubstanceOf(copy));
+            Assert.False(copy.gameObject.activeSelf);
+            Assert.Equal("Scene Pattern Inventory", copy.transform.parent.name);
+            ArtConstructManager.LoadPatternInventory(true);
+            Construct only = (Construct)pm.scenePatternInventory.Single();
+            Assert.NotSame(scene, only);
+            Assert.NotSame(copy, only);
+            Assert.Equal(0, scene.GetNumShapes());
+
+            PlayerPrefs.SetString("artistName", "Ada");
+            wem.artistName = "";
+            pm.SavePlayerPattern(TwoCubeCluster());
+            wem.SaveArtistPatternInventory();
+            Assert.Equal("Ada", wem.artistName);
+            foreach (string key in new[] { "patterns", "clusters", "items_2" })
+                Assert.True(Saved(key, false), key);
+        }
+
+        [Fact]
+        public void DebugKeys_F1F2F3_WorkOutsideFinalBuilds()
+        {
+            Launch(true);
+            Press(KeyCode.F2);
+            Assert.Equal(2000, pm.playerSubstanceInventory.amount[0]);
+            Assert.Equal(2000, pm.playerSubstanceInventory.amount[62]);
+
+            Press(KeyCode.F1);
+            Assert.Contains(pm.masterShapeInventory, t => t.GetComponent<Prim>().primIndex == (int)PrimManager.BasicPrimitive.OCTAHEDRON);
+            Assert.True(ActionBars.instance.HasShape((int)PrimManager.BasicPrimitive.OCTAHEDRON));
+            Assert.Equal((int)MiscInventoryTypes.MISC.EAT, ActionBars.instance.GetItemInSlot(ActionBars.QUICK_BAR, 1).indexForType);
+
+            Press(KeyCode.F3);
+            Assert.False(ActionBars.instance.HasShape((int)PrimManager.BasicPrimitive.OCTAHEDRON));
+            Assert.Equal((int)MiscInventoryTypes.MISC.EAT, ActionBars.instance.GetItemInSlot(ActionBars.QUICK_BAR, 0).indexForType);
+            Assert.True(Saved("items_0", false));
+            Assert.True(Saved("items_2", false));
+            Assert.True(Saved("items_3", true));
+            Assert.False(Saved("items_3", false));
+
+            SetBuild(BuildMode.final);
+            Press(KeyCode.F2);
+            Assert.Equal(2000, pm.playerSubstanceInventory.amount[0]);
+        }
+
+        [Fact]
+        public void Continue_WithADamagedRecord_LoadsTheRestAndFinishes()
+        {
+            Launch(true);
+            WorldConstructionBench.instance.AddToWorldConstructs(Cube(Substance.Type.TYPE_05, Vector3.zero));
+            CharacterBench.instance.constructs.Add(Cube(Substance.Type.TYPE_09, Vector3.zero));
+            UIMainMenu.instance.gameObject.SetActive(true);
+            PrimManager.SaveAll();
+            File.WriteAllBytes(PatternsSaveInterface.getFullFileName("data", true), new byte[] { 0xff, 0xff, 0x07, 0x42 });
+
+            Build();
+            Launch(false);
+            Assert.Empty(WorldConstructionBench.instance.GetWorldConstructs());
+            Assert.Equal(Substance.Type.TYPE_09, SubstanceOf(CharacterBench.instance.constructs.Single()));
         }
     }
 }
