@@ -297,6 +297,12 @@ public partial class PrimManager : MonoBehaviour
 	public int DetectShape(List<Tile> tileSet)
 	{
 		List<TileInfo01> infos = new List<TileInfo01>(tileSet.Count);
+		// A stitched link is written without its fold angle; it is measured from the poses, and
+		// kept on the tiles for the shape built from them.
+		foreach (Tile t in tileSet)
+			for (int e = 0; e < t.numEdges; e++)
+				if (t.connectedTiles[e] != null && t.dihedralAngles[e] == 0)
+					t.dihedralAngles[e] = t.AngleBetweenConnectedTiles(t.connectedTiles[e], e, t.connectedBackToMeEdges[e]);
 		foreach (Tile t in tileSet)
 		{
 			int n = t.numEdges;

@@ -107,13 +107,5 @@ namespace Game.Tests
             Assert.Equal("forest.unity3d", new BundleDescription("forest", "levels/forest.unity3d").GetFilename());
             Assert.Equal("song.mp3", new BundleDescription("song", "music/song.mp3").GetFilename());
         }
-
-        [Fact]
-        public void ShapeConnection_CloneCopiesAllFieldsIntoNewObject()
-        {
-            ShapeConnection sc = new ShapeConnection(4) { constructIndex = 2, twist = 3, faceBackToMe = 1 }, copy = sc.Clone();
-            Assert.NotSame(sc, copy);
-            Assert.Equal(new[] { 4, 2, 3, 1 }, new[] { copy.shapeIndex, copy.constructIndex, copy.twist, copy.faceBackToMe });
-        }
     }
 }

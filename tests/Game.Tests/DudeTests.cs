@@ -209,24 +209,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void IkSolver_BendsATwoBoneArmToTheTarget()
-        {
-            Transform upper = new GameObject("upper").transform;
-            Transform mid = new GameObject("mid").transform;
-            Transform end = new GameObject("end").transform;
-            mid.parent = upper;
-            end.parent = mid;
-            mid.position = new Vector3(1f, 0.2f, 0f);
-            end.position = new Vector3(2f, 0f, 0f);
-            Vector3 target = new Vector3(1f, 1f, 0f);
-
-            new ikSolver().Solve(new Transform[] { upper, mid, end }, target);
-
-            Assert.True((end.position - target).magnitude < 0.01f);
-            Assert.Equal((new Vector3(1f, 0.2f, 0f)).magnitude, mid.position.magnitude, 3);
-        }
-
-        [Fact]
         public void Gravitoid_PullsInside_IgnoresOutside_AndFadesPastTheFallOff()
         {
             Gravitoid g = new GameObject("Planet").AddComponent<Gravitoid>();

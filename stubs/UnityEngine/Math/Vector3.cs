@@ -62,12 +62,13 @@ namespace UnityEngine
             return v.magnitude;
         }
 
-        // Unsigned angle in degrees, 0 when either vector is (nearly) zero.
+        // Unsigned angle in degrees: acos of the dot of the normalized vectors, so 90 when either
+        // vector is (nearly) zero and normalizes to zero.
         public static float Angle(Vector3 from, Vector3 to)
         {
             double denom = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
             if (denom < 1e-15)
-                return 0f;
+                return 90f;
             double c = Dot(from, to) / denom;
             if (c > 1.0) c = 1.0;
             if (c < -1.0) c = -1.0;
