@@ -1353,8 +1353,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// Hendecagonal isosceles bipyramid elongated by a band of squares. 22 isosceles, 11 square. The
-	// walls meet at 360/11 degrees (Tile.angTallHendecaPyramidPrismWall), as the present prisms do.
+	// Hendecagonal isosceles bipyramid elongated by a band of squares. 22 isosceles, 11 square.
 	static TileInfo01[] TallHendecaBipyramidPrismTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 11, 1, 1, 10, 10 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
@@ -1368,17 +1367,17 @@ public partial class PrimManager : MonoBehaviour
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 19, 9, 9, 7, 7 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 20, 10, 10, 8, 8 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 21, 0, 0, 9, 9 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 32.727272f, 118.43659f, 32.727272f }, connections = new[] { 0, 21, 22, 12 }, backEdgeToMe = new[] { 0, 3, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 32.727272f, 118.43659f, 32.727272f, 118.43659f }, connections = new[] { 11, 23, 13, 1 }, backEdgeToMe = new[] { 3, 0, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 32.727272f, 118.43659f, 32.727272f, 118.43659f }, connections = new[] { 12, 24, 14, 2 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 32.727272f, 118.43659f, 32.727272f, 118.43659f }, connections = new[] { 13, 25, 15, 3 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 32.727272f, 118.43659f, 32.727272f, 118.43659f }, connections = new[] { 14, 26, 16, 4 }, backEdgeToMe = new[] { 2, 0, 1, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 32.727272f, 118.43659f, 32.727272f }, connections = new[] { 5, 15, 27, 17 }, backEdgeToMe = new[] { 0, 2, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 32.727272f, 118.43659f, 32.727272f, 118.43659f }, connections = new[] { 16, 28, 18, 6 }, backEdgeToMe = new[] { 3, 0, 1, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 32.727272f, 118.43659f, 32.727272f }, connections = new[] { 7, 17, 29, 19 }, backEdgeToMe = new[] { 0, 2, 0, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 32.727272f, 118.43659f, 32.727272f }, connections = new[] { 8, 18, 30, 20 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 32.727272f, 118.43659f, 32.727272f }, connections = new[] { 9, 19, 31, 21 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 32.727272f, 118.43659f, 32.727272f }, connections = new[] { 10, 20, 32, 11 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
+			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 147.27273f, 118.43659f, 147.27273f }, connections = new[] { 0, 21, 22, 12 }, backEdgeToMe = new[] { 0, 3, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 147.27273f, 118.43659f, 147.27273f, 118.43659f }, connections = new[] { 11, 23, 13, 1 }, backEdgeToMe = new[] { 3, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 147.27273f, 118.43659f, 147.27273f, 118.43659f }, connections = new[] { 12, 24, 14, 2 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 147.27273f, 118.43659f, 147.27273f, 118.43659f }, connections = new[] { 13, 25, 15, 3 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 147.27273f, 118.43659f, 147.27273f, 118.43659f }, connections = new[] { 14, 26, 16, 4 }, backEdgeToMe = new[] { 2, 0, 1, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 147.27273f, 118.43659f, 147.27273f }, connections = new[] { 5, 15, 27, 17 }, backEdgeToMe = new[] { 0, 2, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 147.27273f, 118.43659f, 147.27273f, 118.43659f }, connections = new[] { 16, 28, 18, 6 }, backEdgeToMe = new[] { 3, 0, 1, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 147.27273f, 118.43659f, 147.27273f }, connections = new[] { 7, 17, 29, 19 }, backEdgeToMe = new[] { 0, 2, 0, 1 } },
+			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 147.27273f, 118.43659f, 147.27273f }, connections = new[] { 8, 18, 30, 20 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
+			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 147.27273f, 118.43659f, 147.27273f }, connections = new[] { 9, 19, 31, 21 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
+			new TileInfo01 { type = 2, angles = new[] { 118.43659f, 147.27273f, 118.43659f, 147.27273f }, connections = new[] { 10, 20, 32, 11 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 11, 32, 32, 23, 23 }, backEdgeToMe = new[] { 2, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 12, 22, 22, 24, 24 }, backEdgeToMe = new[] { 1, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 118.43659f, 164.58024f, 164.58024f, 164.58024f, 164.58024f }, connections = new[] { 13, 23, 23, 25, 25 }, backEdgeToMe = new[] { 1, 4, 3, 2, 1 } },
@@ -1393,8 +1392,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// Dodecagonal isosceles bipyramid elongated by a band of squares. 24 isosceles, 12 square. The
-	// walls meet at 360/12 degrees, as the present prisms do.
+	// Dodecagonal isosceles bipyramid elongated by a band of squares. 24 isosceles, 12 square.
 	static TileInfo01[] TallDodecaBipyramidPrismTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 12, 1, 1, 11, 11 }, backEdgeToMe = new[] { 3, 4, 3, 2, 1 } },
@@ -1409,18 +1407,18 @@ public partial class PrimManager : MonoBehaviour
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 21, 10, 10, 8, 8 }, backEdgeToMe = new[] { 3, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 22, 11, 11, 9, 9 }, backEdgeToMe = new[] { 3, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 23, 0, 0, 10, 10 }, backEdgeToMe = new[] { 3, 4, 3, 2, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 30f, 105.50409f, 30f, 105.50409f }, connections = new[] { 23, 24, 13, 0 }, backEdgeToMe = new[] { 2, 0, 1, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 30f, 105.50409f, 30f }, connections = new[] { 1, 12, 25, 14 }, backEdgeToMe = new[] { 0, 2, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 30f, 105.50409f, 30f, 105.50409f }, connections = new[] { 13, 26, 15, 2 }, backEdgeToMe = new[] { 3, 0, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 30f, 105.50409f, 30f, 105.50409f }, connections = new[] { 14, 27, 16, 3 }, backEdgeToMe = new[] { 2, 0, 1, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 30f, 105.50409f, 30f }, connections = new[] { 4, 15, 28, 17 }, backEdgeToMe = new[] { 0, 2, 0, 3 } },
-			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 30f, 105.50409f, 30f }, connections = new[] { 29, 18, 5, 16 }, backEdgeToMe = new[] { 0, 1, 0, 3 } },
-			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 30f, 105.50409f, 30f }, connections = new[] { 6, 17, 30, 19 }, backEdgeToMe = new[] { 0, 1, 0, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 30f, 105.50409f, 30f }, connections = new[] { 7, 18, 31, 20 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
-			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 30f, 105.50409f, 30f }, connections = new[] { 8, 19, 32, 21 }, backEdgeToMe = new[] { 0, 3, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 30f, 105.50409f, 30f, 105.50409f }, connections = new[] { 20, 33, 22, 9 }, backEdgeToMe = new[] { 3, 0, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 30f, 105.50409f, 30f, 105.50409f }, connections = new[] { 21, 34, 23, 10 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
-			new TileInfo01 { type = 2, angles = new[] { 30f, 105.50409f, 30f, 105.50409f }, connections = new[] { 22, 35, 12, 11 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 150f, 105.50409f, 150f, 105.50409f }, connections = new[] { 23, 24, 13, 0 }, backEdgeToMe = new[] { 2, 0, 1, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 150f, 105.50409f, 150f }, connections = new[] { 1, 12, 25, 14 }, backEdgeToMe = new[] { 0, 2, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 150f, 105.50409f, 150f, 105.50409f }, connections = new[] { 13, 26, 15, 2 }, backEdgeToMe = new[] { 3, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 150f, 105.50409f, 150f, 105.50409f }, connections = new[] { 14, 27, 16, 3 }, backEdgeToMe = new[] { 2, 0, 1, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 150f, 105.50409f, 150f }, connections = new[] { 4, 15, 28, 17 }, backEdgeToMe = new[] { 0, 2, 0, 3 } },
+			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 150f, 105.50409f, 150f }, connections = new[] { 29, 18, 5, 16 }, backEdgeToMe = new[] { 0, 1, 0, 3 } },
+			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 150f, 105.50409f, 150f }, connections = new[] { 6, 17, 30, 19 }, backEdgeToMe = new[] { 0, 1, 0, 1 } },
+			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 150f, 105.50409f, 150f }, connections = new[] { 7, 18, 31, 20 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
+			new TileInfo01 { type = 2, angles = new[] { 105.50409f, 150f, 105.50409f, 150f }, connections = new[] { 8, 19, 32, 21 }, backEdgeToMe = new[] { 0, 3, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 150f, 105.50409f, 150f, 105.50409f }, connections = new[] { 20, 33, 22, 9 }, backEdgeToMe = new[] { 3, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 150f, 105.50409f, 150f, 105.50409f }, connections = new[] { 21, 34, 23, 10 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
+			new TileInfo01 { type = 2, angles = new[] { 150f, 105.50409f, 150f, 105.50409f }, connections = new[] { 22, 35, 12, 11 }, backEdgeToMe = new[] { 2, 0, 0, 0 } },
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 12, 35, 35, 25, 25 }, backEdgeToMe = new[] { 1, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 13, 24, 24, 26, 26 }, backEdgeToMe = new[] { 2, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 105.50409f, 172.06574f, 172.06574f, 172.06574f, 172.06574f }, connections = new[] { 14, 25, 25, 27, 27 }, backEdgeToMe = new[] { 1, 4, 3, 2, 1 } },

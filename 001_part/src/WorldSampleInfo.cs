@@ -84,7 +84,7 @@ public class WorldSampler
 						sample.substanceUnderTopTile = sd.substance;
 						sample.gotSubstance = true;
 
-						Vector3 underVertNormal = -(t.rotation * Vector3.up);
+						Vector3 underVertNormal = -(t.rotation * Vector3.forward);
 						sample.onTileEdge = (underVertNormal - normal).sqrMagnitude > float.Epsilon;
 						if(sample.onTileEdge) {
 							sample.normal = underVertNormal;
@@ -116,7 +116,7 @@ public class WorldSampler
 					sample.shapeId = ShapeId.Calculate(sample.construct, sd);
 					TileCoverDetail td = tile.ToCoverDetail(sample.construct);
 					if(td != null) {
-						Vector3 underVertNormal = -(td.rotation * Vector3.up);
+						Vector3 underVertNormal = -(td.rotation * Vector3.forward);
 						sample.onTileEdge = (underVertNormal - normal).sqrMagnitude > float.Epsilon;
 						if(sample.onTileEdge) {
 							sample.normal = underVertNormal;
