@@ -20,9 +20,7 @@ namespace Game.Tests
             server = Path.Combine(root, "server");
             cache = Path.Combine(root, "autobuild/iOS/cache");
             MasterObject.build.remoteBundleURL = "file://" + server + "/";
-            GeneratedBuildData buildData = ScriptableObject.CreateInstance<GeneratedBuildData>();
-            buildData.svnRevision = 3;
-            Resources.Register("GeneratedBuildData", buildData);
+            TestScene.RegisterBuild().svnRevision = 3;
         }
 
         static AssetList List(string name, bool bundle)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -56,36 +55,11 @@ namespace Game.Tests
             return new GameObject("PrimManager").AddComponent<PrimManager>();
         }
 
-        // Workbench tile prefabs: a magnet ball on each corner (and half way up each long side of
-        // the isosceles), which is all the tile factory needs to lay tiles out.
+        // With the workbench tile prefabs, all the tile factory needs to lay tiles out.
         static PrimManager MakeManagerWithTiles()
         {
             PrimManager pm = MakeManager();
-            Vector3 i0 = Tile.isoscelesPoint0, i1 = Tile.isoscelesPoint1, i2 = Tile.isoscelesPoint2;
-            Vector3[][] corners = {
-                new[] { Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2 },
-                new[] { i0, i1, (i1 + i2) / 2, i2, (i2 + i0) / 2 },
-                new[] { Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3 } };
-            string[] fields = { "workbenchEquilateral", "workbenchIsosceles", "workbenchSquare" };
-            for (int t = 0; t < 3; t++)
-            {
-                GameObject go = new GameObject(fields[t]);
-                EngineLoop.MakePrefab(go);
-                go.AddComponent<MeshFilter>();
-                Material mat = new Material(Shader.Find("Diffuse"));
-                go.AddComponent<MeshRenderer>().sharedMaterial = mat;
-                Tile tile = go.AddComponent<Tile>();
-                tile.tileType = (Tile.TYPE)t;
-                tile.baseMat = mat;
-                for (int i = 0; i < corners[t].Length; i++)
-                {
-                    GameObject ball = new GameObject("Ball " + i);
-                    ball.transform.parent = go.transform;
-                    ball.transform.localPosition = corners[t][i];
-                    ball.AddComponent<MagnetBall>().order = i;
-                }
-                typeof(PrimManager).GetField(fields[t], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, go.transform);
-            }
+            TestScene.SetTilePrefabs(pm, false, null, "workbench");
             return pm;
         }
 

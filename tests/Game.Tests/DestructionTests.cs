@@ -22,28 +22,6 @@ namespace Game.Tests
             SoundEventManager.Verbose = false;
         }
 
-        static Transform TilePrefab(Tile.TYPE type, Material mat)
-        {
-            GameObject go = new GameObject("Tile " + type);
-            EngineLoop.MakePrefab(go);
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>().sharedMaterial = mat;
-            Tile tile = go.AddComponent<Tile>();
-            tile.tileType = type;
-            tile.baseMat = mat;
-            Vector3[] corners = type == Tile.TYPE.SQUARE ? new[] { Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3 }
-                : type == Tile.TYPE.ISOSCELES ? new[] { Tile.isoscelesPoint0, Tile.isoscelesPoint1, (Tile.isoscelesPoint1 + Tile.isoscelesPoint2) / 2, Tile.isoscelesPoint2, (Tile.isoscelesPoint2 + Tile.isoscelesPoint0) / 2 }
-                : new[] { Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2 };
-            for (int i = 0; i < corners.Length; i++)
-            {
-                GameObject ball = new GameObject("Ball " + i);
-                ball.transform.parent = go.transform;
-                ball.transform.localPosition = corners[i];
-                ball.AddComponent<MagnetBall>().order = i;
-            }
-            return go.transform;
-        }
-
         // The managers of a level, tile prefabs for rewards and covers, and the dude far off at z=50.
         static void MakeWorld()
         {
@@ -52,11 +30,7 @@ namespace Game.Tests
             PrimManager pm = new GameObject("PrimManager").AddComponent<PrimManager>();
             pm.highlightMaterial = new Material(Shader.Find("Diffuse")) { name = "highlight" };
             pm.uberMaterial = new Material(Shader.Find("Diffuse")) { name = "uber" };
-            Material tileMat = new Material(Shader.Find("Diffuse"));
-            foreach (string set in new[] { "workbench", "substance1", "substance40" })
-                foreach (Tile.TYPE t in new[] { Tile.TYPE.EQUILATERAL, Tile.TYPE.ISOSCELES, Tile.TYPE.SQUARE })
-                    typeof(PrimManager).GetField(set + (t == Tile.TYPE.SQUARE ? "Square" : t == Tile.TYPE.ISOSCELES ? "Isosceles" : "Equilateral"),
-                        BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, TilePrefab(t, tileMat));
+            TestScene.SetTilePrefabs(pm, false, new Material(Shader.Find("Diffuse")), "workbench", "substance1", "substance40");
             new GameObject("Bench").AddComponent<WorldConstructionBench>();
             GameManager gm = new GameObject("GM").AddComponent<GameManager>();
             foreach (Type t in new[] { typeof(Gatherables), typeof(DestructionManager), typeof(FormationManager), typeof(BombManager), typeof(CollisionManager), typeof(SoundEventManager) })

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -45,24 +44,6 @@ namespace Game.Tests
 
         static void Label(Transform parent, string name, string key = null) { Child(name, parent).AddComponent<BitmapTextRenderer>().replacementKey = key; }
 
-        void SetTilePrefab(string field, Tile.TYPE type, params Vector3[] corners)
-        {
-            GameObject go = new GameObject("Tile " + type);
-            EngineLoop.MakePrefab(go);
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>().sharedMaterial = tileMat;
-            Tile tile = go.AddComponent<Tile>();
-            tile.tileType = type;
-            tile.baseMat = tileMat;
-            for (int i = 0; i < corners.Length; i++)
-            {
-                GameObject ball = Child("Ball " + i, go.transform);
-                ball.transform.localPosition = corners[i];
-                ball.AddComponent<MagnetBall>().order = i;
-            }
-            typeof(PrimManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, go.transform);
-        }
-
         // The managers, a dude at the world bench, the screens and the HUD asleep under the parent of
         // disabled screens, with its buttons, two substance buttons and ten quick slots.
         public HudTests()
@@ -72,13 +53,11 @@ namespace Game.Tests
             MasterObject.initialized = true;
             tileMat = new Material(Shader.Find("Diffuse"));
             Resources.Register(WorldEditManager.RESOURCE_NAME, ScriptableObject.CreateInstance<WorldEditManager>());
-            Resources.Register("GeneratedBuildData", ScriptableObject.CreateInstance<GeneratedBuildData>());
+            TestScene.RegisterBuild();
             pm = new GameObject("PrimManager").AddComponent<PrimManager>();
             pm.uberMaterial = new Material(Shader.Find("Diffuse"));
             // PrimManager's Start lays one tile of each type into the master inventory.
-            SetTilePrefab("workbenchSquare", Tile.TYPE.SQUARE, Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3);
-            SetTilePrefab("workbenchEquilateral", Tile.TYPE.EQUILATERAL);
-            SetTilePrefab("workbenchIsosceles", Tile.TYPE.ISOSCELES);
+            TestScene.SetTilePrefabs(pm, false, tileMat, "workbench");
             bench = new GameObject("WorldBench").AddComponent<WorldConstructionBench>();
             new GameObject("ShapeBench").AddComponent<ShapeBench>();
             new GameObject("GUI").AddComponent<GUIInitializer>().areListsInitialized = true;

@@ -28,37 +28,11 @@ namespace Game.Tests
             return go.transform;
         }
 
-        // A bench tile prefab: its corner balls in order.
-        static Transform TilePrefab(Tile.TYPE type, params Vector3[] corners)
-        {
-            Transform t = Prefab("Tile " + type);
-            Tile tile = t.gameObject.AddComponent<Tile>();
-            tile.tileType = type;
-            tile.baseMat = t.renderer.sharedMaterial;
-            for (int i = 0; i < corners.Length; i++)
-            {
-                GameObject ball = new GameObject("Ball " + i);
-                ball.transform.parent = t;
-                ball.transform.localPosition = corners[i];
-                ball.AddComponent<MagnetBall>().order = i;
-            }
-            return t;
-        }
-
         // Enough of a PrimManager to build cubes and wedges and to hand out substance tiles.
         static PrimManager MakePrims()
         {
             PrimManager pm = new GameObject("Prims").AddComponent<PrimManager>();
-            Transform eq = TilePrefab(Tile.TYPE.EQUILATERAL, Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2);
-            Transform iso = TilePrefab(Tile.TYPE.ISOSCELES, Tile.isoscelesPoint0, Tile.isoscelesPoint1, (Tile.isoscelesPoint1 + Tile.isoscelesPoint2) / 2,
-                Tile.isoscelesPoint2, (Tile.isoscelesPoint2 + Tile.isoscelesPoint0) / 2);
-            Transform sq = TilePrefab(Tile.TYPE.SQUARE, Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3);
-            foreach (string set in new[] { "workbench", "substance1", "substance40" })
-            {
-                Set(pm, set + "Equilateral", eq);
-                Set(pm, set + "Isosceles", iso);
-                Set(pm, set + "Square", sq);
-            }
+            TestScene.SetTilePrefabs(pm, false, null, "workbench", "substance1", "substance40");
             return pm;
         }
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,40 +17,18 @@ namespace Game.Tests
             return m;
         }
 
-        // A workbench tile prefab in its plainest true form: the corner balls of a regular tile of
-        // side 1 (the isosceles has base 1, long sides 2 and a ball half way up each long side).
-        static Transform MakeTilePrefab(Tile.TYPE type, Material mat)
+        // The balls in reverse child order, so Tile.Awake has to sort them by order.
+        static void ReverseBalls(Transform tile)
         {
-            GameObject go = new GameObject("Tile " + type);
-            EngineLoop.MakePrefab(go);
-            go.AddComponent<MeshFilter>();
-            MeshRenderer mr = go.AddComponent<MeshRenderer>();
-            mr.sharedMaterial = mat;
-            Tile tile = go.AddComponent<Tile>();
-            tile.tileType = type;
-            tile.baseMat = mat;
-            Vector3[] corners;
-            if (type == Tile.TYPE.SQUARE)
-                corners = new[] { Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3 };
-            else if (type == Tile.TYPE.ISOSCELES)
-                corners = new[] { Tile.isoscelesPoint0, Tile.isoscelesPoint1, (Tile.isoscelesPoint1 + Tile.isoscelesPoint2) / 2,
-                    Tile.isoscelesPoint2, (Tile.isoscelesPoint2 + Tile.isoscelesPoint0) / 2 };
-            else
-                corners = new[] { Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2 };
-            // Children in reverse so Awake has to sort them by order.
-            for (int i = corners.Length - 1; i >= 0; i--)
+            for (int i = 0, j = tile.childCount - 1; i < j; i++, j--)
             {
-                GameObject ball = new GameObject("Ball " + i);
-                ball.transform.parent = go.transform;
-                ball.transform.localPosition = corners[i];
-                ball.AddComponent<MagnetBall>().order = i;
+                Transform a = tile.GetChild(i), b = tile.GetChild(j);
+                Vector3 p = a.localPosition;
+                a.localPosition = b.localPosition;
+                b.localPosition = p;
+                a.GetComponent<MagnetBall>().order = j;
+                b.GetComponent<MagnetBall>().order = i;
             }
-            return go.transform;
-        }
-
-        static void SetPrivate(object target, string field, object value)
-        {
-            typeof(PrimManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         static PrimManager MakeManager()
@@ -63,10 +40,9 @@ namespace Game.Tests
             pm.highlightRed = new Color(1, 0, 0, 1);
             pm.highlightGreen = new Color(0, 1, 0, 1);
             pm.highlightBlue = new Color(0, 0, 1, 1);
-            Material tileMat = NewMaterial("tile");
-            SetPrivate(pm, "workbenchEquilateral", MakeTilePrefab(Tile.TYPE.EQUILATERAL, tileMat));
-            SetPrivate(pm, "workbenchIsosceles", MakeTilePrefab(Tile.TYPE.ISOSCELES, tileMat));
-            SetPrivate(pm, "workbenchSquare", MakeTilePrefab(Tile.TYPE.SQUARE, tileMat));
+            TestScene.SetTilePrefabs(pm, false, NewMaterial("tile"), "workbench");
+            foreach (Tile.TYPE t in new[] { Tile.TYPE.EQUILATERAL, Tile.TYPE.ISOSCELES, Tile.TYPE.SQUARE })
+                ReverseBalls(pm.GetWorkbenchTilePrefab(t));
             return pm;
         }
 

@@ -191,52 +191,17 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
-        // A workbench tile: the tile's slab mesh and its corner balls in Tile.Awake's order.
-        static Transform TilePrefab(PrimManager pm, Tile.TYPE type)
-        {
-            GameObject go = new GameObject("Tile " + type);
-            EngineLoop.MakePrefab(go);
-            PrimManager.MeshInfo info = pm.GetTileMeshInfo(type);
-            Mesh mesh = new Mesh();
-            mesh.vertices = info.vertices;
-            mesh.normals = info.normals;
-            mesh.uv = info.uvs;
-            mesh.triangles = info.indices;
-            go.AddComponent<MeshFilter>().sharedMesh = mesh;
-            go.AddComponent<MeshRenderer>().sharedMaterial = pm.uberMaterial;
-            go.AddComponent<MeshCollider>().sharedMesh = mesh;
-            go.AddComponent<Tile>().tileType = type;
-            Vector3[] corners = type == Tile.TYPE.SQUARE ? new[] { Tile.squarePoint0, Tile.squarePoint1, Tile.squarePoint2, Tile.squarePoint3 }
-                : type == Tile.TYPE.ISOSCELES ? new[] { Tile.isoscelesPoint0, Tile.isoscelesPoint1, (Tile.isoscelesPoint1 + Tile.isoscelesPoint2) / 2, Tile.isoscelesPoint2, (Tile.isoscelesPoint2 + Tile.isoscelesPoint0) / 2 }
-                : new[] { Tile.equilateralPoint0, Tile.equilateralPoint1, Tile.equilateralPoint2 };
-            for (int i = 0; i < corners.Length; i++)
-            {
-                GameObject ball = Child(go, "Ball " + i);
-                ball.transform.localPosition = corners[i];
-                ball.AddComponent<MagnetBall>().order = i;
-            }
-            return go.transform;
-        }
-
-        static void SetBuild(BuildMode mode)
-        {
-            GeneratedBuildData build = ScriptableObject.CreateInstance<GeneratedBuildData>();
-            build.type = mode;
-            Resources.Register("GeneratedBuildData", build);
-        }
-
         // The rest of the game's scene, then the game started as the main screen's play button does
         // and run until it has loaded.
         void Launch(bool newGame)
         {
-            SetBuild(BuildMode.debug);
+            TestScene.RegisterBuild().type = BuildMode.debug;
             new GameObject("MasterObject").AddComponent<MasterObject>();
             new GameObject("GUIInitializer").AddComponent<GUIInitializer>();
             new GameObject("WorldConstructionBench").AddComponent<WorldConstructionBench>();
             new GameObject("CharacterBench").AddComponent<CharacterBench>();
             pm.uberMaterial = pm.highlightMaterial = new Material(Shader.Find("Diffuse"));
-            foreach (Tile.TYPE t in new[] { Tile.TYPE.EQUILATERAL, Tile.TYPE.ISOSCELES, Tile.TYPE.SQUARE })
-                typeof(PrimManager).GetField("workbench" + t.ToString()[0] + t.ToString().Substring(1).ToLower(), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, TilePrefab(pm, t));
+            TestScene.SetTilePrefabs(pm, true, pm.uberMaterial, "workbench");
             GameObject h = hud.gameObject;
             hud.cameraButton = Child(h, "Camera").AddComponent<MUIButton>();
             hud.menuButton = Child(h, "Menu").AddComponent<MUIButton>();
@@ -536,7 +501,7 @@ namespace Game.Tests
             Assert.True(Saved("items_3", true));
             Assert.False(Saved("items_3", false));
 
-            SetBuild(BuildMode.final);
+            TestScene.RegisterBuild().type = BuildMode.final;
             Press(KeyCode.F2);
             Assert.Equal(2000, pm.playerSubstanceInventory.amount[0]);
         }

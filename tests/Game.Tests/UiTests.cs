@@ -75,6 +75,97 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MUIList_PillsLightPage_LoopingDragWrapsEnd_MomentumCoastsAndWraps()
+        {
+            EngineLoop.Reset();
+            Camera cam = MakeUICamera();
+            AssetManager assets = new GameObject("Assets").AddComponent<AssetManager>();
+            foreach (string name in new[] { "pillOn", "pillOff" })
+            {
+                GameObject pill = new GameObject(name);
+                pill.AddComponent<MUIImage>().width = 0.5f;
+                EngineLoop.MakePrefab(pill);
+                assets.AddAsset(pill);
+            }
+            MUIList list = new GameObject("List").AddComponent<MUIList>();
+            list.scrollDirection = MUIListDirection.Horizontal;
+            list.width = 4f; list.height = 2f;
+            list.momentum = list.looping = true;
+            list.pillFilledPrefabName = "pillOn";
+            list.pillEmptyPrefabName = "pillOff";
+            EngineLoop.Frame();
+            List<Transform> items = new List<Transform>();
+            for (int i = 0; i < 5; i++) { items.Add(Box("Item" + i, new Vector3(2f, 2f, 0.1f)).transform); list.AddListElement(items[i].gameObject); }
+            // Pills are made when the list is shown: one lit pill in the current page's slot, one dim pill a page.
+            list.gameObject.SetActive(false); list.gameObject.SetActive(true);
+            MUIImage[] pills = list.GetComponentsInChildren<MUIImage>();
+            MUIImage lit = System.Array.Find(pills, p => p.name.StartsWith("pillOn"));
+            Assert.Equal(5, pills.Length);
+            Assert.Equal(-1f, lit.transform.position.x, 3);
+
+            // Dragging the first item off the left edge brings the last item round in front of it.
+            Input.SetMousePosition(ScreenOf(cam, 0f, 0f));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Frame();
+            Input.SetMousePosition(ScreenOf(cam, 0.5f, 0f));
+            EngineLoop.Frame();
+            Assert.Equal(items[0].position.x - 2f, items[4].position.x, 3);
+
+            // A fast swipe left turns to page 1, then the list coasts on, 2% slower each frame.
+            for (int i = 1; i <= 6; i++) { Input.SetMousePosition(ScreenOf(cam, 0.5f - 0.5f * i, 0f)); EngineLoop.Frame(); }
+            Input.SetMouseButton(0, false);
+            EngineLoop.Frame();
+            Assert.Equal(-0.5f, lit.transform.position.x, 3);
+            float[] x = new float[3];
+            for (int i = 0; i < 3; i++) { x[i] = items[1].position.x; EngineLoop.Frame(); }
+            Assert.InRange(x[0] - x[1], 0.5f, 0.7f);
+            Assert.Equal(0.98f, (x[1] - x[2]) / (x[0] - x[1]), 3);
+
+            // Long after it stops the items still stand edge to edge across the whole window.
+            Frames(200);
+            List<float> xs = items.ConvertAll(t => t.position.x);
+            xs.Sort();
+            for (int i = 1; i < 5; i++) Assert.Equal(2f, xs[i] - xs[i - 1], 3);
+            Assert.True(xs[0] - 1f <= -2f && xs[4] + 1f >= 2f);
+        }
+
+        [Fact]
+        public void MUIList_VerticalFlickCoastsAndSlows_DragPastTopSpringsBack()
+        {
+            EngineLoop.Reset();
+            Camera cam = MakeUICamera();
+            MUIList list = new GameObject("List").AddComponent<MUIList>();
+            list.scrollDirection = MUIListDirection.Vertical;
+            list.width = 2f; list.height = 4f;
+            EngineLoop.Frame();
+            for (int i = 0; i < 6; i++) list.AddListElement(Box("Row" + i, new Vector3(2f, 2f, 0.1f)));
+            Transform listParent = list.transform.Find("ListParent");
+
+            // A flick up: the rows keep rising after release, slowing, until the last row meets the bottom edge.
+            Input.SetMousePosition(ScreenOf(cam, 0f, 0f));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Frame();
+            for (int i = 1; i <= 3; i++) { Input.SetMousePosition(ScreenOf(cam, 0f, 0.2f * i)); EngineLoop.Frame(); }
+            Input.SetMouseButton(0, false);
+            EngineLoop.Frame();
+            float[] y = new float[3];
+            for (int i = 0; i < 3; i++) { y[i] = listParent.position.y; Frames(3); }
+            Assert.True(y[1] - y[0] > y[2] - y[1] && y[2] - y[1] > 0.5f);
+            Frames(60);
+            Assert.Equal(10f, listParent.position.y, 3);
+
+            // Dragged 10 down, 2 past the top, the rows lag behind the pointer, then spring back up to the top.
+            Input.SetMousePosition(ScreenOf(cam, 0f, 0f));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Frame();
+            for (int i = 1; i <= 10; i++) { Input.SetMousePosition(ScreenOf(cam, 0f, -i)); EngineLoop.Frame(); }
+            Assert.InRange(listParent.position.y, 0.2f, 1f);
+            Input.SetMouseButton(0, false);
+            Frames(40);
+            Assert.Equal(2f, listParent.position.y, 3);
+        }
+
+        [Fact]
         public void MUIImage_NineSliceKeepsBorders_SharesMaterial_SwapsThroughReplace()
         {
             EngineLoop.Reset();

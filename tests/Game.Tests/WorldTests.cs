@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,47 +12,15 @@ namespace Game.Tests
         const float Eps = 1e-3f;
         const float Tetra = 70.52878f;
 
-        // A tile prefab: the game's slab mesh and the corner balls in Tile.Awake's order.
-        static Transform TilePrefab(PrimManager pm, Tile.TYPE type, bool collider)
-        {
-            GameObject go = new GameObject("Tile " + type);
-            EngineLoop.MakePrefab(go);
-            PrimManager.MeshInfo info = pm.GetTileMeshInfo(type);
-            Mesh mesh = new Mesh();
-            mesh.vertices = info.vertices;
-            mesh.normals = info.normals;
-            mesh.uv = info.uvs;
-            mesh.triangles = info.indices;
-            go.AddComponent<MeshFilter>().sharedMesh = mesh;
-            go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
-            if (collider) go.AddComponent<MeshCollider>().sharedMesh = mesh;
-            go.AddComponent<Tile>().tileType = type;
-            Vector3[] c = Tile.GetVisualVertsInLocalSpace(type);
-            if (type == Tile.TYPE.ISOSCELES) c = new[] { c[0], c[1], (c[1] + c[2]) / 2, c[2], (c[2] + c[0]) / 2 };
-            for (int i = 0; i < c.Length; i++)
-            {
-                GameObject ball = new GameObject("Ball " + i);
-                ball.transform.parent = go.transform;
-                ball.transform.localPosition = c[i];
-                ball.AddComponent<MagnetBall>().order = i;
-            }
-            return go.transform;
-        }
-
         // PrimManager with its tile prefabs, the world bench, and the bench screen that plays welds.
         static PrimManager Scene()
         {
             EngineLoop.Reset();
-            GeneratedBuildData build = ScriptableObject.CreateInstance<GeneratedBuildData>();
-            Resources.Register("GeneratedBuildData", build);
+            TestScene.RegisterBuild();
             PrimManager pm = new GameObject("PrimManager").AddComponent<PrimManager>();
             pm.uberMaterial = new Material(Shader.Find("Diffuse"));
-            string[] names = { "Equilateral", "Isosceles", "Square" };
-            for (int i = 0; i < 3; i++)
-            {
-                Set(pm, "workbench" + names[i], TilePrefab(pm, (Tile.TYPE)i, true));
-                Set(pm, "cover" + names[i], TilePrefab(pm, (Tile.TYPE)i, false));
-            }
+            TestScene.SetTilePrefabs(pm, true, null, "workbench");
+            TestScene.SetTilePrefabs(pm, false, null, "cover");
             WorldConstructionBench bench = new GameObject("Bench").AddComponent<WorldConstructionBench>();
             GameObject ui = new GameObject("UI");
             ui.AddComponent<ParentOfDisabled>();
@@ -61,11 +28,6 @@ namespace Game.Tests
             wb.transform.parent = ui.transform;
             wb.AddComponent<UIWorkBench>().workBench = bench;
             return pm;
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         static void Near(Vector3 expected, Vector3 actual, float eps = Eps)
