@@ -35,6 +35,9 @@ public static class Program
         // and the HUD hides until the game is loaded.
         EngineLoop.Frame();
         UIInGameHud.instance.gameObject.SetActive(false);
+        // The splash shows its logos and signs the player in before the play button is given back.
+        while (Splash.instance != null && Splash.instance.gameObject.activeSelf)
+            EngineLoop.Frame();
 
         bool newGame = forceNew || !PatternsSaveInterface.instance.Exists("data", true);
         PrimManager.instance.LaunchGame(newGame);
@@ -51,13 +54,7 @@ public static class Program
 
         string line;
         while ((line = Console.ReadLine()) != null)
-        {
-            KeyCode[] keys = ParseKeys(line);
-            foreach (KeyCode k in keys) Input.SetKey(k, true);
-            EngineLoop.Frame();
-            foreach (KeyCode k in keys) Input.SetKey(k, false);
-            if (keys.Length > 0) EngineLoop.Frame();
-        }
+            RunLine(line);
         Debug.Log("Input ended after " + EngineLoop.FrameCount + " frames: " + Summary());
         // Saved as from the menu's save button, with the menu open.
         UIMainMenu.instance.gameObject.SetActive(true);
@@ -115,8 +112,36 @@ public static class Program
 
         BuildPrimManager();
         BuildManagers();
-        new GameObject("Dude").AddComponent<Dude>();
+        BuildDude();
+        // The world's bounds and its gravity: a flat world whose ground lies through the origin,
+        // pulled down along the world's up.
+        GameObject world = new GameObject("World");
+        world.AddComponent<DudeOutOfWorld>();
+        Gravitoid gravity = world.AddComponent<Gravitoid>();
+        gravity.optionalAxis = Vector3.up;
+        gravity.flatten = false;
         BuildScreens();
+    }
+
+    // The dude with its collider and its model: the model carries the Animation that DudeAnim and
+    // GearAnim play (its bones named as DudeAnim looks them up), the animation events, and the joint
+    // the equipped tool hangs from. Built switched off so that its inspector values are in place
+    // before it wakes.
+    static void BuildDude()
+    {
+        GameObject go = new GameObject("Dude");
+        go.SetActive(false);
+        go.AddComponent<Dude>();
+        go.AddComponent<SphereCollider>().center = new Vector3(0, 1, 0);
+        GameObject model = Child(go, "Model");
+        model.AddComponent<Animation>();
+        GameObject spine = Child(model, "PatternAvatarSpine");
+        Child(spine, "PatternAvatarLArmCollarbone");
+        GearManager.instance.CharacterAttachJoint = Child(Child(spine, "PatternAvatarRArmCollarbone"), "GearAttachJoint").transform;
+        model.AddComponent<TumblerAnimationEvents>();
+        go.AddComponent<DudeAnim>().objectToAnimate = model;
+        model.AddComponent<GearAnim>().objectToAnimate = model;
+        go.SetActive(true);
     }
 
     // A blank prefab for each effect the substance table names (footsteps, footprints, bounces,
@@ -235,55 +260,125 @@ public static class Program
         new GameObject("WorldConstructionBench").AddComponent<WorldConstructionBench>();
         new GameObject("CharacterBench").AddComponent<CharacterBench>();
         new GameObject("ShapeBench").AddComponent<ShapeBench>();
-        new GameObject("DestructionManager").AddComponent<DestructionManager>();
+        // Collisions are handled before the impacts they queue break anything.
         new GameObject("CollisionManager").AddComponent<CollisionManager>();
+        new GameObject("DestructionManager").AddComponent<DestructionManager>();
         new GameObject("FormationManager").AddComponent<FormationManager>();
         new GameObject("BombManager").AddComponent<BombManager>();
         new GameObject("Gatherables").AddComponent<Gatherables>();
         new GameObject("GearManager").AddComponent<GearManager>();
-        new GameObject("ShapeEffectsManager").AddComponent<ShapeEffectsManager>();
+        ShapeEffectsManager effects = new GameObject("ShapeEffectsManager").AddComponent<ShapeEffectsManager>();
+        foreach (string type in new[] { "Equilateral", "Isosceles", "Square" })
+        {
+            foreach (string kind in new[] { "break", "mining", "selection" })
+                Set(effects, kind + "Effect" + type, EffectPrefab(kind + " " + type));
+            Set(effects, "strainEffect" + type, new[] { EffectPrefab("strain0 " + type), EffectPrefab("strain1 " + type),
+                EffectPrefab("strain2 " + type), EffectPrefab("strain3 " + type) });
+        }
+        Set(effects, "strainEffectsPrefabs", new[] { EffectPrefab("strain0"), EffectPrefab("strain1"), EffectPrefab("strain2"), EffectPrefab("strain3") });
         new GameObject("EnvironmentEffectsManager").AddComponent<EnvironmentEffectsManager>();
         new GameObject("SoundManager").AddComponent<SoundManager>();
-        new GameObject("SoundEventManager").AddComponent<SoundEventManager>();
+        new GameObject("SoundEventManager").AddComponent<SoundEventManager>().soundEventData = SoundEvents();
         new GameObject("WindManager").AddComponent<WindManager>();
         new GameObject("GUIInitializer").AddComponent<GUIInitializer>();
     }
 
-    // The UI camera with its pointer, and the screens under the parent of disabled screens: the
-    // main screen, the loading screen and the HUD showing, the rest switched off until the game
-    // opens them.
+    // A blank effect: a mesh with its own material and one clip.
+    static Transform EffectPrefab(string name)
+    {
+        GameObject go = new GameObject("Effect " + name);
+        EngineLoop.MakePrefab(go);
+        go.AddComponent<MeshFilter>();
+        go.AddComponent<MeshRenderer>().sharedMaterial = Blank(name);
+        AnimationClip clip = new AnimationClip();
+        clip.length = 1f;
+        go.AddComponent<Animation>().AddClip(clip, "pulse");
+        return go.transform;
+    }
+
+    // The sound events of the data's table (Json/NonSync/SoundEventEntry.json), each naming a blank
+    // sound event that plays one silent clip, held by the AssetManager.
+    static SoundEventData SoundEvents()
+    {
+        List<SoundEventEntry> entries = new List<SoundEventEntry>();
+        foreach (ManagedEntry entry in JsonManager.ManagedEntriesDictionary[typeof(SoundEventEntry)].Values)
+        {
+            SoundEventEntry sound = (SoundEventEntry)entry;
+            entries.Add(sound);
+            SoundEvent blank = ScriptableObject.CreateInstance<SoundEvent>();
+            blank.name = sound.soundEvent.name;
+            AudioClip clip = new AudioClip();
+            clip.name = sound.displayName;
+            blank.subEvents = new[] { new SoundEvent.SubEvent { clips = new[] { clip } } };
+            AssetManager.instance.AddAsset(blank);
+        }
+        return new SoundEventData { entries = entries.ToArray() };
+    }
+
+    // The UI lies away from the world, so that the world's queries never meet its colliders. The
+    // orthographic UI camera looks along +z at a grid of cells one unit wide, 72 pixels on the
+    // 1280x720 screen: cell (row, col), rows 0-8 from the top and columns 0-15 from the left, has its
+    // middle at pixel (100 + 72 col, 648 - 72 row) from the screen's bottom left.
+    static readonly Vector3 UiOrigin = new Vector3(0, 1000, 0);
+
+    // The UI camera with its pointer, the splash, and the screens under the parent of disabled
+    // screens: the main screen, the loading screen and the HUD showing, the rest switched off until
+    // the game opens them. Each button has its own cell.
     static void BuildScreens()
     {
         GameObject uiCamera = new GameObject("UI Camera", typeof(Camera));
+        uiCamera.camera.orthographic = true;
+        uiCamera.transform.position = UiOrigin + new Vector3(0, 0, -10);
         uiCamera.AddComponent<MUISystem>();
         Child(uiCamera, "Mouse Pointer").AddComponent<UIMousePointer>();
 
         GameObject ui = new GameObject("UI");
+        ui.transform.position = UiOrigin;
         ui.AddComponent<ParentOfDisabled>();
 
+        GameObject splash = Child(ui, "Splash");
+        splash.AddComponent<MeshFilter>();
+        splash.AddComponent<MeshRenderer>();
+        Splash s = splash.AddComponent<Splash>();
+        s.logos = new[] { Blank("logo0"), Blank("logo1"), Blank("sign in") };
+        s.waits = new[] { 1f, 1f };
+
         UIMainScreen main = Child(ui, "Main Screen").AddComponent<UIMainScreen>();
-        main.mainButtons = Buttons(main.gameObject, "Play", 1, false);
+        main.mainButtons = Buttons(main.gameObject, "Play", 1, false, 4, 7);
         Child(ui, "Loading Screen").AddComponent<UILoadingScreen>();
 
         UIInGameHud hud = Child(ui, "HUD").AddComponent<UIInGameHud>();
-        hud.cameraButton = Buttons(hud.gameObject, "Camera", 1, false)[0];
-        hud.menuButton = Buttons(hud.gameObject, "Menu", 1, false)[0];
-        hud.repeatButton = Buttons(hud.gameObject, "Repeat", 1, false)[0];
-        hud.substanceButton = Buttons(hud.gameObject, "Substance", 1, false)[0];
-        hud.unequipButton = Buttons(hud.gameObject, "Unequip", 1, false)[0];
-        hud.inventoryButton = Buttons(hud.gameObject, "Inventory", 1, false)[0];
-        hud.quickSlot = Buttons(hud.gameObject, "QuickSlot", ActionBars.instance.GetBarLength(ActionBars.QUICK_BAR), true);
-        hud.substanceButtons = Buttons(hud.gameObject, "SubstanceButton", 8, false);
+        string[] names = { "Camera", "Menu", "Repeat", "Substance", "Unequip", "Inventory" };
+        MUIButton[] top = new MUIButton[names.Length];
+        for (int i = 0; i < names.Length; i++)
+            top[i] = Buttons(hud.gameObject, names[i], 1, false, 0, i)[0];
+        hud.cameraButton = top[0];
+        hud.menuButton = top[1];
+        hud.repeatButton = top[2];
+        hud.substanceButton = top[3];
+        hud.unequipButton = top[4];
+        hud.inventoryButton = top[5];
+        hud.quickSlot = Buttons(hud.gameObject, "QuickSlot", ActionBars.instance.GetBarLength(ActionBars.QUICK_BAR), true, 8, 0);
+        hud.substanceButtons = Buttons(hud.gameObject, "SubstanceButton", 8, false, 7, 0);
         foreach (MUIButton b in hud.substanceButtons)
+        {
             Child(b.gameObject, "SubstanceMesh").AddComponent<MeshRenderer>().sharedMaterial = Blank("substance");
+            Label(b.gameObject, "SubstanceCounter");
+            Label(b.gameObject, "SubstanceName");
+        }
 
         UIInventoryScreen inventory = Hidden<UIInventoryScreen>(ui, "Inventory");
-        inventory.inventorySlots = Buttons(inventory.gameObject, "Slot", 16, true);
+        inventory.inventorySlots = Buttons(inventory.gameObject, "Slot", 16, true, 2, 4);
 
         UISubstanceScreen substances = Hidden<UISubstanceScreen>(ui, "Substances");
         substances.substanceEntries = new Transform[(int)Substance.Type.COUNT];
         for (int i = 0; i < substances.substanceEntries.Length; i++)
-            substances.substanceEntries[i] = Child(substances.gameObject, "Entry " + i).transform;
+        {
+            GameObject entry = Place(Child(substances.gameObject, "Entry " + i), 1 + i / 16, i % 16);
+            foreach (string key in new[] { "SubstanceName", "SubstanceAmount", "SubstanceChange" })
+                Label(entry, key);
+            substances.substanceEntries[i] = entry.transform;
+        }
 
         UIMainMenu menu = Hidden<UIMainMenu>(ui, "Main Menu");
         menu.saveSuccessfulDialog = Child(menu.gameObject, "Save Successful");
@@ -291,9 +386,18 @@ public static class Program
 
         UIOptionsScreen options = Hidden<UIOptionsScreen>(ui, "Options");
         options.planetControls = new GameObject[] { Child(options.gameObject, "Save"), Child(options.gameObject, "Leave Planet") };
+        // The mouse-sensitivity slider spans four cells of row 6, its thumb moving along it.
+        GameObject slider = Place(Child(options.gameObject, "Mouse Sensitivity"), 6, 6);
+        slider.transform.position += new Vector3(1.5f, 0, 0);
+        slider.AddComponent<BoxCollider>().size = new Vector3(4f, 0.9f, 0.1f);
+        slider.AddComponent<MouseSensitivity>().thumb = Child(slider, "Thumb").transform;
 
         UIWorkBench workBench = Hidden<UIWorkBench>(ui, "WorkBench");
-        workBench.tileButtons = Buttons(workBench.gameObject, "Tile", 3, false);
+        workBench.tileButtons = Buttons(workBench.gameObject, "Tile", 3, false, 5, 0);
+
+        UIHelpScreen help = Hidden<UIHelpScreen>(ui, "Help");
+        help.closeButton = Buttons(help.gameObject, "Close", 1, false, 0, 15)[0];
+        help.textBody = Label(help.gameObject, "HelpText");
     }
 
     // A screen that starts switched off, as DisabledSingleton expects.
@@ -304,13 +408,15 @@ public static class Program
         return go.AddComponent<T>();
     }
 
-    // Buttons; a slot button carries the icon mesh and the counter text the HUD fills.
-    static MUIButton[] Buttons(GameObject parent, string name, int count, bool slots)
+    // Buttons in the cells from (row, col) on, each with a collider filling its cell; a slot button
+    // carries the icon mesh and the counter text the HUD fills.
+    static MUIButton[] Buttons(GameObject parent, string name, int count, bool slots, int row, int col)
     {
         MUIButton[] buttons = new MUIButton[count];
         for (int i = 0; i < count; i++)
         {
-            GameObject go = Child(parent, count == 1 ? name : name + " " + i);
+            GameObject go = Place(Child(parent, count == 1 ? name : name + " " + i), row + (col + i) / 16, (col + i) % 16);
+            go.AddComponent<BoxCollider>().size = new Vector3(0.9f, 0.9f, 0.1f);
             buttons[i] = go.AddComponent<MUIButton>();
             if (!slots) continue;
             GameObject icon = Child(go, "PrimitiveMesh");
@@ -321,10 +427,25 @@ public static class Program
         return buttons;
     }
 
+    static GameObject Place(GameObject go, int row, int col)
+    {
+        go.transform.position = UiOrigin + new Vector3(col - 7.5f, 4 - row, 0);
+        return go;
+    }
+
+    // A text that shows what is handed to its key (no font: the text is kept, nothing is drawn).
+    static BitmapTextRenderer Label(GameObject parent, string key)
+    {
+        BitmapTextRenderer text = Child(parent, key).AddComponent<BitmapTextRenderer>();
+        text.replacementKey = key;
+        return text;
+    }
+
     static GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent.transform;
+        go.transform.localPosition = Vector3.zero;
         return go;
     }
 
@@ -356,16 +477,27 @@ public static class Program
         throw new MissingFieldException(type.Name, name);
     }
 
-    static KeyCode[] ParseKeys(string line)
+    // One line of input: "@X:Y" moves the pointer to pixel (X, Y) from the screen's bottom left,
+    // "down" and "up" press and release the left mouse button and keep it so, and key names (Mouse0
+    // among them) are pressed for one frame and released in the next.
+    internal static void RunLine(string line)
     {
         string[] names = line.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
         List<KeyCode> keys = new List<KeyCode>();
         foreach (string name in names)
         {
             KeyCode k;
-            if (Enum.TryParse(name, true, out k)) keys.Add(k);
+            string[] point = name.StartsWith("@") ? name.Substring(1).Split(':') : null;
+            float x, y;
+            if (point != null && point.Length == 2 && float.TryParse(point[0], out x) && float.TryParse(point[1], out y))
+                Input.SetMousePosition(new Vector3(x, y, 0));
+            else if (name == "down" || name == "up") Input.SetMouseButton(0, name == "down");
+            else if (Enum.TryParse(name, true, out k)) keys.Add(k);
             else Debug.LogWarning("Unknown key " + name);
         }
-        return keys.ToArray();
+        foreach (KeyCode k in keys) Input.SetKey(k, true);
+        EngineLoop.Frame();
+        foreach (KeyCode k in keys) Input.SetKey(k, false);
+        if (keys.Count > 0) EngineLoop.Frame();
     }
 }

@@ -275,5 +275,28 @@ namespace Game.Tests
             Assert.Equal(0.75f, slider.GetSliderValue(), 3);
             Assert.Equal(0.5f, slider.thumb.position.x, 3);
         }
+
+        [Fact]
+        public void MaterialInstanceTest_GuiButtonsPressWithTheMouse_LaidOutFromTheTop()
+        {
+            EngineLoop.Reset();
+            Material shared = new Material(Shader.Find("Diffuse"));
+            MeshRenderer a = new GameObject("A").AddComponent<MeshRenderer>(), b = new GameObject("B").AddComponent<MeshRenderer>();
+            a.sharedMaterial = b.sharedMaterial = shared;
+            new GameObject("Test").AddComponent<materialInstanceTest>().mat = shared;
+            EngineLoop.Frame();
+
+            // The first button's row from the top left gives each renderer its own material, the
+            // second's gives them the shared one again.
+            foreach (float fromTop in new[] { 10f, 30f })
+            {
+                Input.SetMousePosition(new Vector3(10f, Screen.height - fromTop, 0f));
+                Input.SetMouseButton(0, true);
+                EngineLoop.Frame();
+                Input.SetMouseButton(0, false);
+                EngineLoop.Frame();
+                Assert.Equal(fromTop == 30f, a.sharedMaterial == shared && b.sharedMaterial == shared);
+            }
+        }
     }
 }

@@ -64,7 +64,7 @@ namespace UnityEngine
                     c.Step();
             }
             SendToStarted(behaviours, "LateUpdate");
-            SendToStarted(behaviours, "OnGUI");
+            SendToStarted(behaviours, "OnGUI", GUILayout.Begin);
             foreach (Coroutine c in s_coroutines.ToArray())
             {
                 if (c.ReadyAtEndOfFrame)
@@ -75,12 +75,15 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        static void SendToStarted(MonoBehaviour[] behaviours, string message)
+        static void SendToStarted(MonoBehaviour[] behaviours, string message, System.Action before = null)
         {
             foreach (MonoBehaviour mb in behaviours)
             {
-                if (mb.m_started && Runs(mb))
-                    MessageTable.Send(mb, message);
+                if (!mb.m_started || !Runs(mb))
+                    continue;
+                if (before != null)
+                    before();
+                MessageTable.Send(mb, message);
             }
         }
 
