@@ -108,7 +108,7 @@ public class BundleManager : Saveable {
 			//there could be problems with this if the players have the cache turned off
 			if (clearCache) {
 				// Deletes only the files directly inside localCachePath and leaves subdirectories.
-				foreach (string fileName in Directory.GetFiles(localCachePath)) {
+				foreach (string fileName in Directory.GetFiles(GetLocalCachePath())) {
 					GeneratedPlugin.DebugLog("deleting " + fileName);
 					File.Delete(fileName);
 				}

@@ -83,7 +83,7 @@ public class Gravitoid : MonoBehaviour {
           axis.normalized);
       }
       else {
-        deltaPosition = optionalAxis.normalized *
+        deltaPosition = axis.normalized *
           Vector3.Dot(deltaPosition, axis.normalized);
       }
     }
@@ -114,7 +114,7 @@ public class Gravitoid : MonoBehaviour {
           axis.normalized);
       }
       else {
-        deltaPosition = optionalAxis.normalized *
+        deltaPosition = axis.normalized *
           Vector3.Dot(deltaPosition, axis.normalized);
       }
     }

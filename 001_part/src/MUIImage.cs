@@ -36,6 +36,7 @@ public class MUIImage : Replaceable
 	private bool scale9hideCenter = false;
 	
 	private bool hasMaterial = false;
+	private MUISpriteMaterialDesc materialDesc;
 	private bool initialized = false;
 	
 	private bool _needsRebuild = false;
@@ -159,7 +160,7 @@ public class MUIImage : Replaceable
 //		the texture is not null
 		if(mr != null && mr.sharedMaterial != null && texture != null)
 		{
-			MUIMaterialManager.ReleaseMaterial(new MUISpriteMaterialDesc(texture, isOpaque));		
+			MUIMaterialManager.ReleaseMaterial(materialDesc);		
 		}
 	}
 
@@ -441,10 +442,10 @@ public class MUIImage : Replaceable
 			mesh.triangles = tempIndices;
 			mesh.RecalculateBounds();
 
-			// Each GetMaterial is matched by one ReleaseMaterial with a description built from
-			// texture and isOpaque; this releases the previous acquisition before a new one.
+			// Each GetMaterial is matched by one ReleaseMaterial with the description it acquired;
+			// this releases the previous acquisition before a new one.
 			if (hasMaterial && Application.isPlaying) ReleaseMaterial();
-			mr.sharedMaterial = MUIMaterialManager.GetMaterial(new MUISpriteMaterialDesc(texture, isOpaque));
+			mr.sharedMaterial = MUIMaterialManager.GetMaterial(materialDesc = new MUISpriteMaterialDesc(texture, isOpaque));
 			hasMaterial = true;
 			
 		} else{

@@ -245,6 +245,7 @@ public partial class PrimManager : MonoBehaviour
 		// becomes true once it is hidden.
 		yield return new WaitForSeconds(1f);
 		Util.SetActive(UILoadingScreen.instance.gameObject, false);
+		UIInGameHud.instance.CreateQuickSlot();
 		doneLoading = true;
 		// Unused assets are unloaded and the heap is collected only after everything is loaded, so
 		// memory held only during loading can be reclaimed.

@@ -194,6 +194,7 @@ public class ShapeDetail : Detail {
 		List<int> touched = tcd.BreakTileConnections();
 		tileCovers[face] = null;
 		if (WorldConstructionBench.instance != null) {
+			WorldConstructionBench.instance.AddConstructToRemesh(construct);
 			foreach (int ci in touched) {
 				Construct other = WorldConstructionBench.instance.GetWorldConstruct(ci);
 				if (other != null && other != construct) {

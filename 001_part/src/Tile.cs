@@ -342,6 +342,7 @@ public class Tile : Prim {
             dihedralAngles[i] = 0;
             connectedTiles[i] = null;
             connectedBackToMeEdges[i] = -1;
+            SetWelded(i, false);
         }
         if (rigidbody != null) {
             DestroyImmediate(rigidbody);

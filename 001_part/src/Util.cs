@@ -38,7 +38,7 @@ public static class Util
 
 	public static void SetActive(GameObject go, bool active)
 	{
-		SetActive(go, active, true);
+		SetActive(go, active, false);
 	}
 
 	// With recursive, the children are switched too.

@@ -108,6 +108,10 @@ namespace Game.Tests
             Assert.True(bm.BundleInCache("props"));
             Assert.Equal(1f, bm.GetLoadProgress());
             Assert.Equal(1, finished);
+
+            bm.clearCache = true;
+            bm.StartCache();
+            Assert.False(File.Exists(Path.Combine(cache, "props.assetbundle")));
         }
 
         [Fact]

@@ -111,6 +111,9 @@ namespace Game.Tests
             return log.ToString();
         }
 
+        // The vertices of the construct's collider, which shares the render mesh.
+        static int Solid(Construct c) { return c.GetComponent<MeshCollider>().sharedMesh.vertexCount; }
+
         static int Count(string log, string what) { return log.Split('\n').Count(l => l.Trim() == what); }
 
         [Fact]
@@ -189,10 +192,13 @@ namespace Game.Tests
             MakeWorld();
             Construct row = Cubes(Stone, X(0), X(1), X(2));
             ShapeDetail mid = row.GetShapeDetail(1), end = row.GetShapeDetail(2);
+            int bare = Solid(row);
             mid.AddTileCoverNoRemesh(2, Substance.ByName("Clay"), row);
+            row.RecreateRenderMesh();
 
             DestructionManager.QueueShapeExplosion(mid, 2, row, mid.GetCenter(), -Vector3.up);
-            Frames(1);
+            Frames(2);
+            Assert.Equal(bare, Solid(row));
             Assert.Null(mid.GetTileCoverDetail(2));
             Assert.Same(row, mid.construct);
             Assert.Equal(1, Captured("Collectible"));
@@ -207,13 +213,17 @@ namespace Game.Tests
 
             ShapeDetail first = row.GetShapeDetail(0);
             DestructionManager.QueueShapeRemoval(first, row);
-            Frames(1);
+            Frames(2);
             Assert.Null(first.construct);
+            Assert.True(row == null);
             Assert.Equal(7, Object.FindObjectsOfType(typeof(GatherableTypes)).Length);
 
             end.AddTileCoverNoRemesh(1, Stone, end.construct);
             end.AddTileCoverNoRemesh(2, Stone, end.construct);
+            end.construct.RecreateRenderMesh();
             DestructionManager.CraterShapeExplosion(end, 2, end.construct, end.GetCenter(), -Vector3.up);
+            Frames(1);
+            Assert.Equal(36, Solid(end.construct));
             Assert.Null(end.GetTileCoverDetail(1));
             Assert.Null(end.GetTileCoverDetail(2));
             Assert.NotNull(end.construct);

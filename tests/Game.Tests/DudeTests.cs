@@ -239,6 +239,15 @@ namespace Game.Tests
             e.transform.position = new Vector3(1f, 0f, 0f);
             Assert.False(g.Gravitated(e));
 
+            // A field along its y axis turned 90 degrees about z pulls along the world's x.
+            g.optionalAxis = Vector3.up;
+            g.flatten = false;
+            g.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
+            e.transform.position = new Vector3(5f, 0f, 0f);
+            pull = g.GetMyGravity(e);
+            Assert.Equal(-7f, pull.x, 4);
+            Assert.Equal(0f, pull.y, 4);
+
             Assert.False(g.Gravitated(null));
         }
 

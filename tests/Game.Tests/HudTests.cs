@@ -137,6 +137,7 @@ namespace Game.Tests
 
             // Enabled while the game is not initialised, the setup waits for it.
             Util.SetActive(hud.gameObject, false);
+            hud.cameraButton.gameObject.SetActive(true);
             MasterObject.initialized = false;
             bench.equippedItem = tile;
             StartHud();
@@ -334,8 +335,10 @@ namespace Game.Tests
             Assert.False(hud.menuButton.DoEvent(MUIEvent.Click) || hud.quickSlot[0].DoEvent(MUIEvent.Click));
             Assert.False(UIMainMenu.instance.gameObject.activeSelf);
             hud.EnableButtons(true);
+            GameObject saved = UIMainMenu.instance.saveSuccessfulDialog = Child("Saved", UIMainMenu.instance.transform, false);
             hud.menuButton.DoEvent(MUIEvent.Click);
             Assert.True(UIMainMenu.instance.gameObject.activeSelf);
+            Assert.False(saved.activeSelf);
         }
     }
 }

@@ -164,6 +164,7 @@ namespace Game.Tests
             a.connectedTiles[1] = b;
             a.connectedBackToMeEdges[1] = 2;
             a.dihedralAngles[1] = 70.5f;
+            a.SetWelded(1, true);
             b.connectedTiles[2] = a;
             b.connectedBackToMeEdges[2] = 1;
 
@@ -183,6 +184,7 @@ namespace Game.Tests
             Assert.Null(again.connectedTiles[1]);
             Assert.Equal(-1, again.connectedBackToMeEdges[1]);
             Assert.Equal(0f, again.dihedralAngles[1]);
+            Assert.False(again.weldedEdges[1]);
             Assert.Equal(Substance.Type.TYPE_03, again.substance);
             Assert.Equal(Vector2.zero, again.GetComponent<MeshRenderer>().sharedMaterial.GetTextureOffset("_MainTex"));
         }

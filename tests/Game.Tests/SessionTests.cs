@@ -280,6 +280,7 @@ namespace Game.Tests
         {
             Launch(true);
             Assert.True(hud.gameObject.activeSelf);
+            Assert.True(hud.quickSlot[0].transform.Find("PrimitiveMesh").GetComponent<MeshFilter>().sharedMesh.vertexCount > 0);
             Assert.False(UILoadingScreen.instance.gameObject.activeSelf);
             Assert.False(UIMainScreen.instance.gameObject.activeSelf);
 

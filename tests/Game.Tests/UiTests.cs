@@ -208,6 +208,8 @@ namespace Game.Tests
             EngineLoop.Frame();
             Material swapped = a.mr.sharedMaterial;
             Assert.Same(otherTex, swapped.mainTexture);
+            // Its last user swapped away, the first texture's material is given back.
+            Assert.True(shared == null);
             Assert.Equal(4, a.mf.sharedMesh.vertices.Length);
 
             // The last user of a material gives it back and it is destroyed.
