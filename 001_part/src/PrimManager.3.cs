@@ -153,6 +153,11 @@ public partial class PrimManager : MonoBehaviour
 	/// </summary>
 	public Shape CreateTallWedge()
 	{
+		return BuildCatalogueShape(TallWedgeTable(), BasicPrimitive.TALL_WEDGE);
+	}
+
+	static TileInfo01[] TallWedgeTable()
+	{
 		TileInfo01 []tileInfos=new TileInfo01[6+1];
 		tileInfos[0]=new TileInfo01();
 		tileInfos[0].type=1;
@@ -162,31 +167,31 @@ public partial class PrimManager : MonoBehaviour
 
 		tileInfos[1]=new TileInfo01();
 		tileInfos[1].type=2;
-		tileInfos[1].angles= new float[]{90f, 75.52249f, 75.52249f, 90f};
+		tileInfos[1].angles= new float[]{90f, 75.52249f, 90f, 75.52249f};
 		tileInfos[1].connections=new int[]{0,2, 6, 5};
 		tileInfos[1].backEdgeToMe= new int[]{0, 3, 0,1};
 
 		tileInfos[2]=new TileInfo01();
 		tileInfos[2].type=2;
-		tileInfos[2].angles= new float[]{90f, 75.52249f,   180f, 90f};
+		tileInfos[2].angles= new float[]{90f, 180f,   90f, 75.52249f};
 		tileInfos[2].connections=new int[]{0,3,6,1};
 		tileInfos[2].backEdgeToMe= new int[]{1,3,4,1};
 
 		tileInfos[3]=new TileInfo01();
 		tileInfos[3].type=2;
-		tileInfos[3].angles= new float[]{90f,180f,28.955025f,90f};
+		tileInfos[3].angles= new float[]{90f,28.955025f,90f,180f};
 		tileInfos[3].connections=new int[]{0,4,6,2};
 		tileInfos[3].backEdgeToMe= new int[]{2,3,3,1};
 
 		tileInfos[4]=new TileInfo01();
 		tileInfos[4].type=2;
-		tileInfos[4].angles= new float[]{90f,28.955025f,180f,90f};
+		tileInfos[4].angles= new float[]{90f,180f,90f,28.955025f};
 		tileInfos[4].connections=new int[]{0,5,6,3};
 		tileInfos[4].backEdgeToMe= new int[]{3,3,2,1};
 
 		tileInfos[5]=new TileInfo01();
 		tileInfos[5].type=2;
-		tileInfos[5].angles= new float[]{90f,180f,75.52249f,90f};
+		tileInfos[5].angles= new float[]{90f,75.52249f,90f,180f};
 		tileInfos[5].connections=new int[]{0,1,6,4};
 		tileInfos[5].backEdgeToMe= new int[]{4,3,1,1};
 		
@@ -198,12 +203,7 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[6].connections= new int[]{1,5,4,3,2};
 		tileInfos[6].backEdgeToMe= new int[]{2,2,2,2,2};
 
-		var list=Shape.BuildTileListFromTileInfos(tileInfos);
-		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=7;
-		tiles.Clear();
-		return shape;
+		return tileInfos;
 	}
 
 	/// <summary>
@@ -534,10 +534,15 @@ public partial class PrimManager : MonoBehaviour
 	/// </summary>
 	public Shape CreateRamp()
 	{
+		return BuildCatalogueShape(RampTable(), BasicPrimitive.RAMP);
+	}
+
+	static TileInfo01[] RampTable()
+	{
 		TileInfo01[] tileInfos= new TileInfo01[11+1];
 		tileInfos[0]=new TileInfo01();
 		tileInfos[0].type=2;
-		tileInfos[0].angles=	new float[]{58.90907f, 73.221344f, 0f, 73.221344f};
+		tileInfos[0].angles=	new float[]{58.90907f, 73.221344f, 180f, 73.221344f};
 		tileInfos[0].connections=new int[]{2,4,1,10};
 		tileInfos[0].backEdgeToMe=new int[4]{0,0,0,0};
 
@@ -609,12 +614,7 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[11].connections=new int[]{9,3,2};
 		tileInfos[11].backEdgeToMe=new int[]{0,3,2};
 
-		var list=Shape.BuildTileListFromTileInfos(tileInfos);
-		tiles.AddRange(list);
-		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=13;
-		tiles.Clear();
-		return shape;
+		return tileInfos;
 	}
 
 
@@ -624,10 +624,15 @@ public partial class PrimManager : MonoBehaviour
 	/// </summary>
 	public Shape CreateThorn()
 	{
+		return BuildCatalogueShape(ThornTable(), BasicPrimitive.THORN);
+	}
+
+	static TileInfo01[] ThornTable()
+	{
 		TileInfo01 []tileInfos=new TileInfo01[10+1];
 		tileInfos[0]=new TileInfo01();
 		tileInfos[0].type=2;
-		tileInfos[0].angles=	new float[]{58.90907f, 73.221344f, 58.90907f, 73.221344f};
+		tileInfos[0].angles=	new float[]{121.09093f, 73.221344f, 58.90907f, 73.221344f};
 		tileInfos[0].connections=new int[]{1,3,2,7};
 		tileInfos[0].backEdgeToMe=new int[]{0,0,0,0};
 
@@ -640,13 +645,13 @@ public partial class PrimManager : MonoBehaviour
 
 		tileInfos[2]=new TileInfo01();
 		tileInfos[2].type=1;
-		tileInfos[2].angles=	new float[]{58.90907f, 81.426895f, 81.426895f, 81.426895f, 81.426895f};
+		tileInfos[2].angles=	new float[]{58.90907f, 98.573105f, 98.573105f, 98.573105f, 98.573105f};
 		tileInfos[2].connections=new int[]{0,3, 5,9, 7};
 		tileInfos[2].backEdgeToMe=new int[]{2,2, 2,2, 2};
 
 		tileInfos[3]=new TileInfo01();
 		tileInfos[3].type=0;
-		tileInfos[3].angles=	new float[]{73.221344f, 81.426895f, 180f};
+		tileInfos[3].angles=	new float[]{73.221344f, 98.573105f, 180f};
 		tileInfos[3].connections=new int[]{0,2,4};
 		tileInfos[3].backEdgeToMe=new int[]{1,1,2};
 
@@ -670,7 +675,7 @@ public partial class PrimManager : MonoBehaviour
 
 		tileInfos[7]=new TileInfo01();
 		tileInfos[7].type=0;
-		tileInfos[7].angles=	new float[]{73.221344f, 180f, 81.426895f};
+		tileInfos[7].angles=	new float[]{73.221344f, 180f, 98.573105f};
 		tileInfos[7].connections=new int[]{0,8,2};
 		tileInfos[7].backEdgeToMe=new int[]{3,1,4};
 
@@ -692,11 +697,6 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[10].connections=new int[]{6,9,1};
 		tileInfos[10].backEdgeToMe=new int[]{0,1,2};
 
-		var list=Shape.BuildTileListFromTileInfos( tileInfos);
-		tiles.AddRange(	list);
-		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=14;
-		tiles.Clear();
-		return shape;
+		return tileInfos;
 	}
 }

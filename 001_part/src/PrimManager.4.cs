@@ -193,6 +193,10 @@ tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
 	/// 11.
 	/// </summary>
 	public Shape CreatePentBipyramidPrism(){
+		return BuildCatalogueShape(PentBipyramidPrismTable(), BasicPrimitive.PENT_BIPYRAMID_PRISM);
+	}
+
+	static TileInfo01[] PentBipyramidPrismTable(){
 		TileInfo01[] prim = new TileInfo01[15];
 
 						prim[0] = new TileInfo01 ();
@@ -263,44 +267,38 @@ tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
 						prim[10].type = 2;
 						// Quad edge 0 meets a top face and edge 2 a bottom face. Edges 1 and 3
 						// meet the neighbouring quads' edges 3 and 1, e.g. quad 10 edge 1 to quad
-						// 14 edge 3. 72 is 360/5, with five quads in the band. 127.377365 is the
+						// 14 edge 3. 108 is 180 - 360/5, with five quads in the band. 127.377365 is the
 						// same value as angle 0 of the three-edge faces.
-						prim[10].angles = new float[] { 127.377365f, 72, 127.377365f, 72 };
+						prim[10].angles = new float[] { 127.377365f, 108, 127.377365f, 108 };
 						prim[10].connections = new int[] { 0, 14, 5, 11 };
 						prim[10].backEdgeToMe = new int[] {0,  3, 0, 1};
 
 						prim[11] = new TileInfo01 ();
 						prim[11].type = 2;
-						prim[11].angles = new float[] { 127.377365f, 72, 127.377365f, 72 };
+						prim[11].angles = new float[] { 127.377365f, 108, 127.377365f, 108 };
 						prim[11].connections = new int[] { 1, 10, 9, 12 };
 						prim[11].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 						prim[12] = new TileInfo01 ();
 						prim[12].type = 2;
-						prim[12].angles = new float[] { 127.377365f, 72, 127.377365f, 72 };
+						prim[12].angles = new float[] { 127.377365f, 108, 127.377365f, 108 };
 						prim[12].connections = new int[] { 2, 11, 8, 13 };
 						prim[12].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 						prim[13] = new TileInfo01 ();
 						prim[13].type = 2;
-						prim[13].angles = new float[] { 127.377365f, 72, 127.377365f, 72 };
+						prim[13].angles = new float[] { 127.377365f, 108, 127.377365f, 108 };
 						prim[13].connections = new int[] { 3, 12, 7, 14 };
 						prim[13].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 						prim[14] = new TileInfo01 ();
 						prim[14].type = 2;
-						prim[14].angles = new float[] { 127.377365f, 72, 127.377365f, 72 };
+						prim[14].angles = new float[] { 127.377365f, 108, 127.377365f, 108 };
 						prim[14].connections = new int[] { 4, 13, 6, 10 };
 						prim[14].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 
-		tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
-
-		Shape shape = CreateShape (tiles, Vector3.zero, true);
-		shape.primIndex = 32;
-		
-		tiles.Clear ();
-		return shape;
+		return prim;
 				}
 
 	/// <summary>
@@ -309,6 +307,10 @@ tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
 	/// ring neighbour, as in CreateTallDodecaBipyramid.
 	/// </summary>
 	public Shape CreateTallPentBipyramidPrism(){
+		return BuildCatalogueShape(TallPentBipyramidPrismTable(), BasicPrimitive.TALL_PENT_BIPYRAMID_PRISM);
+	}
+
+	static TileInfo01[] TallPentBipyramidPrismTable(){
 TileInfo01[] prim = new TileInfo01[15];
 prim[0] = new TileInfo01 ();
 prim[0].type = 1;
@@ -376,42 +378,36 @@ prim[9].backEdgeToMe = new int[] {  2,  4,3,2,1 };
 
 prim[10] = new TileInfo01 ();
 prim[10].type = 2;
-// 159.18326 is the same value as angle 0 of the five-edge faces. 72 is 360/5, with five quads.
-prim[10].angles = new float[] { 159.18326f, 72, 159.18326f, 72 };
+// 159.18326 is the same value as angle 0 of the five-edge faces. 108 is 180 - 360/5, with five quads.
+prim[10].angles = new float[] { 159.18326f, 108, 159.18326f, 108 };
 prim[10].connections = new int[] { 0, 14, 5, 11 };
 prim[10].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[11] = new TileInfo01 ();
 prim[11].type = 2;
-prim[11].angles = new float[] { 159.18326f, 72, 159.18326f, 72 };
+prim[11].angles = new float[] { 159.18326f, 108, 159.18326f, 108 };
 prim[11].connections = new int[] { 1, 10, 9, 12 };
 prim[11].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[12] = new TileInfo01 ();
 prim[12].type = 2;
-prim[12].angles = new float[] { 159.18326f, 72, 159.18326f, 72 };
+prim[12].angles = new float[] { 159.18326f, 108, 159.18326f, 108 };
 prim[12].connections = new int[] { 2, 11, 8, 13 };
 prim[12].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[13] = new TileInfo01 ();
 prim[13].type = 2;
-prim[13].angles = new float[] { 159.18326f, 72, 159.18326f, 72 };
+prim[13].angles = new float[] { 159.18326f, 108, 159.18326f, 108 };
 prim[13].connections = new int[] { 3, 12, 7, 14 };
 prim[13].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[14] = new TileInfo01 ();
 prim[14].type = 2;
-prim[14].angles = new float[] { 159.18326f, 72, 159.18326f, 72 };
+prim[14].angles = new float[] { 159.18326f, 108, 159.18326f, 108 };
 prim[14].connections = new int[] { 4, 13, 6, 10 };
 prim[14].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
-tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
-
-Shape shape = CreateShape (tiles, Vector3.zero, true);
-shape.primIndex = 33;
-
-tiles.Clear ();
-return shape;
+return prim;
 		}
 
 	/// <summary>
@@ -419,6 +415,10 @@ return shape;
 	/// 20 in a band of seven. Top face i meets quad 14 + i.
 	/// </summary>
 	public Shape CreateTallHeptBipyramidPrism(){
+		return BuildCatalogueShape(TallHeptBipyramidPrismTable(), BasicPrimitive.TALL_HEPT_BIPYRAMID_PRISM);
+	}
+
+	static TileInfo01[] TallHeptBipyramidPrismTable(){
 		TileInfo01[] prim = new TileInfo01[21];
 prim[0] = new TileInfo01 ();
 prim[0].type = 1;
@@ -509,54 +509,48 @@ prim [13].connections = new int[] { 15, 7, 7, 12, 12 };
 prim[13].backEdgeToMe = new int[] { 2,  4,3,2,1 };
 prim[14] = new TileInfo01 ();
 prim[14].type = 2;
-// 51.42857 is about 360/7, with seven quads in the band. Edge 0 meets a top face, edge 2 a bottom
+// 128.57143 is about 180 - 360/7, with seven quads in the band. Edge 0 meets a top face, edge 2 a bottom
 // face, and edges 1 and 3 the neighbouring quads' edges 3 and 1.
-prim[14].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[14].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[14].connections = new int[] { 0, 20, 7, 15 };
 prim[14].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[15] = new TileInfo01 ();
 prim[15].type = 2;
-prim[15].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[15].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[15].connections = new int[] { 1, 14, 13, 16 };
 prim[15].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[16] = new TileInfo01 ();
 prim[16].type = 2;
-prim[16].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[16].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[16].connections = new int[] { 2, 15, 12, 17 };
 prim[16].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[17] = new TileInfo01 ();
 prim[17].type = 2;
-prim[17].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[17].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[17].connections = new int[] { 3, 16, 11, 18 };
 prim[17].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[18] = new TileInfo01 ();
 prim[18].type = 2;
-prim[18].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[18].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[18].connections = new int[] { 4, 17, 10, 19 };
 prim[18].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[19] = new TileInfo01 ();
 prim[19].type = 2;
-prim[19].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[19].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[19].connections = new int[] { 5, 18, 9, 20 };
 prim[19].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
 prim[20] = new TileInfo01 ();
 prim[20].type = 2;
-prim[20].angles = new float[] { 147.5777f, 51.42857f, 159.18326f, 51.42857f };
+prim[20].angles = new float[] { 147.5777f, 128.57143f, 147.5777f, 128.57143f };
 prim[20].connections = new int[] { 6, 19, 8, 14 };
 prim[20].backEdgeToMe = new int[] {  0,  3, 0, 1};
 
-tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
-
-Shape shape = CreateShape (tiles, Vector3.zero, true);
-shape.primIndex = 34;
-
-tiles.Clear ();
-return shape;
+return prim;
 				}
 }

@@ -50,6 +50,7 @@ public class UIInventoryScreen : MonoBehaviour {
 		Material material;
 		if(item.itemType == ActionBarItem.ActionBarItemType.SHAPE) {
 			Shape shape = (Shape)PrimManager.instance.GetPrimTemplate(item.indexForType);
+			if(shape == null) return;
 			mesh = shape.mMeshFilter.mesh;
 			material = PrimManager.instance.uberMaterial;
 		} else if(item.itemType == ActionBarItem.ActionBarItemType.TILE) {

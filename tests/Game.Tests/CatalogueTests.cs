@@ -55,11 +55,18 @@ namespace Game.Tests
             return new GameObject("PrimManager").AddComponent<PrimManager>();
         }
 
-        // With the workbench tile prefabs, all the tile factory needs to lay tiles out.
+        // With the workbench tile prefabs, all the tile factory needs to lay tiles out, and the
+        // benches that tiles linked where their corners meet look at.
         static PrimManager MakeManagerWithTiles()
         {
             PrimManager pm = MakeManager();
             TestScene.SetTilePrefabs(pm, false, null, "workbench");
+            new GameObject("ShapeBench").AddComponent<ShapeBench>();
+            GameObject ui = new GameObject("UI");
+            ui.AddComponent<ParentOfDisabled>();
+            GameObject wb = new GameObject("WorkBench");
+            wb.transform.parent = ui.transform;
+            wb.AddComponent<UIWorkBench>().workBench = new GameObject("Bench").AddComponent<WorldConstructionBench>();
             return pm;
         }
 
@@ -99,6 +106,8 @@ namespace Game.Tests
         // Issue 3 job 3: every catalogue solid, built by the game's own builder, is recognised from
         // its tiles as itself: from the shape's tile infos, and from the tiles laid out again, where
         // CreateShape hands back the catalogue copy; the template is then found under its index.
+        // Issue 13: also from the tiles laid out again and linked only where their corners meet, as
+        // a player's tiles are, with the angles measured from where they lie.
         [Fact]
         public void EveryBuiltSolid_RecognisedAsItself()
         {
@@ -117,6 +126,21 @@ namespace Game.Tests
                 Assert.Equal(i, (int)copy.primIndex);
                 Assert.Equal(i, pm.AddShapeToMasterInventory(s));
                 Assert.Same(s, pm.GetPrimTemplate(i));
+
+                List<Tile> laid = new List<Tile>(Shape.BuildTileListFromTileInfos(s.tileInfos.ToArray()));
+                Construct c = Construct.CreateEmpty("Laid " + bp);
+                foreach (Tile t in laid)
+                {
+                    System.Array.Clear(t.connectedTiles, 0, t.numEdges);
+                    System.Array.Clear(t.dihedralAngles, 0, t.numEdges);
+                    t.transform.parent = c.transform;
+                }
+                foreach (Tile t in laid)
+                {
+                    t.CompareTIHEdgesToConstructEdges(c, 0.3f);
+                    t.ConnectTileToConstructAll(Tile.TTD, 1e-4f);
+                }
+                Assert.Equal(bp, (PrimManager.BasicPrimitive)pm.DetectShape(laid));
             }
             Assert.Equal(50, built);
         }

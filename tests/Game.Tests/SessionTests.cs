@@ -488,10 +488,29 @@ namespace Game.Tests
             Assert.Equal(2000, pm.playerSubstanceInventory.amount[0]);
             Assert.Equal(2000, pm.playerSubstanceInventory.amount[62]);
 
+            // The inventory screen shows the whole inventory bar, every catalogue entry F1 puts on it.
+            int barLength = ActionBars.instance.GetBarLength(ActionBars.SHAPE_INVENTORY_BAR);
+            MUIButton[] slots = UIInventoryScreen.instance.inventorySlots = new MUIButton[barLength];
+            for (int i = 0; i < barLength; i++)
+            {
+                slots[i] = Child(UIInventoryScreen.instance.gameObject, "Slot " + i).AddComponent<MUIButton>();
+                Child(slots[i].gameObject, "PrimitiveMesh").AddComponent<MeshFilter>().gameObject.AddComponent<MeshRenderer>();
+            }
+
             Press(KeyCode.F1);
             Assert.Contains(pm.masterShapeInventory, t => t.GetComponent<Prim>().primIndex == (int)PrimManager.BasicPrimitive.OCTAHEDRON);
             Assert.True(ActionBars.instance.HasShape((int)PrimManager.BasicPrimitive.OCTAHEDRON));
             Assert.Equal((int)MiscInventoryTypes.MISC.EAT, ActionBars.instance.GetItemInSlot(ActionBars.QUICK_BAR, 1).indexForType);
+            // The entries without a solid (the last is DOORSTOP) are on the bar too, with an empty icon.
+            Assert.True(ActionBars.instance.HasShape((int)PrimManager.BasicPrimitive.DOORSTOP));
+            for (int i = 0; i < barLength; i++)
+            {
+                ActionBarItem item = ActionBars.instance.GetItemInSlot(ActionBars.SHAPE_INVENTORY_BAR, i);
+                if (item.itemType != ActionBarItem.ActionBarItemType.SHAPE)
+                    continue;
+                bool solid = pm.GetPrimTemplate(item.indexForType) != null;
+                Assert.Equal(solid, slots[i].transform.Find("PrimitiveMesh").GetComponent<MeshFilter>().mesh.vertexCount > 0);
+            }
 
             Press(KeyCode.F3);
             Assert.False(ActionBars.instance.HasShape((int)PrimManager.BasicPrimitive.OCTAHEDRON));

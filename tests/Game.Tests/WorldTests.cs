@@ -146,15 +146,11 @@ namespace Game.Tests
             Assert.True(open[0].gameObject.activeSelf);
         }
 
-        // The first commit's tables whose links do not match where their tiles lie (the prisms' walls
-        // at 360/n degrees among them).
+        // The first commit's tables that close but whose links do not match where their tiles lie:
+        // some tiles number their edges the other way round from their neighbours.
         static readonly PrimManager.BasicPrimitive[] linksOff = {
             PrimManager.BasicPrimitive.PRISM, PrimManager.BasicPrimitive.CUBE, PrimManager.BasicPrimitive.TALL_WEDGE,
-            PrimManager.BasicPrimitive.SMALL_DRUM, PrimManager.BasicPrimitive.TALL_DRUM, PrimManager.BasicPrimitive.RAMP,
-            PrimManager.BasicPrimitive.THORN, PrimManager.BasicPrimitive.PENT_BIPYRAMID_PRISM,
-            PrimManager.BasicPrimitive.TALL_PENT_BIPYRAMID_PRISM, PrimManager.BasicPrimitive.TALL_HEPT_BIPYRAMID_PRISM,
-            PrimManager.BasicPrimitive.TALL_OCT_BIPYRAMID_PRISM, PrimManager.BasicPrimitive.TALL_NONA_BIPYRAMID_PRISM,
-            PrimManager.BasicPrimitive.TALL_DECA_BIPYRAMID_PRISM, PrimManager.BasicPrimitive.TALL_DECA_BIPYRAMID_ANTIPRISM };
+            PrimManager.BasicPrimitive.SMALL_DRUM, PrimManager.BasicPrimitive.TALL_DRUM, PrimManager.BasicPrimitive.THORN };
 
         [Fact]
         public void CatalogueSolidsAreLaidOutEdgeToEdge()
@@ -165,8 +161,25 @@ namespace Game.Tests
             {
                 PrimManager.BasicPrimitive bp = (PrimManager.BasicPrimitive)i;
                 Shape s = pm.CreateShape(bp);
-                if (s == null || System.Array.IndexOf(linksOff, bp) >= 0) continue;
+                if (s == null) continue;
                 closed++;
+                // Every edge meets an edge of another face, run the other way: the solid closes.
+                for (int f = 0; f < s.numFaces; f++)
+                {
+                    Vector3[] mine = EdgeCorners(s.faceVerts[f], s.faceTypes[f]);
+                    for (int e = 0; e < mine.Length; e++)
+                    {
+                        bool met = false;
+                        for (int g = 0; g < s.numFaces && !met; g++)
+                        {
+                            Vector3[] theirs = EdgeCorners(s.faceVerts[g], s.faceTypes[g]);
+                            for (int k = 0; k < theirs.Length && !met; k++)
+                                met = g != f && (mine[e] - theirs[(k + 1) % theirs.Length]).magnitude < 0.01f && (mine[(e + 1) % mine.Length] - theirs[k]).magnitude < 0.01f;
+                        }
+                        Assert.True(met, bp + " face " + f + " edge " + e + " is open");
+                    }
+                }
+                if (System.Array.IndexOf(linksOff, bp) >= 0) continue;
                 // Every linked edge pair: each end on the other tile's matching end, run the other way.
                 for (int f = 0; f < s.numFaces; f++)
                 {
@@ -181,7 +194,7 @@ namespace Game.Tests
                     }
                 }
             }
-            Assert.Equal(36, closed);
+            Assert.Equal(50, closed);
         }
 
         [Fact]
