@@ -368,7 +368,7 @@ public static class Program
         }
 
         UIInventoryScreen inventory = Hidden<UIInventoryScreen>(ui, "Inventory");
-        inventory.inventorySlots = Buttons(inventory.gameObject, "Slot", 16, true, 2, 4);
+        inventory.inventorySlots = Buttons(inventory.gameObject, "Slot", ActionBars.instance.GetBarLength(ActionBars.SHAPE_INVENTORY_BAR), true, 1, 0);
 
         UISubstanceScreen substances = Hidden<UISubstanceScreen>(ui, "Substances");
         substances.substanceEntries = new Transform[(int)Substance.Type.COUNT];

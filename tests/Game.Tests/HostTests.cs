@@ -29,9 +29,20 @@ namespace Game.Tests
         [Fact]
         public void MouseLines_ClickTheHudsButtonsAndQuickSlots()
         {
-            // Substance button (row 0, column 3), then quick slot 1 (row 8, column 1).
-            Start("F1\n@316:648 Mouse0\n@172:72 down\nup\n");
+            // Substance button (row 0, column 3), quick slot 1 (row 8, column 1), then the Inventory
+            // button (row 0, column 5): the screen shows the whole bar that F1 filled.
+            Start("F1\n@316:648 Mouse0\n@172:72 down\nup\n@460:648 Mouse0\n");
             Assert.True(UISubstanceScreen.instance.gameObject.activeSelf);
+            Assert.True(UIInventoryScreen.instance.gameObject.activeSelf);
+            MUIButton[] slots = UIInventoryScreen.instance.inventorySlots;
+            for (int i = 0; i < slots.Length; i++)
+            {
+                // A built solid shows its mesh; the five entries without a solid show none.
+                ActionBarItem entry = ActionBars.instance.GetItemInSlot(ActionBars.SHAPE_INVENTORY_BAR, i);
+                if (entry.itemType == ActionBarItem.ActionBarItemType.SHAPE)
+                    Assert.Equal(PrimManager.instance.GetPrimTemplate(entry.indexForType) != null,
+                        slots[i].transform.Find("PrimitiveMesh").GetComponent<MeshFilter>().mesh.vertexCount > 0);
+            }
             ActionBarItem item = ActionBars.instance.GetItemInSlot(ActionBars.QUICK_BAR, 1);
             Assert.NotEqual(ActionBarItem.ActionBarItemType.EMPTY, item.itemType);
             Assert.Same(item, WorldConstructionBench.instance.equippedItem);
