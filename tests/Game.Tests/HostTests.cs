@@ -31,8 +31,9 @@ namespace Game.Tests
         {
             // Substance button (row 0, column 3), quick slot 1 (row 8, column 1), then the Inventory
             // button (row 0, column 5): the screen shows the whole bar that F1 filled.
-            Start("F1\n@316:648 Mouse0\n@172:72 down\nup\n@460:648 Mouse0\n");
+            Start("F1\nF2\n@316:648 Mouse0\n@172:72 down\nup\n@460:648 Mouse0\n");
             Assert.True(UISubstanceScreen.instance.gameObject.activeSelf);
+            Assert.Equal("2000", UISubstanceScreen.instance.substanceEntries[5].Find("SubstanceAmount").GetComponent<BitmapTextRenderer>().text);
             Assert.True(UIInventoryScreen.instance.gameObject.activeSelf);
             MUIButton[] slots = UIInventoryScreen.instance.inventorySlots;
             for (int i = 0; i < slots.Length; i++)
