@@ -46,7 +46,7 @@ namespace Game.Tests
         static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Frame(); }
 
         // Unit cubes at the given centres, joined where they touch, standing in the world.
-        static Construct Cubes(Substance.Type sub, params Vector3[] at)
+        internal static Construct Cubes(Substance.Type sub, params Vector3[] at)
         {
             Construct c = WorldConstructionBench.instance.MakeConstruct();
             foreach (Vector3 p in at)
@@ -54,7 +54,7 @@ namespace Game.Tests
             return Stand(c);
         }
 
-        static Construct Stand(Construct c)
+        internal static Construct Stand(Construct c)
         {
             WorldConstructionBench.instance.AddToWorldConstructs(c);
             c.gameObject.layer = LayerMask.NameToLayer("WorldConstructs");
@@ -94,7 +94,7 @@ namespace Game.Tests
             return Object.FindObjectsOfType(typeof(GatherableTypes)).Count(o => ((Component)o).gameObject.layer == LayerMask.NameToLayer(layer));
         }
 
-        static void Send(Component target, string message, object arg)
+        internal static void Send(Component target, string message, object arg)
         {
             target.GetType().GetMethod(message, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new[] { arg });
         }

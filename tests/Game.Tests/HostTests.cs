@@ -82,21 +82,12 @@ namespace Game.Tests
         public void TheScene_AFallingBoulderMakesItsCrater()
         {
             Start("");
-            WorldConstructionBench bench = WorldConstructionBench.instance;
-            Construct ground = bench.MakeConstruct(), boulder = bench.MakeConstruct();
-            for (int x = -2; x <= 2; x++)
-                ground.AddShapeDetail(new ShapeDetail(6, Substance.ByName("Soil"), 4), new Vector3(x, 0, 0), Quaternion.identity);
-            boulder.AddShapeDetail(new ShapeDetail(6, Substance.ByName("Iron"), 4), new Vector3(0, 1.05f, 0), Quaternion.identity);
-            foreach (Construct c in new[] { ground, boulder })
-            {
-                bench.AddToWorldConstructs(c);
-                c.FindAllFaceConnections(c);
-                c.RecreateRenderMesh();
-            }
+            Construct ground = DestructionTests.Cubes(Substance.ByName("Soil"), new Vector3(-2, 0, 0), new Vector3(-1, 0, 0), Vector3.zero, new Vector3(1, 0, 0), new Vector3(2, 0, 0));
+            Construct boulder = DestructionTests.Cubes(Substance.ByName("Iron"), new Vector3(0, 1.05f, 0));
             boulder.gameObject.AddComponent<Rigidbody>().mass = 10;
             ShapeDetail hit = ground.GetShapeDetail(2);
-            Collision fall = new Collision(new Vector3(0, -30, 0), new[] { new ContactPoint(new Vector3(0.1f, 0.5f, 0.2f), Vector3.up, boulder.collider, ground.collider) });
-            boulder.GetType().GetMethod("OnCollisionEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(boulder, new object[] { fall });
+            DestructionTests.Send(boulder, "OnCollisionEnter", new Collision(new Vector3(0, -30, 0),
+                new[] { new ContactPoint(new Vector3(0.1f, 0.5f, 0.2f), Vector3.up, boulder.collider, ground.collider) }));
             EngineLoop.Frame();
             EngineLoop.Frame();
             Assert.Null(hit.construct);
