@@ -138,6 +138,8 @@ public class BundleDescription {
 
 	public BundleDescription(string name, BundleType type) {
 		this.name = name;
+		this.containedAssets = new List<string>();
+		this.assetNames = new List<string>();
 		this.loadedBundle = null;
 		this.type = type;
 		this.loading = false;
@@ -148,6 +150,8 @@ public class BundleDescription {
 	/// </summary>
 	public BundleDescription(string levelName, string levelPath) {
 		this.name = levelName;
+		this.containedAssets = new List<string>();
+		this.assetNames = new List<string>();
 		this.loadedBundle = null;
 		if (levelPath.EndsWith(".mp3")) {
 			this.type = BundleType.Music;

@@ -373,6 +373,10 @@ public class BundleManager : Saveable {
 			return;
 		}
 		BundleDescription bd = GetNamedBundle(bundlename);
+		if (bd == null) {
+			GeneratedPlugin.DebugLogWarning("Bundle "+bundlename+" isn't an asset bundle");
+			return;
+		}
 		if (bd.loadedBundle == null) {
 			GeneratedPlugin.DebugLogWarning("trying to load bundle " + bundlename + " before loading is complete");
 			return;
@@ -703,9 +707,9 @@ public class BundleManager : Saveable {
 				File.Delete(fullPath);
 			} 
 
-			FileStream f = File.Create(fullPath);
-			f.Write(data, 0, data.Length);
-			f.Close();
+			using (FileStream f = File.Create(fullPath)) {
+				f.Write(data, 0, data.Length);
+			}
 		} catch (IOException e) {
 			bd.cached = false;
 			bd.loadError = true;

@@ -11,6 +11,7 @@ public class RealTimeManager : MonoBehaviour {
 				instance = newManager.AddComponent<RealTimeManager>() as RealTimeManager;
 				newManager.name = "TimeManager";
 				instance.realDeltaTime = 0.02f;
+				instance.lastTime = Time.realtimeSinceStartup;
 			}
 			return instance; 
 		}
@@ -27,8 +28,7 @@ public class RealTimeManager : MonoBehaviour {
 	private float lastTime;
 	void LateUpdate()
 	{
-		// Unscaled by Time.timeScale; the first frame measures from startup because lastTime
-		// begins at zero.
+		// Unscaled by Time.timeScale; the first frame measures from the first access.
 		this.realDeltaTime = (Time.realtimeSinceStartup - this.lastTime);
 		this.lastTime = Time.realtimeSinceStartup;
 	}

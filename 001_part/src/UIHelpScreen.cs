@@ -37,7 +37,7 @@ public class UIHelpScreen : MonoBehaviour
 		// A missing file leaves textBody's existing text.
 		if ( System.IO.File.Exists( fileName ))
 		{
-			System.IO.FileStream fileStream = new System.IO.FileStream( fileName, System.IO.FileMode.Open );
+			System.IO.FileStream fileStream = new System.IO.FileStream( fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read );
 			System.IO.StreamReader reader = new System.IO.StreamReader( fileStream );
 
 			string text = reader.ReadToEnd();

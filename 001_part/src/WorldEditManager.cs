@@ -47,8 +47,8 @@ public class WorldEditManager : ScriptableObject {
 
 	internal bool newArtMeshLoadingEnabled = false;
 
-	// load the artist name
-	void Start() {
+	// load the artist name; a ScriptableObject gets OnEnable when loaded, never Start
+	void OnEnable() {
 		artistName = PlayerPrefs.GetString("artistName", "unassigned");
 		Debug.Log("start "+artistName);
 	}

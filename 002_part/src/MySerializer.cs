@@ -856,6 +856,7 @@ public sealed class MySerializer : TypeModel {
         if (obj.GetType() != typeof(ShapeInfoList)) ThrowUnexpectedSubtype(typeof(ShapeInfoList), obj.GetType());
         if (obj.infos != null)
         foreach(ShapeInfoBase sObj in obj.infos) {
+            if (sObj == null) continue;
             ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
             SubItemToken stok = ProtoWriter.StartSubItem(sObj, dest);
             Write(sObj, dest);

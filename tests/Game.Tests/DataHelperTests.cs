@@ -106,6 +106,11 @@ namespace Game.Tests
             Assert.Equal("ui.assetbundle", new BundleDescription("ui").GetFilename());
             Assert.Equal("forest.unity3d", new BundleDescription("forest", "levels/forest.unity3d").GetFilename());
             Assert.Equal("song.mp3", new BundleDescription("song", "music/song.mp3").GetFilename());
+            foreach (BundleDescription added in new[] { bd, level, new BundleDescription("song", "music/song.mp3") })
+            {
+                added.AddAsset("Assets/tile.prefab", "tile");
+                Assert.Equal(new[] { "tile" }, added.assetNames);
+            }
         }
     }
 }

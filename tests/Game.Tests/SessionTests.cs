@@ -477,6 +477,8 @@ namespace Game.Tests
             pm.SavePlayerPattern(TwoCubeCluster());
             wem.SaveArtistPatternInventory();
             Assert.Equal("Ada", wem.artistName);
+            ScriptableObject.CreateInstance<WorldEditManager>().SaveArtistPatternInventory();
+            Assert.Equal("Ada", PlayerPrefs.GetString("artistName", "")); // a newly loaded manager keeps the stored name
             foreach (string key in new[] { "patterns", "clusters", "items_2" })
                 Assert.True(Saved(key, false), key);
         }

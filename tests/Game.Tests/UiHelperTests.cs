@@ -86,8 +86,11 @@ namespace Game.Tests
         public void RealTimeManager_StartsAtDefaultThenMeasuresUnscaledFrameTime()
         {
             EngineLoop.Reset();
+            SceneVisualsTests.Frames(3); // first used a while after startup
             RealTimeManager rtm = RealTimeManager.Instance;
             Assert.Equal(0.02f, rtm.realDeltaTime);
+            EngineLoop.Frame();
+            Assert.Equal(0f, rtm.realDeltaTime); // measured from its first use in this frame, not from startup
             Time.timeScale = 0.5f;
             SceneVisualsTests.Frames(3);
             Time.timeScale = 1f;
