@@ -63,7 +63,7 @@ public class DetectGearItem {
 	
 	/// <summary>
 	/// The base cube needs exactly one link, up through face 5. The cube above needs exactly three:
-	/// the base on face 0, a pyramid on a side face i, and any shape on face i+2.
+	/// the base on face 0, a pyramid on a side face i, and any shape on the opposite side face.
 	/// </summary>
 	public static bool IsConstructPick(Construct tConstruct)
 	{
@@ -91,7 +91,7 @@ public class DetectGearItem {
 							if(pick_point != null)
 							{
 								bool pyramidShape = PrimManager.instance.IsPyramid(pick_point.tileInfos);
-								Shape handle_point = second_cube.GetConnectedShapeFromFace(i+2);
+								Shape handle_point = second_cube.GetConnectedShapeFromFace((i+1)%4+1);
 								if(handle_point != null && pyramidShape)
 									return true;
 							}

@@ -56,13 +56,15 @@ class FootstepManager : PooledEffectsManager {
             lastFootprintTime = Time.time;
             // Each step off costs the real elapsed time plus 1. With footprint time 5 and steps
             // 0.5 s apart, the timer falls to 3.5, 2 and 0.5, giving prints at alpha 0.7, 0.4 and
-            // 0.1.
+            // 0.1, and none once it falls to zero or below.
             footprintTimer -= (dt + footprintMovePenalty);
-            int footprintFXIndex = footprintLookup[(int)currentFootprintType];
-            // The print faces the movement direction flattened onto the ground plane.
-            Transform pooled = SpawnFX(footprintFXIndex, worldInfo.point, Util.ProjectOntoPlane( entity.move, worldInfo.normal ).normalized, worldInfo.normal, footprintTimer / footprintTime);
-            // Parented to the ground object so the print moves with it.
-            pooled.parent = worldInfo.gameObject.transform;
+            if (footprintTimer > 0) {
+                int footprintFXIndex = footprintLookup[(int)currentFootprintType];
+                // The print faces the movement direction flattened onto the ground plane.
+                Transform pooled = SpawnFX(footprintFXIndex, worldInfo.point, Util.ProjectOntoPlane( entity.move, worldInfo.normal ).normalized, worldInfo.normal, footprintTimer / footprintTime);
+                // Parented to the ground object so the print moves with it.
+                pooled.parent = worldInfo.gameObject.transform;
+            }
         }
 
         if (HaveFootstep(worldInfo.substance)) {

@@ -445,15 +445,14 @@ public class Gatherables : MonoBehaviour {
 		numMoved = 0;
 		for (int spawnIndex = 0; spawnIndex < mFirstUnusedSpawn; ++spawnIndex) {
 			mSpawns[spawnIndex].timeout -= Time.deltaTime;
-			if (mSpawns[spawnIndex].timeout < 0.0f) {
+			// When collectables are full, the piece stays spawned and is tried again next frame.
+			if (mSpawns[spawnIndex].timeout < 0.0f && mFirstUnusedCollectable < mCollectables.Length) {
 				// Pieces that turn collectable here are not checked against dudes until next
 				// frame's collectable pass.
-				if (mFirstUnusedCollectable < mCollectables.Length) {
-					CollectableObject collectIt = new CollectableObject();
-					collectIt.timeout = collectableTimeout;
-					collectIt.xform = mSpawns[spawnIndex].xform;
-					mCollectables[mFirstUnusedCollectable++] = collectIt;
-				}
+				CollectableObject collectIt = new CollectableObject();
+				collectIt.timeout = collectableTimeout;
+				collectIt.xform = mSpawns[spawnIndex].xform;
+				mCollectables[mFirstUnusedCollectable++] = collectIt;
 				mSpawns[spawnIndex].xform = null;
 				numMoved++;
 			} else if (numMoved > 0) {

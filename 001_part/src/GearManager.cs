@@ -218,6 +218,8 @@ public class GearManager : MonoBehaviour {
       _activeItem.BreakItem(targetVector);
       // unload item from inventory
       inventory.RemoveItem( _activeItem );
+      // the next item has moved into the removed slot
+      _activeGearListIndex--;
       // go to next or first item in list
       if ( NextActiveGear() ) {
       }

@@ -27,6 +27,7 @@ public class TumblerAnimationEvents : MonoBehaviour
         if (tunes != null && !songStarted)
         {
             songStarted = true;
+            StartSong();
         }
     }
     void Update()

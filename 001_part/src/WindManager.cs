@@ -82,7 +82,8 @@ public class WindManager : MonoBehaviour {
 		foreach(Construct c in cons) {
 			minDist = Mathf.Min(minDist, Mathf.Abs(c.transform.position.y - pos.y));
 		}
-		return minDist;
+		// With no construct this is 1, as in GetYDistanceToFirstMasterConstruct: the wind is unscaled.
+		return cons.Count > 0 ? minDist : 1.0f;
 	}
 
 	float GetYDistanceToFirstMasterConstruct(Vector3 pos) {

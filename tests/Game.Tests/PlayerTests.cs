@@ -153,10 +153,20 @@ namespace Game.Tests
             Assert.False(DetectGearItem.DetectGear(GearTypes.HAND, prybar));
             Assert.False(DetectGearItem.DetectGear(GearTypes.PRYBAR, build("Jasper", 2)));
             Assert.False(DetectGearItem.DetectGear(GearTypes.PRYBAR, build("Coralwood", 1)));
+
+            // A pick: a cube on a cube that holds a pyramid on side face 3 and a handle opposite, on 1.
+            Construct pick = Load(2,
+                Shape(0, cube, 6, "Stone", 5, 1, 0, 0),
+                Shape(1, cube, 6, "Stone", 0, 0, 5, 0, 3, 2, 0, 0, 1, 3, 3, 0),
+                Shape(2, PrimManager.BasicPrimitive.PYRAMID, 5, "Stone", 0, 1, 3, 0),
+                Shape(3, cube, 6, "Stone", 3, 1, 1, 0));
+            pick.ToShapes();
+            Assert.True(DetectGearItem.IsConstructPick(pick));
         }
 
-        // A stone cube blown up next to (or far from) the dude; at most maxSpawned pieces fly.
-        static Gatherables Explode(Vector3 dudeAt, int maxSpawned, out PrimManager pm)
+        // A stone cube blown up next to (or far from) the dude; at most maxSpawned pieces fly and at
+        // most maxCollectable lie collectable.
+        static Gatherables Explode(Vector3 dudeAt, int maxSpawned, out PrimManager pm, int maxCollectable = 150)
         {
             pm = MakePrims();
             new GameObject("Bench").AddComponent<WorldConstructionBench>();
@@ -165,6 +175,7 @@ namespace Game.Tests
             go.SetActive(false);
             Gatherables g = go.AddComponent<Gatherables>();
             g.maxSpawnedObjects = maxSpawned;
+            g.maxCollectableObjects = maxCollectable;
             go.SetActive(true);
             GameObject body = new GameObject("Dude");
             body.transform.position = dudeAt;
@@ -214,6 +225,18 @@ namespace Game.Tests
             Frames(30);
             Assert.Equal(0, g.mCollectablesParent.childCount);
             Assert.Equal(0, pm.playerSubstanceInventory.amount[(int)Substance.ByName("Stone")]);
+        }
+
+        [Fact]
+        public void Gathering_PiecesWaitForRoomAmongTheCollectables()
+        {
+            PrimManager pm;
+            // Room for four collectables: the other two pieces wait until the first four time out.
+            Gatherables g = Explode(new Vector3(100f, 0f, 0f), 50, out pm, 4);
+            Frames(30 * 11);
+            Assert.Equal(2, g.mCollectablesParent.childCount);
+            Frames(30 * 11);
+            Assert.Equal(0, g.mCollectablesParent.childCount);
         }
 
         [Fact]
@@ -338,6 +361,8 @@ namespace Game.Tests
             events.walk = new[] { step };
             events.mine = new[] { pick };
             events.AnimStartDelay = 0.2f;
+            events.tunes = new[] { new AudioClip { name = "tune", length = 60f } };
+            Camera cam = new GameObject("Main Camera").AddComponent<Camera>();
 
             events.DudeWalk();
             Assert.Null(GameObject.Find("OneShot step"));
@@ -357,6 +382,9 @@ namespace Game.Tests
             Assert.False(anim.isPlaying);
             Frames(5);
             Assert.True(anim.IsPlaying("tumble"));
+            AudioSource tune = GameObject.Find("OneShot tune").GetComponent<AudioSource>();
+            Assert.True(tune.isPlaying);
+            Assert.Equal(cam.transform, tune.transform.parent);
 
             AssetManager am = new GameObject("AM").AddComponent<AssetManager>();
             SoundEvent crack = ScriptableObject.CreateInstance<SoundEvent>();

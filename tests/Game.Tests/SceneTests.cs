@@ -153,6 +153,7 @@ namespace Game.Tests
             Vector3 w = first.wind;
             // No master construct: the wind as it blows.
             Assert.Equal(w, first.GetWind(new Vector3(0, 100, 0)));
+            Assert.Equal(nearest.wind, nearest.GetWind(new Vector3(0, 100, 0)));
 
             Master(2f);
             Construct plain = Construct.CreateEmpty("Plain");
