@@ -11,8 +11,7 @@ public class CreateHybridSignedDistanceTexture : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Both textures must be the same size. Disabling only stops Update; the rest of Start
-		// still runs.
+		// Both textures must be the same size, or the component is disabled and Start ends.
 		if (signedDistanceTexture.width != normalMippedTexture.width) {
 			GeneratedPlugin.DebugLogError("width needs to be the same");
 			this.enabled = false;
@@ -21,6 +20,7 @@ public class CreateHybridSignedDistanceTexture : MonoBehaviour {
 			GeneratedPlugin.DebugLogError("height needs to be the same");
 			this.enabled = false;
 		}
+		if (!this.enabled) return;
 		
 		// Copies only mip 0 of the distance texture. Apply(false) leaves the other mips of the
 		// normal texture unchanged.
@@ -54,9 +54,15 @@ public class CreateHybridSignedDistanceTexture : MonoBehaviour {
 		
 		controlTex.filterMode = FilterMode.Trilinear;
 
-		this.renderer.material.SetTexture ("_MainTex", normalMippedTexture);
-		this.renderer.material.SetTexture ("_ControlTex", controlTex);
+		// Outside play mode the shared material is set, as reading material there makes a copy each time.
+		Material mat = Application.isPlaying ? this.renderer.material : this.renderer.sharedMaterial;
+		mat.SetTexture ("_MainTex", normalMippedTexture);
+		mat.SetTexture ("_ControlTex", controlTex);
 
+	}
+
+	void OnDestroy() {
+		DestroyImmediate(controlTex);
 	}
 
 	private void Update() {

@@ -188,6 +188,7 @@ public class MUIImage : Replaceable
 		width *= localSize.x;
 		height *= localSize.y;
 		this.transform.localScale = Vector3.one;
+		needsRebuild = true;
 	}
 
 
@@ -462,7 +463,10 @@ public class MUIImage : Replaceable
 		{
 			SetImageTexture(null);
 			renderer.enabled = false;
-			renderer.material.mainTexture = null;
+			// The shared material is given back and taken off, rather than copied to clear its texture.
+			if (hasMaterial) ReleaseMaterial();
+			hasMaterial = false;
+			renderer.sharedMaterial = null;
 		}
 	}
 

@@ -108,6 +108,7 @@ public class MUIList : MUIElement {
 			// Starting from the unfinished snap distance lets a drag that interrupts a page snap
 			// carry on from where the content really is.
 			initialPageDragOffset = -pageSnapOffset;
+			initialElementPosition = listParent.transform.position;
 			dragging = true;
 			
 			break;
@@ -312,8 +313,8 @@ public class MUIList : MUIElement {
 			totalSpacing = 0f;
 		float totalPillWidth = numPills * pillWidth + totalSpacing;
 		// This local hides the field of the same name and is the step between pill centres. Three
-		// pills 1 wide with spacing 0.5 give a total of 4 and a step of 4/3.
-		float pillOffset = totalPillWidth / numPills;
+		// pills 1 wide with spacing 0.5 give a total of 4 and a step of 1.5.
+		float pillOffset = (totalPillWidth - pillWidth) / (numPills - 1);
 		float pillLeft = transform.position.x - (totalPillWidth * 0.5f) + pillWidth * 0.5f;
 
 		int emptyPillIndex = 0;

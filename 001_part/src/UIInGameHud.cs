@@ -509,6 +509,7 @@ public class UIInGameHud : MonoBehaviour
 
 				if( prim == null ) {
 					Debug.LogError ("we don't have shape " + newShapeIndex);
+					return;
 				}
 
 				// Put in line with how it gets rotated when added to the world.
@@ -640,7 +641,7 @@ public class UIInGameHud : MonoBehaviour
             // gives a scale of 0.25.
             float scale = .5f / (Mathf.Max(new float[] { size.x, size.y, size.z }));
             pattStorage.transform.localScale = Vector3.one * scale;
-            pattStorage.transform.localPosition -= Vector3.forward * .3f;
+            pattStorage.transform.localPosition = -Vector3.forward * .3f;
             
             Util.SetActive(pattBase.gameObject, false);
         }
@@ -779,7 +780,8 @@ public class UIInGameHud : MonoBehaviour
                         break;
                     case ActionBarItem.ActionBarItemType.SHAPE:
                         // Integer division: each shape uses one unit of substance per face, so 25
-                        // units and a 6-faced shape show 4.
+                        // units and a 6-faced shape show 4. A shape with no template shows no count.
+                        if (PrimManager.instance.GetPrimTemplate(item.indexForType) == null) break;
                         int numShapes = numSubstance / PrimManager.instance.GetPrimTemplate(item.indexForType).numFaces;
                         value = numShapes.ToString();
                         break;
@@ -822,6 +824,7 @@ public class UIInGameHud : MonoBehaviour
                     value = "???";
                     break;
                 case ActionBarItem.ActionBarItemType.SHAPE:
+                    if (PrimManager.instance.GetPrimTemplate(item.indexForType) == null) break;
                     int numShapes = numSubstance / PrimManager.instance.GetPrimTemplate(item.indexForType).numFaces;
                     value = numShapes.ToString();
                     break;

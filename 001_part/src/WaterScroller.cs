@@ -17,10 +17,12 @@ public class WaterScroller : MonoBehaviour {
 		float ftu1 = Time.time * scrollU1 % 1.0f;
 		float ftv1 = Time.time * scrollV1 % 1.0f;
 		
-		gameObject.renderer.material.SetTextureOffset ("_BumpMap", new Vector2 (ftu1, ftv1));
+		// Outside play mode the shared material is scrolled, as reading material there makes a copy each time.
+		Material mat = Application.isPlaying ? gameObject.renderer.material : gameObject.renderer.sharedMaterial;
+		mat.SetTextureOffset ("_BumpMap", new Vector2 (ftu1, ftv1));
 		float ftu2 = Time.time * scrollU2 % 1.0f;
 		float ftv2 = Time.time * scrollV2 % 1.0f;
-		gameObject.renderer.material.SetTextureOffset ("_BumpMap2", new Vector2 (ftu2, ftv2));
+		mat.SetTextureOffset ("_BumpMap2", new Vector2 (ftu2, ftv2));
 	}
 
 }

@@ -170,6 +170,15 @@ namespace Game.Tests
             Assert.Same(tileMat, tileIcon.renderer.sharedMaterial);
             Assert.Equal(3, patternIcon.sharedMesh.vertexCount);
             Assert.Equal(0.25f, patternIcon.transform.localScale.x, 4);
+            Vector3 patternAt = patternIcon.transform.localPosition;
+            // Loaded again, the pattern icon stays put; a shape with no template leaves its slot empty.
+            PutInQuickSlot(3, ActionBarItem.ActionBarItemType.SHAPE, 200);
+            bench.equippedItem = cubeItem;
+            pm.UpdateHUDWithInventory();
+            bench.equippedItem = null;
+            pm.UpdateHUDWithInventory();
+            Assert.Equal(patternAt, patternIcon.transform.localPosition);
+            Assert.Equal(0, Icon(3).GetComponent<MeshFilter>().sharedMesh.vertexCount);
             Assert.False(pattern.gameObject.activeSelf);
             Assert.Equal("", Counter(0));
 

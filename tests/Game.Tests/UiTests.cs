@@ -72,6 +72,16 @@ namespace Game.Tests
             // The page spring carries the list on until page 1 sits where page 0 was.
             Frames(90);
             Assert.Equal(-6f, listParent.position.x, 1);
+
+            // A short, slow drag from page 1 springs back onto it.
+            Input.SetMousePosition(ScreenOf(cam, 0f, 0f));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Frame();
+            for (int i = 1; i <= 10; i++) { Input.SetMousePosition(ScreenOf(cam, -0.05f * i, 0f)); EngineLoop.Frame(); }
+            Input.SetMouseButton(0, false);
+            Frames(90);
+            Assert.Equal(new[] { 1 }, pages.ToArray());
+            Assert.Equal(-6f, listParent.position.x, 1);
         }
 
         [Fact]
