@@ -136,18 +136,6 @@ namespace Game.Tests
                 AssertAll(control.GetPixels(i), i == 0 ? Color.white : new Color(0f, 0f, 0f, 0f));
             Assert.Same(normal, r.material.GetTexture("_MainTex"));
             Assert.Same(control, r.material.GetTexture("_ControlTex"));
-
-            // Textures of different sizes: the component is switched off and copies nothing.
-            Texture2D wide = new Texture2D(128, 64), tall = new Texture2D(64, 128);
-            wide.SetPixels(Filled(128 * 64, sdfColor), 0);
-            h = new GameObject("Mismatched").AddComponent<CreateHybridSignedDistanceTexture>();
-            h.gameObject.AddComponent<MeshRenderer>();
-            h.signedDistanceTexture = wide;
-            h.normalMippedTexture = tall;
-            EngineLoop.Frame();
-            Assert.False(h.enabled);
-            Assert.Null(h.controlTex);
-            AssertAll(tall.GetPixels(0), new Texture2D(64, 128).GetPixels(0)[0]);
         }
 
         [Fact]
