@@ -122,7 +122,7 @@ public class CollisionManager : MonoBehaviour
         if (collisionDensity > 1)
         {
             impact_threshold = impact_threshold + ((collisionDensity - 1) * impact_threshold_scale);
-            impact_threshold = Mathf.Max(impact_threshold, 1);
+            impact_threshold = Mathf.Min(impact_threshold, maxImpactThreshold);
             slide_threshold = slide_threshold + ((collisionDensity - 1) * slide_threshold_scale);
         }
 

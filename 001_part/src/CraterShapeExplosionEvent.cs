@@ -24,8 +24,8 @@ public class CraterShapeExplosionEvent : ExplosionEvent
 	}
 	
 	/// <summary>
-	/// Tile data for every face is gathered first. After a one-frame wait, capture then runs one
-	/// tile per frame.
+	/// Tile data for every removed cover is gathered first. After a one-frame wait, capture then
+	/// runs one tile per frame.
 	/// </summary>
 	public override IEnumerator Go()
 	{		
@@ -41,10 +41,10 @@ public class CraterShapeExplosionEvent : ExplosionEvent
 			minedFaceHasCoverTile = !targetShape.IsConnected(i) && tileCover != null && tileCover.enabled;
 			if (minedFaceHasCoverTile)
 			{
+				// Read before the cover goes, so the tile keeps the cover's substance.
+				tiles.Add(GetTile(i));
 				targetShape.RemoveTileCover(i, targetConstruct, false);
 			}
-			// Every face yields a tile, whether or not it had a cover.
-			tiles.Add(GetTile(i));
 		}
 		yield return null;
 		//move this construct into Gatherables

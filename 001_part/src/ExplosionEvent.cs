@@ -212,6 +212,7 @@ public class ExplosionEvent : DestructionEvent {
                 continue;
             }
 
+            bool blocked = false;
             if (!onlyTargetConstruct) {
                 // try to find any blockers between the explosion and this shape;
                 // if the center of this shape is blocked, totally blocked, don't show a telegraph
@@ -220,13 +221,13 @@ public class ExplosionEvent : DestructionEvent {
                 // skip the blocker test entirely.
                 if (Vector3.Dot(shapeDirForVisibility, Vector3.up) < 0.95f) { // processing cost hack because we intend to destroy everything anyway
                     foreach (ExplosionBlocker explosionBlocker in explosionBlockers) {
-                        float angleBetweenHitAndBlocker = Vector3.Angle(shapeDirForVisibility, explosionBlocker.direction);
+                        float angleBetweenHitAndBlocker = Vector3.Angle(shapeDirForVisibility, explosionBlocker.direction) * Mathf.Deg2Rad;
                         if (angleBetweenHitAndBlocker < explosionBlocker.angle) {
                             if (explodedShape.c) {
                                 if (DestructionManager.instance.emptyAffectedTiles) {
                                     explodedShape.sd.BlankOutConstruct(DestructionManager.instance.squareVoxelBoundary);
                                 } else {
-                                    explodedShape.sd.PopInConstruct(rateOfExplosion);
+                                    StartCoroutine(explodedShape.sd.PopInConstruct(rateOfExplosion));
                                 }
                                 Vector3 t = explodedShape.sd.GetCenter() - originOfExplosion;
                                 // Removing the vertical part leaves a horizontal push. A shape
@@ -238,6 +239,9 @@ public class ExplosionEvent : DestructionEvent {
                                     WorldConstructionBench.instance.ClearSelectionIfOnConstruct(explodedShape.c, explodedShape.sd.indexInConstruct);
                                 }
                             }
+                            // Handled once here, so it is not popped and pushed again below.
+                            blocked = true;
+                            break;
                         }
                     }
                 }
@@ -251,7 +255,7 @@ public class ExplosionEvent : DestructionEvent {
 
                 // A larger enclosingRadius gives a narrower cone. The angle is the arcsine of
                 // shape radius over this distance; radius 1 over 2 gives Asin(0.5), about 0.52.
-                float enclosingRadius = v.magnitude + 2f * shapeCenter.magnitude; 
+                float enclosingRadius = v.magnitude + 2f * (shapeCenter - originOfExplosion).magnitude; 
                 // Clamp01 keeps the ratio inside Asin's domain when the shape radius exceeds
                 // enclosingRadius, capping the result at Asin(1).
                 explosionBlocker.angle = Mathf.Asin(Mathf.Clamp01(explodedShape.sd.GetRadius() / enclosingRadius));
@@ -271,7 +275,7 @@ public class ExplosionEvent : DestructionEvent {
             }
 
             // Apply push, Mine shape
-            if (!onlyTargetConstruct) {
+            if (!onlyTargetConstruct && !blocked) {
                 // PopInConstruct runs as its own coroutine; this loop does not wait for it to
                 // finish.
                 StartCoroutine(explodedShape.sd.PopInConstruct(rateOfExplosion));
@@ -355,7 +359,7 @@ public class ExplosionEvent : DestructionEvent {
                                     singleRB.angularVelocity = Vector3.zero;
                                 }
                             }
-                            aggregateCentersAtOldPosition += singleAdjacents.Count * new Vector3(single.worldCenterPos.x, 0f, single.worldCenterPos.z);
+                            aggregateCentersAtOldPosition += new Vector3(single.worldCenterPos.x, 0f, single.worldCenterPos.z);
                         }
                         Rigidbody[] allRB = c.GetComponentsInChildren<Rigidbody>();
                         // Number of rigidbodies under c other than c's own, used as the divisor

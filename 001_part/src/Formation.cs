@@ -90,6 +90,7 @@ public class Formation : MonoBehaviour, IChildTriggerInterface, IConstructShapeR
 		formationConstruct.CacheComponents();
 		formationConstruct.disableConstruction = false;
 		formationConstruct.disableDestruction = false;
+		Destroy(dudeNearbyMaterial);
 	}
 
 	void Update()

@@ -182,7 +182,7 @@ using System.Collections.Generic;
 
 		public int Alloc (int amount)
 		{
-			if (this.totalAmountAllocated + amount >= this.values.Length)
+			while (this.totalAmountAllocated + amount >= this.values.Length)
 			{
 				// Expansion swaps in a new array, so callers index through values each time
 				// instead of keeping an array reference.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -153,6 +154,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShapeBehindACloseOneIsTakenOnceAndOnlyBlankedWhenEmptyingIsOnEvenFarFromTheOrigin()
+        {
+            foreach (bool empty in new[] { false, true })
+            {
+                MakeWorld();
+                DestructionManager.instance.emptyAffectedTiles = empty;
+                Vector3 o = X(100);
+                Construct bomb = Cubes(Brim, o + new Vector3(0, 6, 0));
+                Cubes(Stone, o + X(0.9f));
+                // 9 degrees off the close shape's line, inside its cone of about 19.
+                ShapeDetail behind = Cubes(Stone, o + new Vector3(1.9f, 0, 0.3f)).GetShapeDetail(0);
+
+                DestructionManager.QueueRadialExplosion(bomb, o, 3f);
+                Frames(6);
+
+                Assert.Null(behind.construct);
+                if (empty)
+                    Assert.Null(behind.shape);
+                else
+                    Assert.Equal(320f / 6, behind.shape.rigidbody.velocity.magnitude, 3);
+            }
+        }
+
+        [Fact]
         public void ConicalBlastTakesOnlyTheShapesInsideItsCone()
         {
             MakeWorld();
@@ -218,7 +243,7 @@ namespace Game.Tests
             Assert.True(row == null);
             Assert.Equal(7, Object.FindObjectsOfType(typeof(GatherableTypes)).Length);
 
-            end.AddTileCoverNoRemesh(1, Stone, end.construct);
+            end.AddTileCoverNoRemesh(1, Substance.ByName("Clay"), end.construct);
             end.AddTileCoverNoRemesh(2, Stone, end.construct);
             end.construct.RecreateRenderMesh();
             DestructionManager.CraterShapeExplosion(end, 2, end.construct, end.GetCenter(), -Vector3.up);
@@ -227,6 +252,10 @@ namespace Game.Tests
             Assert.Null(end.GetTileCoverDetail(1));
             Assert.Null(end.GetTileCoverDetail(2));
             Assert.NotNull(end.construct);
+            // Only the two covers come away as tiles, each of its own substance.
+            Frames(4);
+            var tiles = Object.FindObjectsOfType(typeof(GatherableTypes)).Cast<GatherableTypes>().Skip(7).Select(g => g.substance);
+            Assert.Equal(new[] { Substance.ByName("Clay"), Stone }, tiles);
         }
 
         [Fact]
@@ -276,11 +305,16 @@ namespace Game.Tests
                 Send(boulder, "OnCollisionEnter", fall(0.5f));
                 Frames(2);
                 Assert.Equal(5, ground.GetNumShapes());
+                // Two knocks in one frame raise the bar for a sound, but not past 1: the first is heard.
+                Send(boulder, "OnCollisionEnter", fall(0.5f));
+                Send(boulder, "OnCollisionEnter", fall(0.5f));
+                Frames(2);
                 Send(boulder, "OnCollisionEnter", fall(30));
                 Frames(2);
             });
 
             Assert.Contains("No sound event impact_earth_metal", log);
+            Assert.Equal(3, Count(log, "Impact earth with metal"));
             Assert.Equal("Soil", ground.collider.sharedMaterial.name);
             Assert.Null(hit.construct);
             Assert.Null(ground.GetShapeDetail(1));
@@ -435,6 +469,18 @@ namespace Game.Tests
             Assert.False(WorldCollisionManager.IsColliding(probe));
             probe.transform.position = X(3);
             Assert.False(WorldCollisionManager.IsColliding(probe));
+
+            // A mesh of more than twice the collision pool's 512 corners grows the pool as far as it needs.
+            Vector3[] ring = new Vector3[2101];
+            int[] fan = new int[3 * 2099];
+            for (int i = 1; i < ring.Length; i++)
+                ring[i] = new Vector3(Mathf.Cos(i * 0.003f), Mathf.Sin(i * 0.003f), 0) * 0.4f;
+            for (int i = 1; i < ring.Length - 1; i++)
+                (fan[3 * i - 3], fan[3 * i - 2], fan[3 * i - 1]) = (0, i, i + 1);
+            var meshes = (Dictionary<int, PrimManager.MeshInfo>)typeof(PrimManager)
+                .GetField("shapeMeshes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PrimManager.instance);
+            meshes[999] = new PrimManager.MeshInfo(new Mesh { vertices = ring, triangles = fan }, new Bounds());
+            Assert.False(WorldCollisionManager.IsColliding(new[] { 999 }, new[] { Matrix4x4.TRS(X(20), Quaternion.identity, Vector3.one) }, new List<Collider>()));
         }
     }
 }
