@@ -657,8 +657,8 @@ public class Tile : Prim {
         farSideThat = Vector3.zero;
 
 
-        // With no selected edge, this uses the last connected edge. With no connection at all it
-        // returns false.
+        // With no selected edge, this uses the last connected edge. With no connection at all, or
+        // none on the selected edge, it returns false.
         int edgeTIH = GetClosestEdgeForTile(null);
         if (selectedEdge > -1)
             edgeTIH = selectedEdge;
@@ -675,6 +675,7 @@ public class Tile : Prim {
 
         if (constructTile == null) {
             Debug.Log(this + " tile missing connection? edge " + edgeTIH + " but nothing connected there");
+            return false;
         }
         // Same reversal: y1 is the neighbour's edge start and y0 its end, so x0 faces y0.
         y1 = constructTile.GetVert(edgeTC);
@@ -1441,7 +1442,7 @@ public class Tile : Prim {
             for (int i = 0; i < tileB.connectedTiles.Length; ++i) {
                 if (tileB.IsEdgeConnected(i)) {
                     if(!tileB.connectedTiles[i].IsPlacementState()) {
-                        if (tileB.IsEdgeConnectedToTile(i, tileA)) {
+                        if (!tileB.IsEdgeConnectedToTile(i, tileA)) {
                             tileToAddToStrip = tileB.connectedTiles[i];
                             ++numPrimsConnected;
                         }
@@ -1846,8 +1847,8 @@ public class Tile : Prim {
         int edgeTIHnext = (edgeTIH + 1) % numEdges;
         int edgeTC = tile.GetEdgeForTileLast(this);
         int edgeTCnext = (edgeTC + 1) % tile.numEdges;
-        if (edgeTIH < 0 || edgeTCnext < 0) {
-            Debug.Log("bad edge " + edgeTIH + edgeTCnext);
+        if (edgeTIH < 0 || edgeTC < 0) {
+            Debug.Log("bad edge " + edgeTIH + edgeTC);
         }
         // The neighbour's corners are passed as (next, edge) so that SnapToSingleEdge's x0 lands
         // on the neighbour's next corner.
@@ -1866,7 +1867,7 @@ public class Tile : Prim {
         GetEndVerts(closeEdges.GetEdgeTIH(), constructTile, closeEdges.GetEdgeTC(), out x0, out x1,out y0, out y1);
 
         if (constructTile.IsEdgeConnected(y0, y1)) {
-            if (constructTile.IsEdgeConnected(y0, y1)!=this) {
+            if (!constructTile.IsEdgeConnectedToTile(constructTile.GetEdgeFromCorners(y0, y1), this)) {
                 return false;
             }
         }
@@ -2783,14 +2784,14 @@ public class Tile : Prim {
                     b.connectedTiles[edgeB + 1] = a;
                     b.connectedBackToMeEdges[edgeB + 1] = edgeA - 1;
                 } else {
-                    a.connectedTiles[edgeA] = b.connectedTiles[edgeB];
-                    a.connectedBackToMeEdges[edgeA] = b.connectedBackToMeEdges[edgeB];
-                    a.connectedTiles[edgeA - 1] = b.connectedTiles[edgeB - 1];
-                    a.connectedBackToMeEdges[edgeA - 1] = b.connectedBackToMeEdges[edgeB - 1];
-                    b.connectedTiles[edgeB] = a.connectedTiles[edgeA];
-                    b.connectedBackToMeEdges[edgeB] = a.connectedBackToMeEdges[edgeA];
-                    b.connectedTiles[edgeB - 1] = a.connectedTiles[edgeA - 1];
-                    b.connectedBackToMeEdges[edgeB - 1] = a.connectedBackToMeEdges[edgeA - 1];
+                    a.connectedTiles[edgeA] = b;
+                    a.connectedBackToMeEdges[edgeA] = edgeB;
+                    a.connectedTiles[edgeA - 1] = b;
+                    a.connectedBackToMeEdges[edgeA - 1] = edgeB - 1;
+                    b.connectedTiles[edgeB] = a;
+                    b.connectedBackToMeEdges[edgeB] = edgeA;
+                    b.connectedTiles[edgeB - 1] = a;
+                    b.connectedBackToMeEdges[edgeB - 1] = edgeA - 1;
                 }
             } else {
                 // An ordinary stitch is a single edge-to-edge link written on both sides.

@@ -273,7 +273,7 @@ public class TileCoverDetail : Detail
 		
 		List<Construct> nearbyConstructs = new List<Construct>();
 		// Coarse pass: a box around the parent's bounding sphere with a 0.05 margin.
-		Bounds sphereBound = new Bounds(myCenter, Vector3.one * mySqrRadius * 2);
+		Bounds sphereBound = new Bounds(myCenter, Vector3.one * Mathf.Sqrt(mySqrRadius) * 2);
 		sphereBound.extents += Vector3.one * 0.05f;
 		Construct[] constructs = WorldConstructionBench.instance.GetWorldConstructs();
 		foreach(Construct c in constructs) {
@@ -324,9 +324,9 @@ public class TileCoverDetail : Detail
 					var otherNumFaces = Tile.GetNumFaces(otherTile.type);
 
 					// Runs only if a candidate tile exists. Otherwise the face keeps its previous
-					// hidden flag.
+					// hidden flag. The top face, against the shape, stays hidden.
 					tileConnections[mySubTileIndex] = null;
-					disabledFaces[mySubTileIndex] = false;
+					disabledFaces[mySubTileIndex] = mySubTileIndex == Tile.GetTopFace(type);
 					
 					for(int theirOtherSubTileIndex = 0; theirOtherSubTileIndex < otherNumFaces; theirOtherSubTileIndex++) 
 					{

@@ -85,7 +85,7 @@ public class WorldSampler
 						sample.gotSubstance = true;
 
 						Vector3 underVertNormal = -(t.rotation * Vector3.forward);
-						sample.onTileEdge = (underVertNormal - normal).sqrMagnitude > float.Epsilon;
+						sample.onTileEdge = (underVertNormal - normal).sqrMagnitude > Tile.VectorEpsilon * Tile.VectorEpsilon;
 						if(sample.onTileEdge) {
 							sample.normal = underVertNormal;
 						}
@@ -117,7 +117,7 @@ public class WorldSampler
 					TileCoverDetail td = tile.ToCoverDetail(sample.construct);
 					if(td != null) {
 						Vector3 underVertNormal = -(td.rotation * Vector3.forward);
-						sample.onTileEdge = (underVertNormal - normal).sqrMagnitude > float.Epsilon;
+						sample.onTileEdge = (underVertNormal - normal).sqrMagnitude > Tile.VectorEpsilon * Tile.VectorEpsilon;
 						if(sample.onTileEdge) {
 							sample.normal = underVertNormal;
 						}

@@ -272,6 +272,8 @@ namespace Game.Tests
             Assert.Equal(0, a.connectedBackToMeEdges[2]);
             Assert.True(b.weldedEdges.Get(0) && a.weldedEdges.Get(2));
             Assert.False(b.free);
+            // An edge with nothing linked gives no pair of edges.
+            Assert.False(b.GetEdgesOfOneConnectedAndOppositePoints(out _, out _, out _, out _, out _, out _, 1));
 
             Assert.True(b.RotateAroundTile(a, 0, 2, -30, -0.01f));
             Assert.Equal(222f, b.AngleBetweenConnectedTiles(a, 0, 2), 1);
@@ -321,6 +323,23 @@ namespace Game.Tests
                 }
             // Stitched links carry no fold of their own; the solid is still known.
             Assert.Equal((int)PrimManager.BasicPrimitive.TETRAHEDRON, pm.DetectShape(tiles));
+
+            // Two isosceles tiles hinged by a whole side on a third are stitched on their free
+            // sides, edge 2 with edge 4: both halves link on both tiles.
+            Tile mid = pm.GetTileOfType(Tile.TYPE.ISOSCELES, true), ia = pm.GetTileOfType(Tile.TYPE.ISOSCELES, true), ib = pm.GetTileOfType(Tile.TYPE.ISOSCELES, true);
+            ia.SnapToTile(mid, 3, 2, 150);
+            ia.ConnectToTileNew(mid, 1, 4, 0);
+            ib.SnapToTile(mid, 1, 4, 150);
+            ib.ConnectToTileNew(mid, 3, 2, 0);
+            Tile.TTD.Clear();
+            Tile.TTD.Add(new TileToTileDist(0, ib, 2, 4, 0));
+            Assert.True(ia.AttemptStitching(mid));
+            Near(ia.GetVert(1), ib.GetVert(0));
+            foreach (int e in new[] { 1, 2 })
+            {
+                Assert.Same(ib, ia.connectedTiles[e]);
+                Assert.Same(ia, ib.connectedTiles[ia.connectedBackToMeEdges[e]]);
+            }
         }
 
         [Fact]
@@ -392,6 +411,11 @@ namespace Game.Tests
             Assert.Equal(up, info.shapeFace);
             Near(Vector3.up, info.normal);
             Assert.Same(c.GetShapeDetail(2).GetTileCoverDetail(up), info.tileDetail);
+            // A hit normal off the face normal only by rounding is not on an edge and is kept.
+            Vector3 rounded = new Vector3(1e-4f, 1, 0);
+            info = WorldSampler.GetInfo(hit.collider.gameObject, hit.point, rounded, hit.triangleIndex);
+            Assert.False(info.onTileEdge);
+            Assert.Equal(rounded, info.normal);
 
             c.ToShapes();
             Shape live = c.GetShape(0);
@@ -431,6 +455,7 @@ namespace Game.Tests
             Near(a.GetCenterOfFace(fa), ta.GetTopTileCenter());
             Near(-Vector3.up, ta.GetTopTileNormal().normalized);
             Assert.True(ta.disabledFaces[Tile.GetTopFace(Tile.TYPE.SQUARE)]);
+            Assert.True(tb.disabledFaces[Tile.GetTopFace(Tile.TYPE.SQUARE)]);
             Assert.Equal(Substance.Type.TYPE_11, b.GetMineableSubstance(fb));
             // The one side each shares with the other is hidden on both, and linked.
             int sideA = System.Array.IndexOf(ta.tileConnections, tb);
