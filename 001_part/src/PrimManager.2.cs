@@ -793,7 +793,7 @@ public partial class PrimManager : MonoBehaviour
 			new TileInfo01  {
 				type = 2,
 				angles = new float[]{90f, 90f, 90f, 90f},
-				connections = new int[]{1, 4, 3, 2},
+				connections = new int[]{1, 2, 3, 4},
 				backEdgeToMe = new int[]{2, 2, 2, 2}
 			}
 		};
@@ -842,7 +842,7 @@ public partial class PrimManager : MonoBehaviour
 			new TileInfo01  {
 				type = 0,
 				angles = new float[]{90f, 90f, 90f},
-				connections = new int[]{1, 3, 2},
+				connections = new int[]{3, 2, 1},
 				backEdgeToMe = new int[]{2, 2, 2}
 			},
 		};

@@ -647,13 +647,13 @@ public partial class PrimManager : MonoBehaviour
 		tileInfos[2].type=1;
 		tileInfos[2].angles=	new float[]{58.90907f, 98.573105f, 98.573105f, 98.573105f, 98.573105f};
 		tileInfos[2].connections=new int[]{0,3, 5,9, 7};
-		tileInfos[2].backEdgeToMe=new int[]{2,2, 2,2, 2};
+		tileInfos[2].backEdgeToMe=new int[]{2,1, 2,2, 2};
 
 		tileInfos[3]=new TileInfo01();
 		tileInfos[3].type=0;
 		tileInfos[3].angles=	new float[]{73.221344f, 98.573105f, 180f};
 		tileInfos[3].connections=new int[]{0,2,4};
-		tileInfos[3].backEdgeToMe=new int[]{1,1,2};
+		tileInfos[3].backEdgeToMe=new int[]{1,1,1};
 
 		tileInfos[4]=new TileInfo01();
 		tileInfos[4].type=0;

@@ -604,7 +604,7 @@ public partial class PrimManager : MonoBehaviour
 			new TileInfo01 { type = 2, angles = new[] { 90f, 60f, 90f, 60f }, connections = new[] { 0, 2, 4, 3 }, backEdgeToMe = new[] { 0, 3, 2, 1 } },
 			new TileInfo01 { type = 2, angles = new[] { 90f, 60f, 90f, 60f }, connections = new[] { 0, 3, 4, 1 }, backEdgeToMe = new[] { 1, 3, 1, 1 } },
 			new TileInfo01 { type = 2, angles = new[] { 90f, 60f, 90f, 60f }, connections = new[] { 0, 1, 4, 2 }, backEdgeToMe = new[] { 2, 3, 0, 1 } },
-			new TileInfo01 { type = 0, angles = new[] { 90f, 90f, 90f }, connections = new[] { 1, 3, 2 }, backEdgeToMe = new[] { 2, 2, 2 } },
+			new TileInfo01 { type = 0, angles = new[] { 90f, 90f, 90f }, connections = new[] { 3, 2, 1 }, backEdgeToMe = new[] { 2, 2, 2 } },
 		};
 	}
 
@@ -627,7 +627,7 @@ public partial class PrimManager : MonoBehaviour
 			new TileInfo01 { type = 2, angles = new[] { 90f, 90f, 90f, 90f }, connections = new[] { 0, 3, 5, 1 }, backEdgeToMe = new[] { 1, 3, 1, 1 } },
 			new TileInfo01 { type = 2, angles = new[] { 90f, 90f, 90f, 90f }, connections = new[] { 0, 4, 5, 2 }, backEdgeToMe = new[] { 2, 1, 2, 1 } },
 			new TileInfo01 { type = 2, angles = new[] { 90f, 90f, 90f, 90f }, connections = new[] { 0, 3, 5, 1 }, backEdgeToMe = new[] { 3, 1, 3, 3 } },
-			new TileInfo01 { type = 2, angles = new[] { 90f, 90f, 90f, 90f }, connections = new[] { 1, 4, 3, 2 }, backEdgeToMe = new[] { 2, 2, 2, 2 } },
+			new TileInfo01 { type = 2, angles = new[] { 90f, 90f, 90f, 90f }, connections = new[] { 1, 2, 3, 4 }, backEdgeToMe = new[] { 2, 2, 2, 2 } },
 		};
 	}
 

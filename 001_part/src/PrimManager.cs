@@ -289,6 +289,7 @@ public partial class PrimManager : MonoBehaviour
 			Analytics.Event("GAME", parameters);
 			
 			Debug.Log("Saved Shape Prim Index is " + basePrimitive.ToString());
+			PatternsPool.Destroy(tShape.gameObject);
 			return CreateShape((BasicPrimitive) (int)primitiveIndex);
 		}
 		
@@ -321,10 +322,10 @@ public partial class PrimManager : MonoBehaviour
 		int shapeIndex = DetectShape(shape.tileInfos);
 		if (shapeIndex == 0) //non compactly indexed shape, let's get a new index
 		{
-			// New indices run from 56 up to 251 inclusive, which allows at most 196 shapes that
+			// New indices run from 56 up to 250 inclusive, which allows at most 195 shapes that
 			// DetectShape does not recognise. Past that the shape is refused with -1 and is not
 			// parented or stored.
-			if (nextShapeID > 251) 
+			if (nextShapeID > 250) 
 			{
 				Debug.LogError("Breached the limit of 250 shapes in shape inventory!");  
 				return -1;

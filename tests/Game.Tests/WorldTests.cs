@@ -123,6 +123,9 @@ namespace Game.Tests
 
             Shape catalogue = pm.CreateShape(tiles, Vector3.zero, false);
             Assert.Equal((byte)PrimManager.BasicPrimitive.TETRAHEDRON, catalogue.primIndex);
+            // The shape taken from the pool for the tiles goes back: the catalogue copy is the only one.
+            EngineLoop.Frame();
+            Assert.Single(Object.FindObjectsOfType(typeof(Shape)));
             Assert.Equal(4, catalogue.numFaces);
 
             Vector3 centre = Vector3.zero;
@@ -179,6 +182,14 @@ namespace Game.Tests
                         Assert.True(met, bp + " face " + f + " edge " + e + " is open");
                     }
                 }
+                // Every link is named back by the face it names, through the same pair of edges.
+                for (int f = 0; f < s.numFaces; f++)
+                    for (int e = 0; e < s.tileInfos[f].connections.Length; e++)
+                    {
+                        TileInfo01 other = s.tileInfos[s.tileInfos[f].connections[e]];
+                        int b = s.tileInfos[f].backEdgeToMe[e];
+                        Assert.True(other.connections[b] == f && other.backEdgeToMe[b] == e, bp + " face " + f + " edge " + e + " is not linked back");
+                    }
                 if (System.Array.IndexOf(linksOff, bp) >= 0) continue;
                 // Every linked edge pair: each end on the other tile's matching end, run the other way.
                 for (int f = 0; f < s.numFaces; f++)
