@@ -781,8 +781,9 @@ public class UIInGameHud : MonoBehaviour
                     case ActionBarItem.ActionBarItemType.SHAPE:
                         // Integer division: each shape uses one unit of substance per face, so 25
                         // units and a 6-faced shape show 4. A shape with no template shows no count.
-                        if (PrimManager.instance.GetPrimTemplate(item.indexForType) == null) break;
-                        int numShapes = numSubstance / PrimManager.instance.GetPrimTemplate(item.indexForType).numFaces;
+                        Prim template = PrimManager.instance.GetPrimTemplate(item.indexForType);
+                        if (template == null) break;
+                        int numShapes = numSubstance / template.numFaces;
                         value = numShapes.ToString();
                         break;
                     case ActionBarItem.ActionBarItemType.TILE:                        
@@ -824,8 +825,9 @@ public class UIInGameHud : MonoBehaviour
                     value = "???";
                     break;
                 case ActionBarItem.ActionBarItemType.SHAPE:
-                    if (PrimManager.instance.GetPrimTemplate(item.indexForType) == null) break;
-                    int numShapes = numSubstance / PrimManager.instance.GetPrimTemplate(item.indexForType).numFaces;
+                    Prim template = PrimManager.instance.GetPrimTemplate(item.indexForType);
+                    if (template == null) break;
+                    int numShapes = numSubstance / template.numFaces;
                     value = numShapes.ToString();
                     break;
                 case ActionBarItem.ActionBarItemType.TILE:
