@@ -181,18 +181,18 @@ public class BundleDescription {
 	/// name is used for the download and for the cache file.
 	/// </summary>
 	internal string GetFilename() {
-		string infix = name; 
+		string filename = name; 
 		switch (type) {
 			case BundleType.Assets:
-				infix += ".assetbundle";
+				filename += ".assetbundle";
 				break;
 			case BundleType.Level:
-				infix += ".unity3d";
+				filename += ".unity3d";
 				break;
 			case BundleType.Music:
-				infix += ".mp3";
+				filename += ".mp3";
 				break;
 		}
-		return infix;
+		return filename;
 	}
 }
