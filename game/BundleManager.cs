@@ -175,8 +175,8 @@ public class BundleManager : Saveable {
 				case BundleType.Assets:
 					if (useLocalCache) {
 						string bundleName = bd.name;
-						string infix = ".assetbundle";
-						if (File.Exists(GetLocalCachePath() + bundleName + infix)) {
+						string extension = ".assetbundle";
+						if (File.Exists(GetLocalCachePath() + bundleName + extension)) {
 							GeneratedPlugin.DebugLog("bundle already in cache: "+bundleName);
 							bd.cached = true;
 						}
@@ -185,8 +185,8 @@ public class BundleManager : Saveable {
 				case BundleType.Music:
 					if (useLocalCache) {
 						string bundleName = bd.name;
-						string infix = ".assetbundle";
-						if (File.Exists(GetLocalCachePath() + bundleName + infix)) {
+						string extension = ".assetbundle";
+						if (File.Exists(GetLocalCachePath() + bundleName + extension)) {
 							GeneratedPlugin.DebugLog("bundle already in cache: "+bundleName);
 							bd.cached = true;
 						}
