@@ -208,8 +208,7 @@ public class BundleManager : Saveable {
 	public WWW MakeLoader(string filename) {
 		String normalized = GetURL(filename);
 		GeneratedPlugin.DebugLog("www loading: "+normalized);
-		WWW ret = new WWW(normalized);
-		return ret;
+		return new WWW(normalized);
 	}
 
 	public void RequestCacheAssets(string bundlename) {
