@@ -61,9 +61,9 @@ public sealed class MySerializer : TypeModel {
     /// already a MaterialInventory.
     /// </summary>
     private static MaterialInventoryBase Read(MaterialInventoryBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         MaterialInventory tmp = (MaterialInventory)obj;
@@ -108,9 +108,9 @@ public sealed class MySerializer : TypeModel {
     /// Both are read, although this class writes unpacked.
     /// </summary>
     private static MaterialInventory Read(MaterialInventory obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1:
                     // The instance is created lazily on the first field and registered with the
                     // reader before any field is stored in it.
@@ -182,9 +182,9 @@ public sealed class MySerializer : TypeModel {
     /// TileInfoBase. Callers that cast the result to one subtype throw on the others.
     /// </summary>
     private static TileInfoBase Read(TileInfoBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         TileInfo tmp = (TileInfo)obj;
@@ -249,9 +249,9 @@ public sealed class MySerializer : TypeModel {
     /// extra fields loads with those fields missing.
     /// </summary>
     private static TileInfo Read(TileInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new TileInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadInt32();
@@ -351,9 +351,9 @@ public sealed class MySerializer : TypeModel {
     /// wrapper tag decides which reader runs.
     /// </summary>
     private static TileInfo01 Read(TileInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new TileInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadInt32();
@@ -467,9 +467,9 @@ public sealed class MySerializer : TypeModel {
     /// ShapeInfoBase.
     /// </summary>
     private static ShapeInfoBase Read(ShapeInfoBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         ShapeInfo tmp = (ShapeInfo)obj;
@@ -555,9 +555,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart of the writer above. Field 7 is read back as a byte.
     /// </summary>
     private static ShapeInfo01 Read(ShapeInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.numFaces = source.ReadInt32();
@@ -716,9 +716,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart. Scalars left out because they were 0 keep the instance's initial value.
     /// </summary>
     private static ShapeInfo Read(ShapeInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.numFaces = source.ReadInt32();
@@ -825,9 +825,9 @@ public sealed class MySerializer : TypeModel {
     /// A record without tag 100 reads back as a plain ShapeInfoListBase with no entries.
     /// </summary>
     private static ShapeInfoListBase Read(ShapeInfoListBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         ShapeInfoList tmp = (ShapeInfoList)obj;
@@ -870,9 +870,9 @@ public sealed class MySerializer : TypeModel {
     /// only when obj had none.
     /// </summary>
     private static ShapeInfoList Read(ShapeInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfoList(); ProtoReader.NoteObject(obj, source); }
                     ShapeInfoList tmp = obj;
@@ -922,9 +922,9 @@ public sealed class MySerializer : TypeModel {
     /// A record without tag 100 reads back as a plain ConstructionInfoListBase.
     /// </summary>
     private static ConstructionInfoListBase Read(ConstructionInfoListBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         ConstructionInfoList tmp = (ConstructionInfoList)obj;
@@ -967,9 +967,9 @@ public sealed class MySerializer : TypeModel {
     /// first.
     /// </summary>
     private static ConstructionInfoList Read(ConstructionInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructionInfoList(); ProtoReader.NoteObject(obj, source); }
                     ConstructionInfoList tmp = obj;
@@ -1068,9 +1068,9 @@ public sealed class MySerializer : TypeModel {
     /// and the inventory records therefore get back their mixed kinds.
     /// </summary>
     private static ConstructInfoBase Read(ConstructInfoBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         // Casting a null obj is allowed and lets the inner Read create the
@@ -1210,9 +1210,9 @@ public sealed class MySerializer : TypeModel {
     /// Read side. Fields absent from the record keep the values the new instance already has.
     /// </summary>
     private static ConstructInfo Read(ConstructInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.artMeshConnection = source.ReadInt32();
@@ -1385,9 +1385,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ConstructInfoFixed01 Read(ConstructInfoFixed01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfoFixed01(); ProtoReader.NoteObject(obj, source); }
                     obj.artMeshConnection = source.ReadInt32();
@@ -1564,9 +1564,9 @@ public sealed class MySerializer : TypeModel {
     /// 3 is constructConnection here but connectedShapeIndex there.
     /// </summary>
     private static ConstructInfo02 Read(ConstructInfo02 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfo02(); ProtoReader.NoteObject(obj, source); }
                     obj.numShapes = source.ReadInt32();
@@ -1693,9 +1693,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ConstructInfo01 Read(ConstructInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.artMeshConnection = source.ReadInt32();
@@ -1851,9 +1851,9 @@ public sealed class MySerializer : TypeModel {
     /// ConstructInfoFixed01.
     /// </summary>
     private static ConstructInfoSnapped01 Read(ConstructInfoSnapped01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfoSnapped01(); ProtoReader.NoteObject(obj, source); }
                     obj.numShapes = source.ReadInt32();
@@ -1982,9 +1982,9 @@ public sealed class MySerializer : TypeModel {
     /// reader.
     /// </summary>
     private static ClusterInfo01 Read(ClusterInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ClusterInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.myIndex = source.ReadInt32();
@@ -2134,9 +2134,9 @@ public sealed class MySerializer : TypeModel {
     /// Patterns read are appended after any already on the object.
     /// </summary>
     private static PatternInventoryInfoList Read(PatternInventoryInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new PatternInventoryInfoList(); ProtoReader.NoteObject(obj, source); }
                     PatternInventoryInfoList tmp = obj;
@@ -2186,9 +2186,9 @@ public sealed class MySerializer : TypeModel {
     /// Entries read are appended after any already present.
     /// </summary>
     private static InventoryInfoList Read(InventoryInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new InventoryInfoList(); ProtoReader.NoteObject(obj, source); }
                     InventoryInfoList tmp = obj;
@@ -2232,9 +2232,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static HintShapes Read(HintShapes obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new HintShapes(); ProtoReader.NoteObject(obj, source); }
                     HintShapes tmp = obj;
@@ -2296,9 +2296,9 @@ public sealed class MySerializer : TypeModel {
     /// instance, so a non-null field stays non-null across a round trip.
     /// </summary>
     private static SerializableVector3 Read(SerializableVector3 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new SerializableVector3(); ProtoReader.NoteObject(obj, source); }
                     obj.x = source.ReadSingle();
@@ -2354,9 +2354,9 @@ public sealed class MySerializer : TypeModel {
     /// current values.
     /// </summary>
     private static SerializableQuat Read(SerializableQuat obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new SerializableQuat(); ProtoReader.NoteObject(obj, source); }
                     obj.x = source.ReadSingle();
@@ -2419,9 +2419,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ClusterInventoryInfo Read(ClusterInventoryInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ClusterInventoryInfo(); ProtoReader.NoteObject(obj, source); }
                     ClusterInventoryInfo tmp = obj;
@@ -2483,9 +2483,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ClusterInventoryInfoList Read(ClusterInventoryInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ClusterInventoryInfoList(); ProtoReader.NoteObject(obj, source); }
                     ClusterInventoryInfoList tmp = obj;
@@ -2536,9 +2536,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static PlanetInfo Read(PlanetInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new PlanetInfo(); ProtoReader.NoteObject(obj, source); }
                     PlanetInfo tmp = obj;
@@ -2625,9 +2625,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ShapeInfo02 Read(ShapeInfo02 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfo02(); ProtoReader.NoteObject(obj, source); }
                     obj.numFaces = source.ReadByte();
@@ -2756,9 +2756,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart. Array fields append to existing arrays and accept packed or unpacked data.
     /// </summary>
     private static TileCoverInfo01 Read(TileCoverInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new TileCoverInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadByte();
@@ -2858,9 +2858,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static PatternInventoryInfo Read(PatternInventoryInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new PatternInventoryInfo(); ProtoReader.NoteObject(obj, source); }
                     PatternInventoryInfo tmp = obj;
@@ -2934,9 +2934,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart. Field numbers and widths must match the writer above.
     /// </summary>
     private static InventoryInfo Read(InventoryInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new InventoryInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadByte();
