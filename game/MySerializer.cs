@@ -70,8 +70,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (MaterialInventoryBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -191,8 +190,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (TileInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 101:
@@ -201,8 +199,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok1 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok1, source);
-                        object tmpObj = tmp;
-                        obj = (TileInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -476,8 +473,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ShapeInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 101:
@@ -486,8 +482,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok1 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok1, source);
-                        object tmpObj = tmp;
-                        obj = (ShapeInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -834,8 +829,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ShapeInfoListBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -931,8 +925,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructionInfoListBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -1080,8 +1073,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 101:
@@ -1090,8 +1082,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok1 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok1, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 102:
@@ -1100,8 +1091,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok2 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok2, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 103:
@@ -1110,8 +1100,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok3 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok3, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 104:
@@ -1120,8 +1109,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok4 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok4, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 105:
@@ -1130,8 +1118,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok5 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok5, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
