@@ -1237,10 +1237,9 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
                     // A null never replaces an existing value. Read returns the instance it was
                     // given, or a new one when given null.
-                    if (nonNull != null) tmp.rotation = nonNull;
+                    if (fromPart != null) tmp.rotation = fromPart;
                     break;
                 }
                 case 7: {
@@ -1253,8 +1252,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.positionOffset = nonNull;
+                    if (fromPart != null) tmp.positionOffset = fromPart;
                     break;
                 }
                 case 8: {
@@ -1408,8 +1406,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
-                    if (nonNull != null) tmp.rotation = nonNull;
+                    if (fromPart != null) tmp.rotation = fromPart;
                     break;
                 }
                 case 7: {
@@ -1420,8 +1417,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.positionOffset = nonNull;
+                    if (fromPart != null) tmp.positionOffset = fromPart;
                     break;
                 }
                 case 8: {
@@ -1716,8 +1712,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
-                    if (nonNull != null) tmp.rotation = nonNull;
+                    if (fromPart != null) tmp.rotation = fromPart;
                     break;
                 }
                 case 7: {
@@ -1728,8 +1723,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.positionOffset = nonNull;
+                    if (fromPart != null) tmp.positionOffset = fromPart;
                     break;
                 }
                 case 8: {
@@ -2419,8 +2413,7 @@ public sealed class MySerializer : TypeModel {
                     // The result must be a ClusterInfo01, or the cast throws.
                     fromPart = (ClusterInfo01)Read((ConstructInfoBase)fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    ClusterInfo01 nonNull = fromPart;
-                    if (nonNull != null) tmp.clusterInfo = nonNull;
+                    if (fromPart != null) tmp.clusterInfo = fromPart;
                     break;
                 }
                 case 2: {
@@ -2535,8 +2528,7 @@ public sealed class MySerializer : TypeModel {
                     // Merges into the existing spawnPoint, as described for SerializableVector3.
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.spawnPoint = nonNull;
+                    if (fromPart != null) tmp.spawnPoint = fromPart;
                     break;
                 }
                 case 2: {
@@ -2549,8 +2541,7 @@ public sealed class MySerializer : TypeModel {
                     // and z as they were.
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
-                    if (nonNull != null) tmp.spawnRotation = nonNull;
+                    if (fromPart != null) tmp.spawnRotation = fromPart;
                     break;
                 }
                 default:
@@ -2858,8 +2849,7 @@ public sealed class MySerializer : TypeModel {
                     // here.
                     fromPart = (ConstructInfoSnapped01)Read((ConstructInfoBase)fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    ConstructInfoSnapped01 nonNull = fromPart;
-                    if (nonNull != null) tmp.constructInfo = nonNull;
+                    if (fromPart != null) tmp.constructInfo = fromPart;
                     break;
                 }
                 case 2: {
