@@ -871,7 +871,7 @@ public sealed class MySerializer : TypeModel {
                     if (obj == null) { obj = new ShapeInfoList(); ProtoReader.NoteObject(obj, source); }
                     ShapeInfoList tmp = obj;
                     List<ShapeInfoBase> newList = tmp.infos;
-                    List<ShapeInfoBase> buffer = newList;
+                    List<ShapeInfoBase> oldList = newList;
                     if (newList == null) newList = new List<ShapeInfoBase>();
                     int field = source.FieldNumber;
                     do {
@@ -882,7 +882,7 @@ public sealed class MySerializer : TypeModel {
                     } while (source.TryReadFieldHeader(field));
                     // The field is assigned only when a list was created here. An existing list
                     // was already filled in place.
-                    List<ShapeInfoBase> list = buffer == newList ? null : newList;
+                    List<ShapeInfoBase> list = oldList == newList ? null : newList;
                     if (list != null) tmp.infos = list;
                     break;
                 }
@@ -2205,9 +2205,9 @@ public sealed class MySerializer : TypeModel {
     private static void Write(HintShapes obj, ProtoWriter dest) {
         if (obj.GetType() != typeof(HintShapes)) ThrowUnexpectedSubtype(typeof(HintShapes), obj.GetType());
         if (obj.foundShapes != null)
-        foreach(bool b in obj.foundShapes) {
+        foreach(bool found in obj.foundShapes) {
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-            ProtoWriter.WriteBoolean(b, dest);
+            ProtoWriter.WriteBoolean(found, dest);
         }
 
     }
