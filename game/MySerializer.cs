@@ -61,17 +61,16 @@ public sealed class MySerializer : TypeModel {
     /// already a MaterialInventory.
     /// </summary>
     private static MaterialInventoryBase Read(MaterialInventoryBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         MaterialInventory tmp = (MaterialInventory)obj;
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (MaterialInventoryBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -108,9 +107,9 @@ public sealed class MySerializer : TypeModel {
     /// Both are read, although this class writes unpacked.
     /// </summary>
     private static MaterialInventory Read(MaterialInventory obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1:
                     // The instance is created lazily on the first field and registered with the
                     // reader before any field is stored in it.
@@ -182,17 +181,16 @@ public sealed class MySerializer : TypeModel {
     /// TileInfoBase. Callers that cast the result to one subtype throw on the others.
     /// </summary>
     private static TileInfoBase Read(TileInfoBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         TileInfo tmp = (TileInfo)obj;
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (TileInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 101:
@@ -201,8 +199,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok1 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok1, source);
-                        object tmpObj = tmp;
-                        obj = (TileInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -249,9 +246,9 @@ public sealed class MySerializer : TypeModel {
     /// extra fields loads with those fields missing.
     /// </summary>
     private static TileInfo Read(TileInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new TileInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadInt32();
@@ -351,9 +348,9 @@ public sealed class MySerializer : TypeModel {
     /// wrapper tag decides which reader runs.
     /// </summary>
     private static TileInfo01 Read(TileInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new TileInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadInt32();
@@ -467,17 +464,16 @@ public sealed class MySerializer : TypeModel {
     /// ShapeInfoBase.
     /// </summary>
     private static ShapeInfoBase Read(ShapeInfoBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         ShapeInfo tmp = (ShapeInfo)obj;
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ShapeInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 101:
@@ -486,8 +482,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok1 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok1, source);
-                        object tmpObj = tmp;
-                        obj = (ShapeInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -555,9 +550,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart of the writer above. Field 7 is read back as a byte.
     /// </summary>
     private static ShapeInfo01 Read(ShapeInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.numFaces = source.ReadInt32();
@@ -716,9 +711,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart. Scalars left out because they were 0 keep the instance's initial value.
     /// </summary>
     private static ShapeInfo Read(ShapeInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.numFaces = source.ReadInt32();
@@ -825,17 +820,16 @@ public sealed class MySerializer : TypeModel {
     /// A record without tag 100 reads back as a plain ShapeInfoListBase with no entries.
     /// </summary>
     private static ShapeInfoListBase Read(ShapeInfoListBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         ShapeInfoList tmp = (ShapeInfoList)obj;
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ShapeInfoListBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -870,14 +864,14 @@ public sealed class MySerializer : TypeModel {
     /// only when obj had none.
     /// </summary>
     private static ShapeInfoList Read(ShapeInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfoList(); ProtoReader.NoteObject(obj, source); }
                     ShapeInfoList tmp = obj;
                     List<ShapeInfoBase> newList = tmp.infos;
-                    List<ShapeInfoBase> buffer = newList;
+                    List<ShapeInfoBase> oldList = newList;
                     if (newList == null) newList = new List<ShapeInfoBase>();
                     int field = source.FieldNumber;
                     do {
@@ -888,7 +882,7 @@ public sealed class MySerializer : TypeModel {
                     } while (source.TryReadFieldHeader(field));
                     // The field is assigned only when a list was created here. An existing list
                     // was already filled in place.
-                    List<ShapeInfoBase> list = buffer == newList ? null : newList;
+                    List<ShapeInfoBase> list = oldList == newList ? null : newList;
                     if (list != null) tmp.infos = list;
                     break;
                 }
@@ -922,17 +916,16 @@ public sealed class MySerializer : TypeModel {
     /// A record without tag 100 reads back as a plain ConstructionInfoListBase.
     /// </summary>
     private static ConstructionInfoListBase Read(ConstructionInfoListBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         ConstructionInfoList tmp = (ConstructionInfoList)obj;
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructionInfoListBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -967,9 +960,9 @@ public sealed class MySerializer : TypeModel {
     /// first.
     /// </summary>
     private static ConstructionInfoList Read(ConstructionInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructionInfoList(); ProtoReader.NoteObject(obj, source); }
                     ConstructionInfoList tmp = obj;
@@ -1068,9 +1061,9 @@ public sealed class MySerializer : TypeModel {
     /// and the inventory records therefore get back their mixed kinds.
     /// </summary>
     private static ConstructInfoBase Read(ConstructInfoBase obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 100:
                     {
                         // Casting a null obj is allowed and lets the inner Read create the
@@ -1080,8 +1073,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok0 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok0, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 101:
@@ -1090,8 +1082,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok1 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok1, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 102:
@@ -1100,8 +1091,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok2 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok2, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 103:
@@ -1110,8 +1100,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok3 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok3, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 104:
@@ -1120,8 +1109,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok4 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok4, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 case 105:
@@ -1130,8 +1118,7 @@ public sealed class MySerializer : TypeModel {
                         SubItemToken stok5 = ProtoReader.StartSubItem(source);
                         tmp = Read(tmp, source);
                         ProtoReader.EndSubItem(stok5, source);
-                        object tmpObj = tmp;
-                        obj = (ConstructInfoBase)tmpObj;
+                        obj = tmp;
                         break;
                     }
                 default:
@@ -1210,9 +1197,9 @@ public sealed class MySerializer : TypeModel {
     /// Read side. Fields absent from the record keep the values the new instance already has.
     /// </summary>
     private static ConstructInfo Read(ConstructInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.artMeshConnection = source.ReadInt32();
@@ -1250,10 +1237,9 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
                     // A null never replaces an existing value. Read returns the instance it was
                     // given, or a new one when given null.
-                    if (nonNull != null) tmp.rotation = nonNull;
+                    if (fromPart != null) tmp.rotation = fromPart;
                     break;
                 }
                 case 7: {
@@ -1266,8 +1252,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.positionOffset = nonNull;
+                    if (fromPart != null) tmp.positionOffset = fromPart;
                     break;
                 }
                 case 8: {
@@ -1385,9 +1370,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ConstructInfoFixed01 Read(ConstructInfoFixed01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfoFixed01(); ProtoReader.NoteObject(obj, source); }
                     obj.artMeshConnection = source.ReadInt32();
@@ -1421,8 +1406,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
-                    if (nonNull != null) tmp.rotation = nonNull;
+                    if (fromPart != null) tmp.rotation = fromPart;
                     break;
                 }
                 case 7: {
@@ -1433,8 +1417,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.positionOffset = nonNull;
+                    if (fromPart != null) tmp.positionOffset = fromPart;
                     break;
                 }
                 case 8: {
@@ -1564,9 +1547,9 @@ public sealed class MySerializer : TypeModel {
     /// 3 is constructConnection here but connectedShapeIndex there.
     /// </summary>
     private static ConstructInfo02 Read(ConstructInfo02 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfo02(); ProtoReader.NoteObject(obj, source); }
                     obj.numShapes = source.ReadInt32();
@@ -1693,9 +1676,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ConstructInfo01 Read(ConstructInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.artMeshConnection = source.ReadInt32();
@@ -1729,8 +1712,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
-                    if (nonNull != null) tmp.rotation = nonNull;
+                    if (fromPart != null) tmp.rotation = fromPart;
                     break;
                 }
                 case 7: {
@@ -1741,8 +1723,7 @@ public sealed class MySerializer : TypeModel {
                     SubItemToken stok = ProtoReader.StartSubItem(source);
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.positionOffset = nonNull;
+                    if (fromPart != null) tmp.positionOffset = fromPart;
                     break;
                 }
                 case 8: {
@@ -1851,9 +1832,9 @@ public sealed class MySerializer : TypeModel {
     /// ConstructInfoFixed01.
     /// </summary>
     private static ConstructInfoSnapped01 Read(ConstructInfoSnapped01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ConstructInfoSnapped01(); ProtoReader.NoteObject(obj, source); }
                     obj.numShapes = source.ReadInt32();
@@ -1982,9 +1963,9 @@ public sealed class MySerializer : TypeModel {
     /// reader.
     /// </summary>
     private static ClusterInfo01 Read(ClusterInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ClusterInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.myIndex = source.ReadInt32();
@@ -2134,9 +2115,9 @@ public sealed class MySerializer : TypeModel {
     /// Patterns read are appended after any already on the object.
     /// </summary>
     private static PatternInventoryInfoList Read(PatternInventoryInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new PatternInventoryInfoList(); ProtoReader.NoteObject(obj, source); }
                     PatternInventoryInfoList tmp = obj;
@@ -2186,9 +2167,9 @@ public sealed class MySerializer : TypeModel {
     /// Entries read are appended after any already present.
     /// </summary>
     private static InventoryInfoList Read(InventoryInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new InventoryInfoList(); ProtoReader.NoteObject(obj, source); }
                     InventoryInfoList tmp = obj;
@@ -2224,17 +2205,17 @@ public sealed class MySerializer : TypeModel {
     private static void Write(HintShapes obj, ProtoWriter dest) {
         if (obj.GetType() != typeof(HintShapes)) ThrowUnexpectedSubtype(typeof(HintShapes), obj.GetType());
         if (obj.foundShapes != null)
-        foreach(bool b in obj.foundShapes) {
+        foreach(bool found in obj.foundShapes) {
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-            ProtoWriter.WriteBoolean(b, dest);
+            ProtoWriter.WriteBoolean(found, dest);
         }
 
     }
     
     private static HintShapes Read(HintShapes obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new HintShapes(); ProtoReader.NoteObject(obj, source); }
                     HintShapes tmp = obj;
@@ -2296,9 +2277,9 @@ public sealed class MySerializer : TypeModel {
     /// instance, so a non-null field stays non-null across a round trip.
     /// </summary>
     private static SerializableVector3 Read(SerializableVector3 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new SerializableVector3(); ProtoReader.NoteObject(obj, source); }
                     obj.x = source.ReadSingle();
@@ -2354,9 +2335,9 @@ public sealed class MySerializer : TypeModel {
     /// current values.
     /// </summary>
     private static SerializableQuat Read(SerializableQuat obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new SerializableQuat(); ProtoReader.NoteObject(obj, source); }
                     obj.x = source.ReadSingle();
@@ -2419,9 +2400,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ClusterInventoryInfo Read(ClusterInventoryInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ClusterInventoryInfo(); ProtoReader.NoteObject(obj, source); }
                     ClusterInventoryInfo tmp = obj;
@@ -2432,8 +2413,7 @@ public sealed class MySerializer : TypeModel {
                     // The result must be a ClusterInfo01, or the cast throws.
                     fromPart = (ClusterInfo01)Read((ConstructInfoBase)fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    ClusterInfo01 nonNull = fromPart;
-                    if (nonNull != null) tmp.clusterInfo = nonNull;
+                    if (fromPart != null) tmp.clusterInfo = fromPart;
                     break;
                 }
                 case 2: {
@@ -2483,9 +2463,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ClusterInventoryInfoList Read(ClusterInventoryInfoList obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ClusterInventoryInfoList(); ProtoReader.NoteObject(obj, source); }
                     ClusterInventoryInfoList tmp = obj;
@@ -2536,9 +2516,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static PlanetInfo Read(PlanetInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new PlanetInfo(); ProtoReader.NoteObject(obj, source); }
                     PlanetInfo tmp = obj;
@@ -2548,8 +2528,7 @@ public sealed class MySerializer : TypeModel {
                     // Merges into the existing spawnPoint, as described for SerializableVector3.
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableVector3 nonNull = fromPart;
-                    if (nonNull != null) tmp.spawnPoint = nonNull;
+                    if (fromPart != null) tmp.spawnPoint = fromPart;
                     break;
                 }
                 case 2: {
@@ -2562,8 +2541,7 @@ public sealed class MySerializer : TypeModel {
                     // and z as they were.
                     fromPart = Read(fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    SerializableQuat nonNull = fromPart;
-                    if (nonNull != null) tmp.spawnRotation = nonNull;
+                    if (fromPart != null) tmp.spawnRotation = fromPart;
                     break;
                 }
                 default:
@@ -2625,9 +2603,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static ShapeInfo02 Read(ShapeInfo02 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new ShapeInfo02(); ProtoReader.NoteObject(obj, source); }
                     obj.numFaces = source.ReadByte();
@@ -2756,9 +2734,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart. Array fields append to existing arrays and accept packed or unpacked data.
     /// </summary>
     private static TileCoverInfo01 Read(TileCoverInfo01 obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new TileCoverInfo01(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadByte();
@@ -2858,9 +2836,9 @@ public sealed class MySerializer : TypeModel {
     }
     
     private static PatternInventoryInfo Read(PatternInventoryInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new PatternInventoryInfo(); ProtoReader.NoteObject(obj, source); }
                     PatternInventoryInfo tmp = obj;
@@ -2871,8 +2849,7 @@ public sealed class MySerializer : TypeModel {
                     // here.
                     fromPart = (ConstructInfoSnapped01)Read((ConstructInfoBase)fromPart, source);
                     ProtoReader.EndSubItem(stok, source);
-                    ConstructInfoSnapped01 nonNull = fromPart;
-                    if (nonNull != null) tmp.constructInfo = nonNull;
+                    if (fromPart != null) tmp.constructInfo = fromPart;
                     break;
                 }
                 case 2: {
@@ -2934,9 +2911,9 @@ public sealed class MySerializer : TypeModel {
     /// Read counterpart. Field numbers and widths must match the writer above.
     /// </summary>
     private static InventoryInfo Read(InventoryInfo obj, ProtoReader source) {
-        int num;
-        while ((num = source.ReadFieldHeader()) > 0) {
-            switch (num) {
+        int fieldNumber;
+        while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+            switch (fieldNumber) {
                 case 1: {
                     if (obj == null) { obj = new InventoryInfo(); ProtoReader.NoteObject(obj, source); }
                     obj.type = source.ReadByte();
