@@ -51,7 +51,7 @@ public class ikSolver
     }
 
     /// <summary>
-    /// Law of cosines. For bones 3 and 4 with the target at 5: temp = (25+9-16)/10 = 1.8 along the
+    /// Law of cosines. For bones 3 and 4 with the target at 5: alongAxis = (25+9-16)/10 = 1.8 along the
     /// axis and h = sqrt(9-3.24) = 2.4 off it.
     /// </summary>
     private Vector3 findMidJointVector(Vector3 pUpperJnt, Vector3 pEndJnt, float upperJntLength, float midJntLength,
@@ -75,14 +75,14 @@ public class ikSolver
             upperEndVec = pEndJnt - pUpperJnt;
             upperEndVecMag = mn;
         }
-        var temp = (upperEndVecMag * upperEndVecMag + upperJntLength * upperJntLength - midJntLength * midJntLength)/2 / upperEndVecMag;
-        var h = Mathf.Sqrt(upperJntLength * upperJntLength - temp * temp);
-        var nv = Vector3.Cross(midJntDirection, upperEndVec);
-        // nv2 is perpendicular to the axis and lies in the plane of midJntDirection.
-        var nv2 = Vector3.Cross(upperEndVec, nv);
+        var alongAxis = (upperEndVecMag * upperEndVecMag + upperJntLength * upperJntLength - midJntLength * midJntLength)/2 / upperEndVecMag;
+        var h = Mathf.Sqrt(upperJntLength * upperJntLength - alongAxis * alongAxis);
+        var limbNormal = Vector3.Cross(midJntDirection, upperEndVec);
+        // bendDirection is perpendicular to the axis and lies in the plane of midJntDirection.
+        var bendDirection = Vector3.Cross(upperEndVec, limbNormal);
 
-        var pos3 = pUpperJnt + upperEndVec.normalized * temp + nv2.normalized * h;
-        Debug.DrawRay(pos3, new Vector3(upperEndVec.x * 10, upperEndVec.y * 10, upperEndVec.z * 10), Color.green);
-        return (pUpperJnt + upperEndVec.normalized * temp + nv2.normalized * h);
+        var midPosition = pUpperJnt + upperEndVec.normalized * alongAxis + bendDirection.normalized * h;
+        Debug.DrawRay(midPosition, new Vector3(upperEndVec.x * 10, upperEndVec.y * 10, upperEndVec.z * 10), Color.green);
+        return (pUpperJnt + upperEndVec.normalized * alongAxis + bendDirection.normalized * h);
     }
 }
