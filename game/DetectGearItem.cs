@@ -28,24 +28,24 @@ public class DetectGearItem {
 	{
 		// The stack is built upward through face 5 from the first shape, and the top cube is
 		// returned.
-		Shape three_cubes = ThreeCubesStackedWithTwoSubstances(tConstruct, Substance.Type.TYPE_11, Substance.Type.TYPE_10);
+		Shape top_cube = ThreeCubesStackedWithTwoSubstances(tConstruct, Substance.Type.TYPE_11, Substance.Type.TYPE_10);
 		//three cubes are coralwood at the bottom and coral at the top.
-		if(three_cubes == null)
+		if(top_cube == null)
 			return false;
 		
 		//For the third cube, this should have one connection to a shape.
-		int num_connections = three_cubes.GetNumMyConstructShapeConnections();
+		int num_connections = top_cube.GetNumMyConstructShapeConnections();
 		if(num_connections >= 1)
 		{
 			//This becomes the coralwood cube with conditions. Must have prism shaping and orientation along the same orthogonal as the stack.
 			//All of this except the prism shapings happens in check for stack of three. Adding prism shape checking here.
 			for(int i = 1; i < 5; ++i)
 			{
-				Shape checkShape = three_cubes.GetConnectedShapeFromFace(i);
+				Shape checkShape = top_cube.GetConnectedShapeFromFace(i);
 				if(checkShape != null)
 				{
 					bool hasPrismShape = PrimManager.instance.IsWedge(checkShape.tileInfos);
-					int normal_twist = three_cubes.GetTwistOfConnectFace(i);
+					int normal_twist = top_cube.GetTwistOfConnectFace(i);
 					int twist_reduced = normal_twist %  2;
 					if(hasPrismShape && checkShape.substance == Substance.Type.TYPE_10
 						&& twist_reduced == 1)

@@ -55,10 +55,10 @@ public class GearAnim : AnimBase
 			}
 			break;
 		case Mining.State.STOP:
-			string end_start = GearManager.instance.GetActiveItem.GetEndAnimation();
-			if(!string.IsNullOrEmpty(end_start)) 
+			string end_anim = GearManager.instance.GetActiveItem.GetEndAnimation();
+			if(!string.IsNullOrEmpty(end_anim)) 
 			{
-				PlaySingleLoco(end_start);
+				PlaySingleLoco(end_anim);
 			}
 			break;
 		default:

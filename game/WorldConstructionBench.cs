@@ -109,10 +109,10 @@ public class WorldConstructionBench : WorkBench {
 	/// </summary>
 	public void FullyConnectWithNeighbors(Construct c) {
 		c.FindAllFaceConnections(c);
-		Bounds b = c.GetWorldBounds();
-		b.extents += Vector3.one * 0.05f;
+		Bounds bounds = c.GetWorldBounds();
+		bounds.extents += Vector3.one * 0.05f;
 		foreach (Construct other in GetWorldConstructs()) {
-			if (other == c || !b.Intersects(other.GetWorldBounds())) continue;
+			if (other == c || !bounds.Intersects(other.GetWorldBounds())) continue;
 			c.FindAllFaceConnections(other);
 		}
 	}
