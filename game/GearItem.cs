@@ -19,7 +19,7 @@ public class GearItem : GearAttributes {
     // damage dealt to substances
   private float damageDeal;
   //store substances damage receives
-  private float[] _DamageReceives = new float[63];
+  private float[] _DamageReceives = new float[(int)Substance.Type.COUNT];
   // animations
   private string startAnim;
   private string loopAnim;
@@ -48,7 +48,7 @@ public class GearItem : GearAttributes {
 
   private void SetupSubstanceDamageReceives ( GearDamageItemEntry gearItemJson ) {
     // initialize array
-    for (int substance = 0; substance < 63; substance++) {
+    for (int substance = 0; substance < (int)Substance.Type.COUNT; substance++) {
       _DamageReceives[substance] = 0f;
     }
     // modify default
