@@ -34,7 +34,7 @@ public class SoundEventManager : MonoBehaviour
 		{
 			eventRef = entry.soundEvent_Heavy;
 		}
-		SoundEvent soundEvent = AssetManager.instance.GetAsset<SoundEvent>((string)eventRef);
+		SoundEvent soundEvent = AssetManager.instance.GetAsset<SoundEvent>(eventRef);
 		if (soundEvent == null) return;
 		if (Verbose) Debug.Log("Sound event " + name + " at " + position + " volume " + volume);
 		foreach (SoundEvent.SubEvent sub in soundEvent.subEvents)
