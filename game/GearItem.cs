@@ -139,7 +139,6 @@ public class GearItem : GearAttributes {
   /// zero counts as mineable.
   /// </summary>
   public virtual bool CanMineSubstance ( Substance.Type substance ) {
-    int arrayIndex = (int) substance;
     return ( Substance.GetDefaultMineability( substance ) > 0.0f );
   }
 
@@ -147,7 +146,6 @@ public class GearItem : GearAttributes {
   /// Damage 2 against mineability 1.5 needs durability above 3. Exactly 3 counts as breaking.
   /// </summary>
   public virtual bool CanMineSubstanceWithoutBreaking ( Substance.Type substance ) {
-    int arrayIndex = (int) substance;
     // item tool durability greater than the damage applied to the substance.
     float _applyde_damage = damageDeal * Substance.GetDefaultMineability( substance );
     return durability > _applyde_damage;
