@@ -19,7 +19,7 @@ public class GearItem : GearAttributes {
     // damage dealt to substances
   private float damageDeal;
   //store substances damage receives
-  private float[] _DamageReceives = new float[63];
+  private float[] _DamageReceives = new float[(int)Substance.Type.COUNT];
   // animations
   private string startAnim;
   private string loopAnim;
@@ -48,7 +48,7 @@ public class GearItem : GearAttributes {
 
   private void SetupSubstanceDamageReceives ( GearDamageItemEntry gearItemJson ) {
     // initialize array
-    for (int substance = 0; substance < 63; substance++) {
+    for (int substance = 0; substance < (int)Substance.Type.COUNT; substance++) {
       _DamageReceives[substance] = 0f;
     }
     // modify default
@@ -139,7 +139,6 @@ public class GearItem : GearAttributes {
   /// zero counts as mineable.
   /// </summary>
   public virtual bool CanMineSubstance ( Substance.Type substance ) {
-    int arrayIndex = (int) substance;
     return ( Substance.GetDefaultMineability( substance ) > 0.0f );
   }
 
@@ -147,7 +146,6 @@ public class GearItem : GearAttributes {
   /// Damage 2 against mineability 1.5 needs durability above 3. Exactly 3 counts as breaking.
   /// </summary>
   public virtual bool CanMineSubstanceWithoutBreaking ( Substance.Type substance ) {
-    int arrayIndex = (int) substance;
     // item tool durability greater than the damage applied to the substance.
     float _applyde_damage = damageDeal * Substance.GetDefaultMineability( substance );
     return durability > _applyde_damage;
