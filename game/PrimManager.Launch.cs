@@ -161,7 +161,7 @@ public partial class PrimManager : MonoBehaviour
 			}
 			if(InputEx.GetKeyDown(KeyCode.F2)) {
 
-				for(var a=0; a<63; a++) {
+				for(var a=0; a<(int)Substance.Type.COUNT; a++) {
 					playerSubstanceInventory.amount[a]+=2000;
 				}
 				UIInGameHud.instance.UpdateSubstanceCounter();

@@ -55,7 +55,7 @@ public partial class PrimManager : MonoBehaviour
 
 	internal int nextPatternID = 1;
 	
-	const int BasicPrimitiveCount = 56;
+	const int BasicPrimitiveCount = (int)BasicPrimitive.PRIMITIVE_COUNT;
 	bool[] hintShapesDiscovered = new bool[BasicPrimitiveCount];
 
 	internal GatherableTypes.SubstanceInventory playerSubstanceInventory;
@@ -78,7 +78,7 @@ public partial class PrimManager : MonoBehaviour
 	/// Being static, this counter is shared and persists across scene loads.
 	/// AddShapeToMasterInventory never hands out indices below 56, the catalogue's own.
 	/// </summary>
-	private static int nextShapeID = 56;
+	private static int nextShapeID = BasicPrimitiveCount;
 	public static bool doneLoading = false;
 
 	public static void ResetForScene()
@@ -166,11 +166,11 @@ public partial class PrimManager : MonoBehaviour
 	{
 		switch(index)
 		{
-			case 251:
+			case (byte)BasicPrimitive.EQUILATERAL:
 				return Tile.TYPE.EQUILATERAL;
-			case 252:
+			case (byte)BasicPrimitive.SQUARE:
 				return Tile.TYPE.SQUARE;
-			case 253:
+			case (byte)BasicPrimitive.ISOSCELES:
 				return Tile.TYPE.ISOSCELES;
 			default:
 				return Tile.TYPE.EQUILATERAL;
