@@ -290,7 +290,7 @@ public partial class PrimManager : MonoBehaviour
 			
 			Debug.Log("Saved Shape Prim Index is " + basePrimitive.ToString());
 			PatternsPool.Destroy(tShape.gameObject);
-			return CreateShape((BasicPrimitive) (int)primitiveIndex);
+			return CreateShape((BasicPrimitive) primitiveIndex);
 		}
 		
 		// On success the input tiles are returned to PatternsPool. On failure only the pooled
@@ -373,7 +373,7 @@ public partial class PrimManager : MonoBehaviour
 			// Dictionary.Add throws on a repeated key. This relies on the duplicate check above
 			// returning early, and on RemoveShapesFromMasterInventory clearing shapeMeshes
 			// together with the list.
-			shapeMeshes.Add((int)shape.primIndex, mi);
+			shapeMeshes.Add(shape.primIndex, mi);
 		}
 		return shapeIndex;
 	}
@@ -611,7 +611,7 @@ public partial class PrimManager : MonoBehaviour
 				Construct construct = cb as Construct;
 				if (construct != null)
 				{
-					if ((construct as Construct).isPattern)
+					if (construct.isPattern)
 					{
 						Debug.Log("destroying pattern!");
 					}
