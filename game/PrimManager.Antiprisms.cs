@@ -26,7 +26,7 @@ partial class PrimManager
         Shape returnShape = CreateShape(tiles, Vector3.zero, true);
         // Catalogue number for this solid. The deca builder below uses 46, so the two numbers must
         // stay distinct.
-        returnShape.primIndex = 45;
+        returnShape.primIndex = (byte)BasicPrimitive.TALL_NONA_BIPYRAMID_ANTIPRISM;
         // Cleared only after CreateShape has read it, so the next builder starts from an empty
         // list. Without this, the next call's AddRange would add to these 36 tiles.
         tiles.Clear();

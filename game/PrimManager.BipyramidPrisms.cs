@@ -179,7 +179,7 @@ tiles.AddRange (Shape.BuildTileListFromTileInfos (prim));
 		// Vector3.zero puts the shape at the origin.
 		Shape shape = CreateShape (tiles, Vector3.zero, true);
 		// Each builder in this file writes its own primIndex, 31 to 34.
-		shape.primIndex = 31;
+		shape.primIndex = (byte)BasicPrimitive.TALL_DODECA_BIPYRAMID;
 
 		// Leaves the shared list empty for the next builder.
 		tiles.Clear ();

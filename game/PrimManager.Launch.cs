@@ -748,9 +748,9 @@ public partial class PrimManager : MonoBehaviour
 		tiles.AddRange(Shape.BuildTileListFromTileInfos(tileInfos));
 
 		Shape s = CreateShape(tiles, Vector3.zero, true);
-		s.primIndex = 1;
+		s.primIndex = (byte)BasicPrimitive.TETRAHEDRON;
 
-		FixMesh(1, s);
+		FixMesh((int)BasicPrimitive.TETRAHEDRON, s);
 		
 		tiles.Clear();
 
@@ -802,11 +802,11 @@ public partial class PrimManager : MonoBehaviour
 		tiles.AddRange(Shape.BuildTileListFromTileInfos(tileInfos));
 		
 		Shape s = CreateShape(tiles, Vector3.zero, true);
-		s.primIndex = 4;
+		s.primIndex = (byte)BasicPrimitive.CUBE;
 
 		tiles.Clear();
 
-		FixMesh(4, s);
+		FixMesh((int)BasicPrimitive.CUBE, s);
 
 		return s;
 	}
@@ -850,11 +850,11 @@ public partial class PrimManager : MonoBehaviour
 		tiles.AddRange(Shape.BuildTileListFromTileInfos(tileInfos));
 		
 		Shape s = CreateShape(tiles, Vector3.zero, true);
-		s.primIndex = 2;
+		s.primIndex = (byte)BasicPrimitive.PRISM;
 		
 		tiles.Clear();
 
-		FixMesh(2, s);
+		FixMesh((int)BasicPrimitive.PRISM, s);
 
 		return s;
 	}

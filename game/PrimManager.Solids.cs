@@ -55,13 +55,13 @@ public partial class PrimManager : MonoBehaviour
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
 		// Each builder in this file sets a different primIndex.
-		shape.primIndex=3;
+		shape.primIndex=(byte)BasicPrimitive.PYRAMID;
 		// This leaves the shared list empty for the next builder. If CreateShape throws, this line
 		// is skipped and these faces stay in the list.
 		tiles.Clear();
-		// This runs after the list is cleared, and its 3 is the same as the primIndex set above.
+		// This runs after the list is cleared, and its index is the same as the primIndex set above.
 		// In this file only the pyramid gets this step.
-		FixMesh(3, shape);
+		FixMesh((int)BasicPrimitive.PYRAMID, shape);
 		return shape;
 	}
 
@@ -103,7 +103,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=6;
+		shape.primIndex=(byte)BasicPrimitive.TOMAHAWK;
 		tiles.Clear();
 		return shape;
 	}
@@ -142,7 +142,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=5;
+		shape.primIndex=(byte)BasicPrimitive.TALL_TETRAHEDRON;
 		tiles.Clear();
 		return shape;
 	}
@@ -246,7 +246,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=8;
+		shape.primIndex=(byte)BasicPrimitive.TALL_PYRAMID;
 		tiles.Clear();
 		return shape;
 	}
@@ -308,7 +308,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=9;
+		shape.primIndex=(byte)BasicPrimitive.OCTAHEDRON;
 		tiles.Clear();
 		return shape;
 	}
@@ -385,7 +385,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=10;
+		shape.primIndex=(byte)BasicPrimitive.SMALL_DRUM;
 		tiles.Clear();
 		return shape;
 	}
@@ -460,7 +460,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=11;
+		shape.primIndex=(byte)BasicPrimitive.TALL_DRUM;
 		tiles.Clear();
 		return shape;
 	}
@@ -523,7 +523,7 @@ public partial class PrimManager : MonoBehaviour
 		var list=Shape.BuildTileListFromTileInfos(tileInfos);
 		tiles.AddRange(list);
 		var shape=CreateShape(tiles, Vector3.zero, forceFromTiles: true);
-		shape.primIndex=12;
+		shape.primIndex=(byte)BasicPrimitive.TALL_OCTOHEDRON;
 		tiles.Clear();
 		return shape;
 	}
