@@ -587,7 +587,7 @@ public partial class PrimManager : MonoBehaviour
 		return neighbours;
 	}
 
-	// The table CreateTetrahedron lays out (PrimManager.2.cs), copied as it is.
+	// The table CreateTetrahedron lays out (PrimManager.Launch.cs), copied as it is.
 	static TileInfo01[] TetrahedronTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 0, angles = new[] { 70.52878f, 70.52878f, 70.52878f }, connections = new[] { 1, 2, 3 }, backEdgeToMe = new[] { 0, 0, 0 } },
@@ -597,7 +597,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateWedge lays out (PrimManager.2.cs), copied as it is.
+	// The table CreateWedge lays out (PrimManager.Launch.cs), copied as it is.
 	static TileInfo01[] WedgeTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 0, angles = new[] { 90f, 90f, 90f }, connections = new[] { 1, 2, 3 }, backEdgeToMe = new[] { 0, 0, 0 } },
@@ -608,7 +608,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreatePyramid lays out (PrimManager.3.cs), copied as it is.
+	// The table CreatePyramid lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] PyramidTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 2, angles = new[] { 54.73561f, 54.73561f, 54.73561f, 54.73561f }, connections = new[] { 1, 2, 3, 4 }, backEdgeToMe = new[] { 0, 0, 0, 0 } },
@@ -619,7 +619,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateCube lays out (PrimManager.2.cs), copied as it is.
+	// The table CreateCube lays out (PrimManager.Launch.cs), copied as it is.
 	static TileInfo01[] CubeTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 2, angles = new[] { 90f, 90f, 90f, 90f }, connections = new[] { 1, 2, 3, 4 }, backEdgeToMe = new[] { 0, 0, 0, 0 } },
@@ -631,7 +631,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTallPyramid lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateTallPyramid lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] TallPyramidTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 2, angles = new[] { 75.03678f, 75.03678f, 75.03678f, 75.03678f }, connections = new[] { 1, 2, 3, 4 }, backEdgeToMe = new[] { 0, 0, 0, 0 } },
@@ -642,7 +642,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTallTetrahedron lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateTallTetrahedron lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] TallTetrahedronTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 0, angles = new[] { 81.426895f, 81.426895f, 81.426895f }, connections = new[] { 1, 2, 3 }, backEdgeToMe = new[] { 0, 0, 0 } },
@@ -652,7 +652,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTomahawk lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateTomahawk lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] TomahawkTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 1, angles = new[] { 29.926435f, 86.33f, 86.33f, 86.33f, 86.33f }, connections = new[] { 1, 2, 2, 3, 3 }, backEdgeToMe = new[] { 0, 2, 1, 4, 3 } },
@@ -662,7 +662,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateOctahedron lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateOctahedron lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] OctahedronTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 0, angles = new[] { 109.47122f, 109.47122f, 109.47122f, 109.47122f }, connections = new[] { 4, 3, 1 }, backEdgeToMe = new[] { 0, 2, 1 } },
@@ -676,7 +676,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateSmallDrum lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateSmallDrum lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] SmallDrumTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 2, angles = new[] { 103.83616f, 103.83616f, 103.83616f, 103.83616f }, connections = new[] { 2, 4, 6, 8 }, backEdgeToMe = new[] { 0, 0, 0, 0 } },
@@ -692,7 +692,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTallDrum lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateTallDrum lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] TallDrumTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 2, angles = new[] { 96.14f, 96.14f, 96.14f, 96.14f }, connections = new[] { 2, 4, 6, 8 }, backEdgeToMe = new[] { 0, 0, 0, 0 } },
@@ -708,7 +708,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTallOctohedron lays out (PrimManager.3.cs), copied as it is.
+	// The table CreateTallOctohedron lays out (PrimManager.Solids.cs), copied as it is.
 	static TileInfo01[] TallOctohedronTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 0, angles = new[] { 98.573105f, 98.573105f, 98.573105f }, connections = new[] { 2, 4, 6 }, backEdgeToMe = new[] { 0, 0, 0 } },
@@ -1107,7 +1107,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTallDodecaBipyramid lays out (PrimManager.4.cs), copied as it is.
+	// The table CreateTallDodecaBipyramid lays out (PrimManager.BipyramidPrisms.cs), copied as it is.
 	static TileInfo01[] TallDodecaBipyramidTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 1, angles = new[] { 31.00818f, 172.0658f, 172.0658f, 172.0658f, 172.0658f }, connections = new[] { 12, 1, 1, 11, 11 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
@@ -1371,7 +1371,7 @@ public partial class PrimManager : MonoBehaviour
 		};
 	}
 
-	// The table CreateTallNonaBipyramidAntiprism lays out (PrimManager.6.cs), copied as it is.
+	// The table CreateTallNonaBipyramidAntiprism lays out (PrimManager.Antiprisms.cs), copied as it is.
 	static TileInfo01[] TallNonaBipyramidAntiprismTable() {
 		return new TileInfo01[] {
 			new TileInfo01 { type = 1, angles = new[] { 140.65721f, 152.1019f, 152.1019f, 152.1019f, 152.1019f }, connections = new[] { 9, 1, 1, 8, 8 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
