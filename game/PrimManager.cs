@@ -258,8 +258,8 @@ public partial class PrimManager : MonoBehaviour
 
 	public Tile GetTileOfType(Tile.TYPE type, bool usePool)
 	{
-		// Tiles made without a substance get TYPE_62.
-		return GetTileOfType(type, usePool, Substance.Type.TYPE_62);
+		// Tiles made without a substance get TYPE_NULL.
+		return GetTileOfType(type, usePool, Substance.Type.TYPE_NULL);
 	}
 
 	//This tries to determine the shape primitive based on the supplied tiles, if its successful it uses known meshes and less rendering memory.
