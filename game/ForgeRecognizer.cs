@@ -78,11 +78,11 @@ public class ForgeRecognizer : FormationRecognizer
 		AddPyramidConnectionSet(fd.shapeConnectionSets[5], 2, 4, 1, 3);
 
 		//shape 1 connecting to shape 0, shape 2, and shape 5
-		List<int> twot = new List<int>() { 1, 3 };
+		List<int> tetrahedra = new List<int>() { 1, 3 };
 		// Shapes 1 and 3 get identical sets. Each set picks three of the four faces (4 ways) and
 		// one of six pairs from {0, 2, 4, 6} plus shape 5, in all six orderings: 4 × 6 × 6 = 144
 		// sets per shape.
-		foreach (int ti in twot)
+		foreach (int ti in tetrahedra)
 		{
 			List<ShapeConnection[]> scl = fd.shapeConnectionSets[ti];
 
@@ -116,10 +116,10 @@ public class ForgeRecognizer : FormationRecognizer
 		}
 
 		//shapes 0, 2, 4, and 6 connecting to shapes 1, 3, and 5
-		List<int> pyburr = new List<int>() { 0, 2, 4, 6 };
+		List<int> outerPyramids = new List<int>() { 0, 2, 4, 6 };
 		// Each of these shapes touches exactly one of shape 1 or 3, on any of faces 1 to 4, which
 		// gives 8 sets each.
-		foreach (int pbi in pyburr)
+		foreach (int pbi in outerPyramids)
 		{
 			List<ShapeConnection[]> scl = fd.shapeConnectionSets[pbi];
 
