@@ -645,18 +645,18 @@ public partial class PrimManager : MonoBehaviour
 			playerPatternInfos = cil.infos;
 			for (int i=0; i < playerPatternInfos.Length; i++)
 			{
-				ConstructInfoSnapped01 ci02 = null;
+				ConstructInfoSnapped01 snappedInfo = null;
 	
 				// The exact type is compared, so only ConstructInfoSnapped01 itself is restored.
 				// Null entries and other types are logged and skipped.
 				if(playerPatternInfos[i] != null && playerPatternInfos[i].constructInfo != null && playerPatternInfos[i].constructInfo.GetType() == typeof(ConstructInfoSnapped01))
 				{
-					ci02 = (ConstructInfoSnapped01) playerPatternInfos[i].constructInfo;
-					Construct c = Construct.ForPattern(ci02);
+					snappedInfo = (ConstructInfoSnapped01) playerPatternInfos[i].constructInfo;
+					Construct c = Construct.ForPattern(snappedInfo);
 					c.collider.enabled = false;
 					// The saved myIndex is reused so that PATTERN slots on the action bars still
 					// match after loading.
-					AddPatternToPlayerInventory(c, ci02.myIndex);
+					AddPatternToPlayerInventory(c, snappedInfo.myIndex);
 					c.ToMesh();
 				}
 				else
