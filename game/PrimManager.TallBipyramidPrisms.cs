@@ -15,7 +15,7 @@ public partial class PrimManager:MonoBehaviour {
 		// Connections hold positions in this array, so neither the base, top, middle block order
 		// nor the order inside a block may change. With n = 8, base is 0..7, top is 8..15 and
 		// middle is 16..23.
-		TileInfo01[] tileInfos = {
+		return new TileInfo01[] {
 			// base
 			new TileInfo01 { type = 1, angles = new[] { 141.43903f, 145.1764f, 145.1764f, 145.1764f, 145.1764f }, connections = new[] { 16, 1, 1, 7, 7 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 141.43903f, 145.1764f, 145.1764f, 145.1764f, 145.1764f }, connections = new[] { 17, 2, 2, 0, 0 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
@@ -44,7 +44,6 @@ public partial class PrimManager:MonoBehaviour {
 			new TileInfo01 { type = 2, angles = new[] { 141.43903f, 135f, 141.43903f, 135f }, connections = new[] { 6, 21, 10, 23 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
             new TileInfo01 { type = 2, angles = new[] { 141.43903f, 135f, 141.43903f, 135f }, connections = new[] { 7, 22, 9, 16 }, backEdgeToMe = new[] { 0, 3, 0, 1 } }
 		};
-		return tileInfos;
     }
 	
 	/// <summary>
@@ -60,7 +59,7 @@ public partial class PrimManager:MonoBehaviour {
 		// middle 2n+i, edges 1-2 for base i+1 and edges 3-4 for base i-1, wrapping mod n. Top tile
 		// n+k uses edge 0 for middle 2n+(n-k)%n, so the top ring runs against the middle ring:
 		// tile 10 meets middle 26, not 19.
-		TileInfo01[] tileInfos = {
+		return new TileInfo01[] {
 			// base
 			new TileInfo01 { type = 1, angles = new[] { 134.81424f, 152.1019f, 152.1019f, 152.1019f, 152.1019f }, connections = new[] { 18, 1, 1, 8, 8 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 134.81424f, 152.1019f, 152.1019f, 152.1019f, 152.1019f }, connections = new[] { 19, 2, 2, 0, 0 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
@@ -92,7 +91,6 @@ public partial class PrimManager:MonoBehaviour {
 			new TileInfo01 { type = 2, angles = new[] { 134.81424f, 140f, 134.81424f, 140f }, connections = new[] { 7, 24, 11, 26 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
             new TileInfo01 { type = 2, angles = new[] { 134.81424f, 140f, 134.81424f, 140f }, connections = new[] { 8, 25, 10, 18 }, backEdgeToMe = new[] { 0, 3, 0, 1 } }
 		};
-		return tileInfos;
     }
 	
 	/// <summary>
@@ -108,7 +106,7 @@ public partial class PrimManager:MonoBehaviour {
 		// example, tile 0 edge 1 names tile 1 with back edge 4, and tile 1 edge 4 names tile 0
 		// with back edge 1. Edges between middle tiles use 144, which is 180 - 360/10; the other shapes
 		// use 135 = 180 - 360/8 and 140 = 180 - 360/9.
-		TileInfo01[] tileInfos = {
+		return new TileInfo01[] {
 			// base
 			new TileInfo01 { type = 1, angles = new[] { 127.377365f, 158.3754f, 158.3754f, 158.3754f, 158.3754f }, connections = new[] { 20, 1, 1, 9, 9 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
 			new TileInfo01 { type = 1, angles = new[] { 127.377365f, 158.3754f, 158.3754f, 158.3754f, 158.3754f }, connections = new[] { 21, 2, 2, 0, 0 }, backEdgeToMe = new[] { 0, 4, 3, 2, 1 } },
@@ -143,6 +141,5 @@ public partial class PrimManager:MonoBehaviour {
 			new TileInfo01 { type = 2, angles = new[] { 127.377365f, 144f, 127.377365f, 144f }, connections = new[] { 8, 27, 12, 29 }, backEdgeToMe = new[] { 0, 3, 0, 1 } },
             new TileInfo01 { type = 2, angles = new[] { 127.377365f, 144f, 127.377365f, 144f }, connections = new[] { 9, 28, 11, 20 }, backEdgeToMe = new[] { 0, 3, 0, 1 } }
 		};
-		return tileInfos;
     }
 }
