@@ -55,7 +55,7 @@ public partial class PrimManager : MonoBehaviour
 
 	internal int nextPatternID = 1;
 	
-	const int BasicPrimitiveCount = 56;
+	const int BasicPrimitiveCount = (int)BasicPrimitive.PRIMITIVE_COUNT;
 	bool[] hintShapesDiscovered = new bool[BasicPrimitiveCount];
 
 	internal GatherableTypes.SubstanceInventory playerSubstanceInventory;
@@ -78,7 +78,7 @@ public partial class PrimManager : MonoBehaviour
 	/// Being static, this counter is shared and persists across scene loads.
 	/// AddShapeToMasterInventory never hands out indices below 56, the catalogue's own.
 	/// </summary>
-	private static int nextShapeID = 56;
+	private static int nextShapeID = BasicPrimitiveCount;
 	public static bool doneLoading = false;
 
 	public static void ResetForScene()
@@ -166,11 +166,11 @@ public partial class PrimManager : MonoBehaviour
 	{
 		switch(index)
 		{
-			case 251:
+			case (byte)BasicPrimitive.EQUILATERAL:
 				return Tile.TYPE.EQUILATERAL;
-			case 252:
+			case (byte)BasicPrimitive.SQUARE:
 				return Tile.TYPE.SQUARE;
-			case 253:
+			case (byte)BasicPrimitive.ISOSCELES:
 				return Tile.TYPE.ISOSCELES;
 			default:
 				return Tile.TYPE.EQUILATERAL;
@@ -258,8 +258,8 @@ public partial class PrimManager : MonoBehaviour
 
 	public Tile GetTileOfType(Tile.TYPE type, bool usePool)
 	{
-		// Tiles made without a substance get TYPE_62.
-		return GetTileOfType(type, usePool, Substance.Type.TYPE_62);
+		// Tiles made without a substance get TYPE_NULL.
+		return GetTileOfType(type, usePool, Substance.Type.TYPE_NULL);
 	}
 
 	//This tries to determine the shape primitive based on the supplied tiles, if its successful it uses known meshes and less rendering memory.
@@ -290,7 +290,7 @@ public partial class PrimManager : MonoBehaviour
 			
 			Debug.Log("Saved Shape Prim Index is " + basePrimitive.ToString());
 			PatternsPool.Destroy(tShape.gameObject);
-			return CreateShape((BasicPrimitive) (int)primitiveIndex);
+			return CreateShape((BasicPrimitive) primitiveIndex);
 		}
 		
 		// On success the input tiles are returned to PatternsPool. On failure only the pooled
@@ -373,7 +373,7 @@ public partial class PrimManager : MonoBehaviour
 			// Dictionary.Add throws on a repeated key. This relies on the duplicate check above
 			// returning early, and on RemoveShapesFromMasterInventory clearing shapeMeshes
 			// together with the list.
-			shapeMeshes.Add((int)shape.primIndex, mi);
+			shapeMeshes.Add(shape.primIndex, mi);
 		}
 		return shapeIndex;
 	}
@@ -611,7 +611,7 @@ public partial class PrimManager : MonoBehaviour
 				Construct construct = cb as Construct;
 				if (construct != null)
 				{
-					if ((construct as Construct).isPattern)
+					if (construct.isPattern)
 					{
 						Debug.Log("destroying pattern!");
 					}
@@ -645,18 +645,18 @@ public partial class PrimManager : MonoBehaviour
 			playerPatternInfos = cil.infos;
 			for (int i=0; i < playerPatternInfos.Length; i++)
 			{
-				ConstructInfoSnapped01 ci02 = null;
+				ConstructInfoSnapped01 snappedInfo = null;
 	
 				// The exact type is compared, so only ConstructInfoSnapped01 itself is restored.
 				// Null entries and other types are logged and skipped.
 				if(playerPatternInfos[i] != null && playerPatternInfos[i].constructInfo != null && playerPatternInfos[i].constructInfo.GetType() == typeof(ConstructInfoSnapped01))
 				{
-					ci02 = (ConstructInfoSnapped01) playerPatternInfos[i].constructInfo;
-					Construct c = Construct.ForPattern(ci02);
+					snappedInfo = (ConstructInfoSnapped01) playerPatternInfos[i].constructInfo;
+					Construct c = Construct.ForPattern(snappedInfo);
 					c.collider.enabled = false;
 					// The saved myIndex is reused so that PATTERN slots on the action bars still
 					// match after loading.
-					AddPatternToPlayerInventory(c, ci02.myIndex);
+					AddPatternToPlayerInventory(c, snappedInfo.myIndex);
 					c.ToMesh();
 				}
 				else
