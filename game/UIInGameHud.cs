@@ -519,11 +519,11 @@ public class UIInGameHud : MonoBehaviour
 				float scale = 1f;
 
 				Vector3 iconCenter = prim.GetCenter();
-				float boundingRadiusSquared = prim.GetBoundingRadiusSqr( iconCenter - primitiveMesh.transform.up * slotBoundingRadius);
-				boundingRadiusSquared = Mathf.Sqrt( boundingRadiusSquared );
+				float boundingRadius = prim.GetBoundingRadiusSqr( iconCenter - primitiveMesh.transform.up * slotBoundingRadius);
+				boundingRadius = Mathf.Sqrt( boundingRadius );
 
-				if( boundingRadiusSquared > 1 ) {
-					scale = (1/boundingRadiusSquared)*slotBoundingRadius;
+				if( boundingRadius > 1 ) {
+					scale = (1/boundingRadius)*slotBoundingRadius;
 				} else {
 					scale = slotBoundingRadius;
 				}
@@ -557,13 +557,13 @@ public class UIInGameHud : MonoBehaviour
                 primitiveMesh.renderer.sharedMaterial = PrimManager.instance.uberMaterial;
 
 				Vector3 iconCenter = prim.GetCenter();
-				float boundingRadiusSquared = prim.GetBoundingRadiusSqr( iconCenter );
-				boundingRadiusSquared = Mathf.Sqrt( boundingRadiusSquared );
+				float boundingRadius = prim.GetBoundingRadiusSqr( iconCenter );
+				boundingRadius = Mathf.Sqrt( boundingRadius );
 				// For example, a bounding radius of 2 gives 0.33 / 2 = 0.165. A radius under 1 is
 				// clamped to 0.33, so small shapes are never scaled up.
-				float scale = slotBoundingRadius/boundingRadiusSquared;
+				float scale = slotBoundingRadius/boundingRadius;
 
-				if( boundingRadiusSquared < 1 ) {
+				if( boundingRadius < 1 ) {
 					scale = slotBoundingRadius;
 				}
 
@@ -574,8 +574,8 @@ public class UIInGameHud : MonoBehaviour
 				// A shape shorter than its bounding radius is raised by the difference times the
 				// scale. With radius 2, height 1 and scale 0.165, it is raised 0.165.
 				float len = max.y - min.y;
-				if( len < boundingRadiusSquared ) {
-					len = (boundingRadiusSquared - len) * scale;
+				if( len < boundingRadius ) {
+					len = (boundingRadius - len) * scale;
 				} else {
 					len = 0f;
 				}
