@@ -489,7 +489,7 @@ public class UIInGameHud : MonoBehaviour
             // Shape indices of 251 and above are tiles. A tile is fetched as a live instance and
             // released to the pool at the end, while lower indices use the shared shape template,
             // which is never destroyed.
-            if (newShapeIndex >= 251)
+            if (newShapeIndex >= (int)PrimManager.BasicPrimitive.EQUILATERAL)
             {                
                 prim = PrimManager.instance.GetTileOfType( PrimManager.GetTileTypeFromPrimIndex( (byte)newShapeIndex ), true, WorldConstructionBench.instance.activeBuildSubstance );
 				
@@ -542,7 +542,7 @@ public class UIInGameHud : MonoBehaviour
                 return;
             }
 
-            if (newShapeIndex >= 251)
+            if (newShapeIndex >= (int)PrimManager.BasicPrimitive.EQUILATERAL)
             {
                 mf = prim.GetMeshFilter();
             }
@@ -552,7 +552,7 @@ public class UIInGameHud : MonoBehaviour
             }
             primitiveMesh.mesh = mf.mesh;
 
-            if (newShapeIndex < 251)
+            if (newShapeIndex < (int)PrimManager.BasicPrimitive.EQUILATERAL)
             {
                 primitiveMesh.renderer.sharedMaterial = PrimManager.instance.uberMaterial;
 
@@ -653,7 +653,7 @@ public class UIInGameHud : MonoBehaviour
     public void CreateQuickSlot()
     {
         // Only bar 0 is used, and its first ten slots are read.
-        ActionBar ab = ActionBars.instance.GetBar(0);
+        ActionBar ab = ActionBars.instance.GetBar(ActionBars.QUICK_BAR);
         for (int i = 0; i < 10; i++)
         {
             ActionBarItem item = ab.GetItemInSlot(i);
@@ -679,7 +679,7 @@ public class UIInGameHud : MonoBehaviour
 
     public void CreateQuickSlot(int slot)
     {
-        ActionBar ab = ActionBars.instance.GetBar(0);
+        ActionBar ab = ActionBars.instance.GetBar(ActionBars.QUICK_BAR);
         ActionBarItem item = ab.GetItemInSlot(slot);
 
         if (item.itemType == ActionBarItem.ActionBarItemType.SHAPE || item.itemType == ActionBarItem.ActionBarItemType.TILE)
