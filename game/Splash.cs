@@ -52,9 +52,9 @@ public class Splash : MonoBehaviour
 		gameObject.transform.localScale = new Vector3( w/100f, h/100f, 1 );
 	}
 	
-	public void ShowTween( bool b )
+	public void ShowTween( bool show )
 	{
-		if ( b ) ShowScaledLogo( 2 );
+		if ( show ) ShowScaledLogo( 2 );
 		else 
 		{
 			Debug.Log( "destroy splash screen" );

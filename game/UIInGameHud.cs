@@ -168,11 +168,11 @@ public class UIInGameHud : MonoBehaviour
 		}
     }
 
-    public void EnableSubstanceButtons(bool e)
+    public void EnableSubstanceButtons(bool enable)
     {
     }
 
-    public void EnableSubstanceCount(bool e)
+    public void EnableSubstanceCount(bool enable)
     {
 
     }
@@ -181,14 +181,14 @@ public class UIInGameHud : MonoBehaviour
     /// Only the six gear buttons are affected. The quick slots are shown or hidden separately by
     /// the bench methods.
     /// </summary>
-    public void EnableGear(bool e)
+    public void EnableGear(bool enable)
     {
-        Util.SetActive(repeatButton.gameObject, e);
-        Util.SetActive(menuButton.gameObject, e);
-        Util.SetActive(cameraButton.gameObject, e);
-        Util.SetActive(substanceButton.gameObject, e);
-        Util.SetActive(inventoryButton.gameObject, e);
-        Util.SetActive(unequipButton.gameObject, e);        
+        Util.SetActive(repeatButton.gameObject, enable);
+        Util.SetActive(menuButton.gameObject, enable);
+        Util.SetActive(cameraButton.gameObject, enable);
+        Util.SetActive(substanceButton.gameObject, enable);
+        Util.SetActive(inventoryButton.gameObject, enable);
+        Util.SetActive(unequipButton.gameObject, enable);        
     }
 
     public void EnterCharacterWorkBench()
@@ -306,9 +306,9 @@ public class UIInGameHud : MonoBehaviour
 
     void OnSubstanceClicked(MUIElement elem)
     {
-        MUIButton mui = (MUIButton)elem;
+        MUIButton clickedButton = (MUIButton)elem;
         // customData is expected to hold the button index as a boxed int.
-        int index = (int)mui.customData;
+        int index = (int)clickedButton.customData;
 
         Substance.Type substance = buttonSubstances[index];
         if (Substance.IsValidForBuilding(substance))
@@ -804,9 +804,9 @@ public class UIInGameHud : MonoBehaviour
         }
     }
 
-    public void UpdateQuickslotCounters(int s)
+    public void UpdateQuickslotCounters(int slot)
     {
-        MUIButton qs = quickSlot[s];
+        MUIButton qs = quickSlot[slot];
         ActionBarItem item = ActionBars.instance.GetItemFromQuickSlot(qs);
         int substanceIndex = Substance.Index(WorldConstructionBench.instance.activeBuildSubstance);
 
