@@ -184,9 +184,9 @@ public class MUIImage : Replaceable
 	{
 		// This bakes local scale into width and height and then resets the scale. For example, a
 		// width of 2 at scale.x 3 becomes a width of 6 at scale 1.
-		Vector3 localSize = this.transform.localScale;
-		width *= localSize.x;
-		height *= localSize.y;
+		Vector3 localScale = this.transform.localScale;
+		width *= localScale.x;
+		height *= localScale.y;
 		this.transform.localScale = Vector3.one;
 		needsRebuild = true;
 	}
@@ -292,15 +292,15 @@ public class MUIImage : Replaceable
 					new Vector3(x1 , y0, 0),
 				};
 
-				// This counts indices, not triangles. The full grid has 18 triangles, so 54
-				// indices; hiding the center drops its 2 triangles, leaving 48.
-				var numTris = 54;
+				// The full grid has 18 triangles, so 54 indices; hiding the center drops its 2
+				// triangles, leaving 48.
+				var numIndices = 54;
 				if(scale9hideCenter)
 				{
-					numTris = 48;
+					numIndices = 48;
 				}
 
-				tempIndices = new int[numTris];
+				tempIndices = new int[numIndices];
 				
 				var index = 0;
 				
