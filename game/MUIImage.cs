@@ -85,13 +85,13 @@ public class MUIImage : Replaceable
 			texCoords = textureAsset.GetTexCoord();
 			scale9borderLeft = textureAsset.scale9GridBorderLeft;
 			// Pixels become units at 100 per unit, so a 20 px border is 0.2 units.
-			scale9borderLeftAdjusted = (float)scale9borderLeft * 0.01f;
+			scale9borderLeftAdjusted = scale9borderLeft * 0.01f;
 			scale9borderRight = textureAsset.scale9GridBorderRight;
-			scale9borderRightAdjusted = (float)scale9borderRight * 0.01f;
+			scale9borderRightAdjusted = scale9borderRight * 0.01f;
 			scale9borderTop = textureAsset.scale9GridBorderTop;
-			scale9borderTopAdjusted  = (float)scale9borderTop * 0.01f;
+			scale9borderTopAdjusted  = scale9borderTop * 0.01f;
 			scale9borderBottom = textureAsset.scale9GridBorderBottom;
-			scale9borderBottomAdjusted = (float)scale9borderBottom * 0.01f;
+			scale9borderBottomAdjusted = scale9borderBottom * 0.01f;
 			scale9hideCenter = textureAsset.scale9GridHideCenter;
 
 			isOpaque = textureAsset.useOpaqueShader;
@@ -403,10 +403,10 @@ public class MUIImage : Replaceable
 
 				// Borders are in pixels of the whole texture. For a 256 px wide texture, a 32 px
 				// border gives 0.125 in UV, measured inward from u0/u1 of the sub-rectangle.
-				var borderLeft = (float)scale9borderLeft / (float)texture.width;
-				var borderRight = (float)scale9borderRight / (float)texture.width;
-				var borderTop = (float)scale9borderTop / (float)texture.height;
-				var borderBottom = (float)scale9borderBottom / (float)texture.height;
+				var borderLeft = (float)scale9borderLeft / texture.width;
+				var borderRight = (float)scale9borderRight / texture.width;
+				var borderTop = (float)scale9borderTop / texture.height;
+				var borderBottom = (float)scale9borderBottom / texture.height;
 
 				tempUvs = new Vector2[] {
 					new Vector2(u0, v1),

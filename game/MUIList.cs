@@ -285,7 +285,7 @@ public class MUIList : MUIElement {
 			for(int i = 0, iMax = boundsObject.boundsObjects.Count - 1; i < iMax; ++i) {
 				MUIImage emptyPill = null;
 				if(pillEmptyPrefab != null) {
-					Transform emptyPillTransform = Pool.Instantiate(pillEmptyPrefab, pillPos, Quaternion.identity) as Transform;
+					Transform emptyPillTransform = Pool.Instantiate(pillEmptyPrefab, pillPos, Quaternion.identity);
 					emptyPillTransform.parent = transform;
 					emptyPill = emptyPillTransform.GetComponent<MUIImage>();
 				}
@@ -295,7 +295,7 @@ public class MUIList : MUIElement {
 			}
 
 			if(pillFilledPrefab != null) {
-				Transform filledPillTransform = Pool.Instantiate(pillFilledPrefab, pillPos, Quaternion.identity) as Transform;
+				Transform filledPillTransform = Pool.Instantiate(pillFilledPrefab, pillPos, Quaternion.identity);
 				filledPillTransform.parent = transform;
 				filledPill = filledPillTransform.GetComponent<MUIImage>();
 			}
@@ -517,7 +517,7 @@ public class MUIList : MUIElement {
 				// Adds this frame's pointer speed to 4/5 of the previous value, so at a steady
 				// speed s it settles near 5·s. The page-turn threshold of 10 compares against
 				// this.
-				scrollVel = ((curMouseLoc.x - lastMouseLoc.x) / Time.deltaTime) + scrollVel * (SmoothingFrames - 1) / (float)SmoothingFrames;
+				scrollVel = ((curMouseLoc.x - lastMouseLoc.x) / Time.deltaTime) + scrollVel * (SmoothingFrames - 1) / SmoothingFrames;
 				lastMouseLoc = curMouseLoc;
 			
 			} else if(momentum) {
@@ -653,7 +653,7 @@ public class MUIList : MUIElement {
 					listParent.transform.position = new Vector3(listParent.transform.position.x, listParent.transform.position.y + (newDelta - boundingBoundsMinY), listParent.transform.position.z);
 				}
 				
-				scrollVel = ((curMouseLoc.y - lastMouseLoc.y) / Time.deltaTime) + scrollVel * (SmoothingFrames - 1) / (float)SmoothingFrames;
+				scrollVel = ((curMouseLoc.y - lastMouseLoc.y) / Time.deltaTime) + scrollVel * (SmoothingFrames - 1) / SmoothingFrames;
 				lastMouseLoc = curMouseLoc;
 				
 			} else {

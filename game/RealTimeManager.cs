@@ -8,7 +8,7 @@ public class RealTimeManager : MonoBehaviour {
 			// measures a real frame.
 			if (instance == null) {
 				GameObject newManager = new GameObject();
-				instance = newManager.AddComponent<RealTimeManager>() as RealTimeManager;
+				instance = newManager.AddComponent<RealTimeManager>();
 				newManager.name = "TimeManager";
 				instance.realDeltaTime = 0.02f;
 				instance.lastTime = Time.realtimeSinceStartup;

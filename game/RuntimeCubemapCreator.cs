@@ -18,7 +18,7 @@ public class RuntimeCubemapCreator : MonoBehaviour {
 				for (int k=0;k<pixels.Length;k++)
 				{
 					// Alpha is j*16/255, e.g. mip 3 gets 48/255, growing toward lower resolution.
-					pixels[k].a = (float)j *16f/255f;
+					pixels[k].a = j *16f/255f;
 				}
 				cubeToConvert.SetPixels (pixels,(CubemapFace)i,j);
 			}

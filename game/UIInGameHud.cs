@@ -592,7 +592,7 @@ public class UIInGameHud : MonoBehaviour
 			if (slotIndex == newestItemIndex
 			    && newShapeEffect != null
 			    && gameObject.active) {
-                Transform t = ((Component)Pool.Instantiate(newShapeEffect, Vector3.zero, Quaternion.identity)).transform;
+                Transform t = Pool.Instantiate(newShapeEffect, Vector3.zero, Quaternion.identity).transform;
                 t.transform.parent = primitiveMesh.transform;
                 t.localPosition = Vector3.forward;
                 t.gameObject.layer = 8;
