@@ -11,9 +11,7 @@ public class MouseSensitivity : SliderBase
 		float	sensitivity		= PlayerPrefs.GetFloat("Mouse Sensitivity", InputEx.defaultSensitivity);
 		// Maps stored sensitivity 0.1..1.0 onto slider 0..1, e.g. 0.55 gives 0.5; the inverse of
 		// the Lerp in OnSliderUpdated.
-		float	sliderValue	= ( sensitivity - minSensitivity ) / ( maxSensitivity - minSensitivity );
-		
-		return sliderValue;
+		return ( sensitivity - minSensitivity ) / ( maxSensitivity - minSensitivity );
 	}
 	
 	public override void OnSliderUpdated (float val)
