@@ -478,8 +478,8 @@ public class MUIList : MUIElement {
 					float d = listBoundsMaxX - boundingBoundsMaxX;
 					// Rubber band: Mathf.Lerp clamps t to 0..1, so a gap of 1 or more becomes its
 					// square root. A gap of 4 is cut to 2.
-					float newDelta = listBoundsMaxX - Mathf.Lerp(d, Mathf.Sqrt(d), d);
-					listParent.transform.position = new Vector3(listParent.transform.position.x + (newDelta - boundingBoundsMaxX), listParent.transform.position.y, listParent.transform.position.z);
+					float newEdge = listBoundsMaxX - Mathf.Lerp(d, Mathf.Sqrt(d), d);
+					listParent.transform.position = new Vector3(listParent.transform.position.x + (newEdge - boundingBoundsMaxX), listParent.transform.position.y, listParent.transform.position.z);
 
 					if(looping) {
 						// Wraps leftmost elements to the right end until more than a quarter of a
@@ -494,8 +494,8 @@ public class MUIList : MUIElement {
 					}
 				} else if(boundingBoundsMinX > listBoundsMinX) {
 					float d = boundingBoundsMinX - listBoundsMinX;
-					float newDelta = listBoundsMinX + Mathf.Lerp(d, Mathf.Sqrt(d), d);
-					listParent.transform.position = new Vector3(listParent.transform.position.x + (newDelta - boundingBoundsMinX), listParent.transform.position.y, listParent.transform.position.z);
+					float newEdge = listBoundsMinX + Mathf.Lerp(d, Mathf.Sqrt(d), d);
+					listParent.transform.position = new Vector3(listParent.transform.position.x + (newEdge - boundingBoundsMinX), listParent.transform.position.y, listParent.transform.position.z);
 					
 					if(looping) {
 						while(boundingBoundsMinX - listBoundsMinX >= -buttonWidth / 4f) {
@@ -643,14 +643,14 @@ public class MUIList : MUIElement {
 				
 				if(boundingBoundsMaxY < listBoundsMaxY) {
 					float d = listBoundsMaxY - boundingBoundsMaxY;
-					float newDelta = listBoundsMaxY - Mathf.Lerp(d, Mathf.Sqrt(d), d);// rubber banding
-					listParent.transform.position = new Vector3(listParent.transform.position.x, listParent.transform.position.y + (newDelta - boundingBoundsMaxY), listParent.transform.position.z);
+					float newEdge = listBoundsMaxY - Mathf.Lerp(d, Mathf.Sqrt(d), d);// rubber banding
+					listParent.transform.position = new Vector3(listParent.transform.position.x, listParent.transform.position.y + (newEdge - boundingBoundsMaxY), listParent.transform.position.z);
 				} 
 				else if(boundingBoundsMinY > listBoundsMinY) {
 					float d = boundingBoundsMinY - listBoundsMinY;
-					float newDelta = listBoundsMinY + Mathf.Lerp(d, Mathf.Sqrt(d), d);
+					float newEdge = listBoundsMinY + Mathf.Lerp(d, Mathf.Sqrt(d), d);
 
-					listParent.transform.position = new Vector3(listParent.transform.position.x, listParent.transform.position.y + (newDelta - boundingBoundsMinY), listParent.transform.position.z);
+					listParent.transform.position = new Vector3(listParent.transform.position.x, listParent.transform.position.y + (newEdge - boundingBoundsMinY), listParent.transform.position.z);
 				}
 				
 				scrollVel = ((curMouseLoc.y - lastMouseLoc.y) / Time.deltaTime) + scrollVel * (SmoothingFrames - 1) / SmoothingFrames;
