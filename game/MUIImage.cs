@@ -85,13 +85,13 @@ public class MUIImage : Replaceable
 			texCoords = textureAsset.GetTexCoord();
 			scale9borderLeft = textureAsset.scale9GridBorderLeft;
 			// Pixels become units at 100 per unit, so a 20 px border is 0.2 units.
-			scale9borderLeftAdjusted = (float)scale9borderLeft * 0.01f;
+			scale9borderLeftAdjusted = scale9borderLeft * 0.01f;
 			scale9borderRight = textureAsset.scale9GridBorderRight;
-			scale9borderRightAdjusted = (float)scale9borderRight * 0.01f;
+			scale9borderRightAdjusted = scale9borderRight * 0.01f;
 			scale9borderTop = textureAsset.scale9GridBorderTop;
-			scale9borderTopAdjusted  = (float)scale9borderTop * 0.01f;
+			scale9borderTopAdjusted  = scale9borderTop * 0.01f;
 			scale9borderBottom = textureAsset.scale9GridBorderBottom;
-			scale9borderBottomAdjusted = (float)scale9borderBottom * 0.01f;
+			scale9borderBottomAdjusted = scale9borderBottom * 0.01f;
 			scale9hideCenter = textureAsset.scale9GridHideCenter;
 
 			isOpaque = textureAsset.useOpaqueShader;
@@ -184,9 +184,9 @@ public class MUIImage : Replaceable
 	{
 		// This bakes local scale into width and height and then resets the scale. For example, a
 		// width of 2 at scale.x 3 becomes a width of 6 at scale 1.
-		Vector3 localSize = this.transform.localScale;
-		width *= localSize.x;
-		height *= localSize.y;
+		Vector3 localScale = this.transform.localScale;
+		width *= localScale.x;
+		height *= localScale.y;
 		this.transform.localScale = Vector3.one;
 		needsRebuild = true;
 	}
@@ -292,15 +292,15 @@ public class MUIImage : Replaceable
 					new Vector3(x1 , y0, 0),
 				};
 
-				// This counts indices, not triangles. The full grid has 18 triangles, so 54
-				// indices; hiding the center drops its 2 triangles, leaving 48.
-				var numTris = 54;
+				// The full grid has 18 triangles, so 54 indices; hiding the center drops its 2
+				// triangles, leaving 48.
+				var numIndices = 54;
 				if(scale9hideCenter)
 				{
-					numTris = 48;
+					numIndices = 48;
 				}
 
-				tempIndices = new int[numTris];
+				tempIndices = new int[numIndices];
 				
 				var index = 0;
 				
@@ -403,10 +403,10 @@ public class MUIImage : Replaceable
 
 				// Borders are in pixels of the whole texture. For a 256 px wide texture, a 32 px
 				// border gives 0.125 in UV, measured inward from u0/u1 of the sub-rectangle.
-				var borderLeft = (float)scale9borderLeft / (float)texture.width;
-				var borderRight = (float)scale9borderRight / (float)texture.width;
-				var borderTop = (float)scale9borderTop / (float)texture.height;
-				var borderBottom = (float)scale9borderBottom / (float)texture.height;
+				var borderLeft = (float)scale9borderLeft / texture.width;
+				var borderRight = (float)scale9borderRight / texture.width;
+				var borderTop = (float)scale9borderTop / texture.height;
+				var borderBottom = (float)scale9borderBottom / texture.height;
 
 				tempUvs = new Vector2[] {
 					new Vector2(u0, v1),

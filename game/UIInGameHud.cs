@@ -168,11 +168,11 @@ public class UIInGameHud : MonoBehaviour
 		}
     }
 
-    public void EnableSubstanceButtons(bool e)
+    public void EnableSubstanceButtons(bool enable)
     {
     }
 
-    public void EnableSubstanceCount(bool e)
+    public void EnableSubstanceCount(bool enable)
     {
 
     }
@@ -181,14 +181,14 @@ public class UIInGameHud : MonoBehaviour
     /// Only the six gear buttons are affected. The quick slots are shown or hidden separately by
     /// the bench methods.
     /// </summary>
-    public void EnableGear(bool e)
+    public void EnableGear(bool enable)
     {
-        Util.SetActive(repeatButton.gameObject, e);
-        Util.SetActive(menuButton.gameObject, e);
-        Util.SetActive(cameraButton.gameObject, e);
-        Util.SetActive(substanceButton.gameObject, e);
-        Util.SetActive(inventoryButton.gameObject, e);
-        Util.SetActive(unequipButton.gameObject, e);        
+        Util.SetActive(repeatButton.gameObject, enable);
+        Util.SetActive(menuButton.gameObject, enable);
+        Util.SetActive(cameraButton.gameObject, enable);
+        Util.SetActive(substanceButton.gameObject, enable);
+        Util.SetActive(inventoryButton.gameObject, enable);
+        Util.SetActive(unequipButton.gameObject, enable);        
     }
 
     public void EnterCharacterWorkBench()
@@ -306,9 +306,9 @@ public class UIInGameHud : MonoBehaviour
 
     void OnSubstanceClicked(MUIElement elem)
     {
-        MUIButton mui = (MUIButton)elem;
+        MUIButton clickedButton = (MUIButton)elem;
         // customData is expected to hold the button index as a boxed int.
-        int index = (int)mui.customData;
+        int index = (int)clickedButton.customData;
 
         Substance.Type substance = buttonSubstances[index];
         if (Substance.IsValidForBuilding(substance))
@@ -489,7 +489,7 @@ public class UIInGameHud : MonoBehaviour
             // Shape indices of 251 and above are tiles. A tile is fetched as a live instance and
             // released to the pool at the end, while lower indices use the shared shape template,
             // which is never destroyed.
-            if (newShapeIndex >= 251)
+            if (newShapeIndex >= (int)PrimManager.BasicPrimitive.EQUILATERAL)
             {                
                 prim = PrimManager.instance.GetTileOfType( PrimManager.GetTileTypeFromPrimIndex( (byte)newShapeIndex ), true, WorldConstructionBench.instance.activeBuildSubstance );
 				
@@ -519,11 +519,11 @@ public class UIInGameHud : MonoBehaviour
 				float scale = 1f;
 
 				Vector3 iconCenter = prim.GetCenter();
-				float boundingRadiusSquared = prim.GetBoundingRadiusSqr( iconCenter - primitiveMesh.transform.up * slotBoundingRadius);
-				boundingRadiusSquared = Mathf.Sqrt( boundingRadiusSquared );
+				float boundingRadius = prim.GetBoundingRadiusSqr( iconCenter - primitiveMesh.transform.up * slotBoundingRadius);
+				boundingRadius = Mathf.Sqrt( boundingRadius );
 
-				if( boundingRadiusSquared > 1 ) {
-					scale = (1/boundingRadiusSquared)*slotBoundingRadius;
+				if( boundingRadius > 1 ) {
+					scale = (1/boundingRadius)*slotBoundingRadius;
 				} else {
 					scale = slotBoundingRadius;
 				}
@@ -542,7 +542,7 @@ public class UIInGameHud : MonoBehaviour
                 return;
             }
 
-            if (newShapeIndex >= 251)
+            if (newShapeIndex >= (int)PrimManager.BasicPrimitive.EQUILATERAL)
             {
                 mf = prim.GetMeshFilter();
             }
@@ -552,18 +552,18 @@ public class UIInGameHud : MonoBehaviour
             }
             primitiveMesh.mesh = mf.mesh;
 
-            if (newShapeIndex < 251)
+            if (newShapeIndex < (int)PrimManager.BasicPrimitive.EQUILATERAL)
             {
                 primitiveMesh.renderer.sharedMaterial = PrimManager.instance.uberMaterial;
 
 				Vector3 iconCenter = prim.GetCenter();
-				float boundingRadiusSquared = prim.GetBoundingRadiusSqr( iconCenter );
-				boundingRadiusSquared = Mathf.Sqrt( boundingRadiusSquared );
+				float boundingRadius = prim.GetBoundingRadiusSqr( iconCenter );
+				boundingRadius = Mathf.Sqrt( boundingRadius );
 				// For example, a bounding radius of 2 gives 0.33 / 2 = 0.165. A radius under 1 is
 				// clamped to 0.33, so small shapes are never scaled up.
-				float scale = slotBoundingRadius/boundingRadiusSquared;
+				float scale = slotBoundingRadius/boundingRadius;
 
-				if( boundingRadiusSquared < 1 ) {
+				if( boundingRadius < 1 ) {
 					scale = slotBoundingRadius;
 				}
 
@@ -574,8 +574,8 @@ public class UIInGameHud : MonoBehaviour
 				// A shape shorter than its bounding radius is raised by the difference times the
 				// scale. With radius 2, height 1 and scale 0.165, it is raised 0.165.
 				float len = max.y - min.y;
-				if( len < boundingRadiusSquared ) {
-					len = (boundingRadiusSquared - len) * scale;
+				if( len < boundingRadius ) {
+					len = (boundingRadius - len) * scale;
 				} else {
 					len = 0f;
 				}
@@ -592,7 +592,7 @@ public class UIInGameHud : MonoBehaviour
 			if (slotIndex == newestItemIndex
 			    && newShapeEffect != null
 			    && gameObject.active) {
-                Transform t = ((Component)Pool.Instantiate(newShapeEffect, Vector3.zero, Quaternion.identity)).transform;
+                Transform t = Pool.Instantiate(newShapeEffect, Vector3.zero, Quaternion.identity).transform;
                 t.transform.parent = primitiveMesh.transform;
                 t.localPosition = Vector3.forward;
                 t.gameObject.layer = 8;
@@ -653,7 +653,7 @@ public class UIInGameHud : MonoBehaviour
     public void CreateQuickSlot()
     {
         // Only bar 0 is used, and its first ten slots are read.
-        ActionBar ab = ActionBars.instance.GetBar(0);
+        ActionBar ab = ActionBars.instance.GetBar(ActionBars.QUICK_BAR);
         for (int i = 0; i < 10; i++)
         {
             ActionBarItem item = ab.GetItemInSlot(i);
@@ -679,7 +679,7 @@ public class UIInGameHud : MonoBehaviour
 
     public void CreateQuickSlot(int slot)
     {
-        ActionBar ab = ActionBars.instance.GetBar(0);
+        ActionBar ab = ActionBars.instance.GetBar(ActionBars.QUICK_BAR);
         ActionBarItem item = ab.GetItemInSlot(slot);
 
         if (item.itemType == ActionBarItem.ActionBarItemType.SHAPE || item.itemType == ActionBarItem.ActionBarItemType.TILE)
@@ -804,9 +804,9 @@ public class UIInGameHud : MonoBehaviour
         }
     }
 
-    public void UpdateQuickslotCounters(int s)
+    public void UpdateQuickslotCounters(int slot)
     {
-        MUIButton qs = quickSlot[s];
+        MUIButton qs = quickSlot[slot];
         ActionBarItem item = ActionBars.instance.GetItemFromQuickSlot(qs);
         int substanceIndex = Substance.Index(WorldConstructionBench.instance.activeBuildSubstance);
 
