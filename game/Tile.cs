@@ -165,11 +165,11 @@ public class Tile : Prim {
     /// These lists hold only one side of flat. InitializeAngleSets adds 180 and the 360-x mirrors,
     /// so the first entry of each list sets both fold limits.
     /// </summary>
-    static float[] allowedAnglesEtoE = {angThornEtoE, 70.52878f, ang90Square, 96.59452f, 98.89943f, 100.81232f, 74.75474f, angOctahedron, angSmallDrumEtoE, 138.1897f, 145.2219f, 150.2223f, 151.3303f, 153.9624f, 156.8662f, 159.1865f, 161.0833f, 162.6629f};
-    static float[] allowedAnglesStoS = {28.955025f, 30f, 32.727272f, 36f, 40f, 45f, 51.42857f, 60f, 72f, 75.52249f, ang90Square, anglePentagon, 120f, 135f};
-    static float[] allowedAnglesEtoS = {54.73561f, 73.221344f, ang90Square, 103.83616f, 114.73561f, angCuboctahedronStoE, 127.377365f, ang129, 141.5947f, 144.73561f};
-    static float[] allowedAnglesEtoI = {81.426895f, ang90Square, 93.96713f, 94.35924f, 94.76163f, 95.24664f, 95.84297f, 97.18197f, 97.57226f, 98.573105f, 99.28792f, angLeslieHedron, 155.14995f};
-    static float[] allowedAnglesStoI = {25.35f, 56.01f, angRampStoI, 75.03678f, 75.52249f, ang90Square, angTallDrumStoI, 105.50409f, 118.436584f, 121.09093f, 127.377365f, 134.81424f, 141.43903f, 147.5777f, 159.18326f};
+    static float[] allowedAnglesEtoE = {angThornEtoE, 70.52878f, ang90Square, 96.59452f, angHexAntiprismBase, angPentAntiprismBase, 74.75474f, angOctahedron, angSmallDrumEtoE, angPentPyramidWall, angHexAntiprismWall, angTallHeptAntiprismWall, angSquareCupolaAntiprismEtoE, angTallOctAntiprismWall, angTallNonaAntiprismWall, angTallDecaAntiprismWall, angTallHendecaAntiprismWall, angTallDodecaAntiprismWall};
+    static float[] allowedAnglesStoS = {ang29, 30f, angTallHendecaPyramidPrismWall, 36f, 40f, 45f, angTallHeptPyramidPrismWall, 60f, angTallPentPyramidPrismWall, 75.52249f, ang90Square, anglePentagon, 120f, 135f};
+    static float[] allowedAnglesEtoS = {54.73561f, angRampEtoS, ang90Square, angSmallDrumStoE, ang114, angCuboctahedronStoE, 127.377365f, ang129, angSquareCupolaAntiprismEtoS, truncatedoctTriToSquare};
+    static float[] allowedAnglesEtoI = {tallTetEtoI, ang90Square, angTallHexAntiprismBase, angTallDodecaAntiprismBase, angTallHendecaAntiprismBase, angTallDecaAntiprismBase, angTallNonaAntiprismBase, angAxeheadEtoI, angTallHeptAntiprismBase, angTallOctohedronEtoI, angDoorstopEtoI, angLeslieHedron, 155.14995f};
+    static float[] allowedAnglesStoI = {angDoorstopStoIBase, angDoorstopStoISide, angRampStoI, tallPyramidStoI, isocBase75, ang90Square, angTallDrumStoI, 105.50409f, 118.436584f, 121.09093f, 127.377365f, 134.81424f, 141.43903f, 147.5777f, 159.18326f};
     static float[] allowedAnglesItoISides = {angDoorstopItoI, tallTetItoI, axeSidesItoI, ang90TallPyramidItoI, angTallPentPyramidWall, angTallOctohedronItoI, angHexPyramidWall, angTallDrumItoI, angTallHeptPyramidWall, angTallOctPyramidWall, angTallHexAntiprismWall, angTallNonaPyramidWall, angTallDecaPyramidWall, angTallDodecaIsocAntiprismWall, angTallHendecaPyramidWall, angTallDodecaPyramidWall};
     static float[] allowedAnglesItoIBase = {ang29axe, 31.00818f, 56.873177f, angTallHexPyramidBase, 74.75474f, 89.62847f, angTallDodecaIsocAntiprismBase, 102.87804f, 115.15538f, 126.869896f, 138.3665f, 150.07356f};
     /// <summary>
