@@ -1000,8 +1000,7 @@ public class Tile : Prim {
     /// Not normalised; the length grows with tile size.
     /// </summary>
     public override Vector3 GetNormalForBase() {
-        Vector3 vertNormal = Vector3.Cross(GetVert(2) - GetVert(0), GetVert(1) - GetVert(0));
-        return vertNormal;
+        return Vector3.Cross(GetVert(2) - GetVert(0), GetVert(1) - GetVert(0));
     }
     /// <summary>
     /// dist is compared with a squared distance, so pass a squared radius.
@@ -1020,8 +1019,7 @@ public class Tile : Prim {
         // Unit vector lying in the tile plane, from the edge midpoint toward the far side.
         Vector3 midEdge = (GetVert(edge)+GetVert((edge+1)%numEdges))/2;
         Vector3 outPoint = GetFarSide(edge);
-        Vector3 outVector = (outPoint - midEdge).normalized;
-        return outVector;
+        return (outPoint - midEdge).normalized;
     }
 
     /// <summary>
@@ -1062,8 +1060,7 @@ public class Tile : Prim {
         if ((this == tile)) {
             Debug.LogError("this==tile " + this.name + " " + tile.name); 
         }
-        float angleAB = DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
-        return angleAB;
+        return DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
     }
 
     public float AngleBetweenConnectedTiles(Tile tile, int edgeA, int edgeB) {
@@ -1078,8 +1075,7 @@ public class Tile : Prim {
         if ((this == tile)) {
             Debug.LogError("this==tile " + this.name + " " + tile.name);
         }
-        float angleAB = DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
-        return angleAB;
+        return DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
     }
 
     /// <summary>
@@ -2381,8 +2377,7 @@ public class Tile : Prim {
 
     public static int GetNumFaces(Tile.TYPE type)
     {
-        Tile.TYPE[] matIndex = GetTileFaces(type);
-        return matIndex.Length;
+        return GetTileFaces(type).Length;
     }
 
     protected void UpdateUVsForMaterialAndState()

@@ -220,9 +220,7 @@ public class TileCoverDetail : Detail
 				
 				// The first vertex normal stands for the whole flat face. MultiplyVector ignores
 				// position.
-				Vector3 res = objTransform.MultiplyVector(tileInfo.normals[tileInfo.indices[currIndex]]);
-				
-				return res;
+				return objTransform.MultiplyVector(tileInfo.normals[tileInfo.indices[currIndex]]);
 			}
 			
 			currIndex += 3;
@@ -450,9 +448,7 @@ public class TileCoverDetail : Detail
 		triStart *= 3;
 		
 		PrimManager.MeshInfo tileInfo = PrimManager.instance.GetTileMeshInfo(type);
-		Vector3 normal = tileInfo.normals[tileInfo.indices[triStart]];
-
-		return normal;
+		return tileInfo.normals[tileInfo.indices[triStart]];
 	}
 	
 	/// <summary>

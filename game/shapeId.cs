@@ -8,19 +8,16 @@ class ShapeId
 	/// </summary>
 	internal static int Calculate(Construct c, ShapeDetail sd)
 	{
-		int id = c.myIndex * 1000 + sd.indexInConstruct;
-		return id;
+		return c.myIndex * 1000 + sd.indexInConstruct;
 	}
 	
 	internal static int ExtractConstructIndex (int id)
 	{
-		int cIndex = id / 1000;
-		return cIndex;
+		return id / 1000;
 	}
 	
 	internal static int ExtractIndexOfShape(int id)
 	{
-		int shapeIndex = id % 1000;
-		return shapeIndex;
+		return id % 1000;
 	}
 }
