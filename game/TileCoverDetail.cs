@@ -405,7 +405,7 @@ public class TileCoverDetail : Detail
 			facePos += objTransform.MultiplyPoint3x4(tileInfo.vertices[tileInfo.indices[triStart + i]]);
 		}
 		// For a square, the six indices count its shared corners twice.
-		facePos /= (float)numIndices;
+		facePos /= numIndices;
 		
 		return facePos;
 	}
@@ -471,7 +471,7 @@ public class TileCoverDetail : Detail
 	}
 
 	public Tile ToTile(ShapeDetail parentShapeDetail) {
-		Transform objInstance = Pool.Instantiate(PrimManager.instance.GetCoverTilePrefab(type), position, rotation) as Transform;
+		Transform objInstance = Pool.Instantiate(PrimManager.instance.GetCoverTilePrefab(type), position, rotation);
 		objInstance.gameObject.active = true;
 		Tile objTile = objInstance.GetComponent<Tile>();
 
