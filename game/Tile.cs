@@ -2434,8 +2434,7 @@ public class Tile : Prim {
         TYPE[] mats = GetTileFaces(type);
         int triStart = 0;
         for (int i = 0; i < mats.Length; i++) {
-            Vector2 newOffsetUV = offsetUV;
-            TileUV.SetUV_Tile(uvs, triangles, triStart * 3, mats[i], invert, newOffsetUV);
+            TileUV.SetUV_Tile(uvs, triangles, triStart * 3, mats[i], invert, offsetUV);
             // Square faces span two triangles and the rest one. Example: an equilateral's faces
             // start at triangles 0, 1, 2, 4 and 6, which are index offsets 0, 3, 6, 12 and 18.
             if (mats[i] == TYPE.SQUARE) {
