@@ -2431,13 +2431,13 @@ public class Tile : Prim {
         bool invert = Substance.IsInverted(sub);
         Vector2 offsetUV = Substance.GetUVOffset(sub);
 
-        TYPE[] mats = GetTileFaces(type);
+        TYPE[] faces = GetTileFaces(type);
         int triStart = 0;
-        for (int i = 0; i < mats.Length; i++) {
-            TileUV.SetUV_Tile(uvs, triangles, triStart * 3, mats[i], invert, offsetUV);
+        for (int i = 0; i < faces.Length; i++) {
+            TileUV.SetUV_Tile(uvs, triangles, triStart * 3, faces[i], invert, offsetUV);
             // Square faces span two triangles and the rest one. Example: an equilateral's faces
             // start at triangles 0, 1, 2, 4 and 6, which are index offsets 0, 3, 6, 12 and 18.
-            if (mats[i] == TYPE.SQUARE) {
+            if (faces[i] == TYPE.SQUARE) {
                 triStart += 2;
             } else {
                 triStart += 1;
