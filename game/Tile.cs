@@ -1624,18 +1624,18 @@ public class Tile : Prim {
         if (TTD.Count > 1) {
             // Selection sort, ascending on GetDistance.
             for (int i = 0; i < TTD.Count - 1; i++) {
-                int save = i;
-                float simm = TTD[i].GetDistance();
+                int minIndex = i;
+                float minDist = TTD[i].GetDistance();
                 for (int j = i + 1; j < TTD.Count; j++) {
-                    if (simm > TTD[j].GetDistance()) {
-                        save = j;
-                        simm = TTD[j].GetDistance();
+                    if (minDist > TTD[j].GetDistance()) {
+                        minIndex = j;
+                        minDist = TTD[j].GetDistance();
                     }
                 }
-                if (i != save) {
+                if (i != minIndex) {
                     TileToTileDist temp = TTD[i];
-                    TTD[i] = TTD[save];
-                    TTD[save] = temp;
+                    TTD[i] = TTD[minIndex];
+                    TTD[minIndex] = temp;
                 }
             }
         }
