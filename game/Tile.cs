@@ -2226,13 +2226,13 @@ public class Tile : Prim {
     }
 
     public override float GetMaxY() {
-        float lb = float.MinValue;
+        float maxY = float.MinValue;
         for (int i = 0; i < numEdges; i++) {
-            if (GetVert(i).y > lb) {
-                lb = GetVert(i).y;
+            if (GetVert(i).y > maxY) {
+                maxY = GetVert(i).y;
             }
         }
-        return lb;
+        return maxY;
     }
 
     /// <summary>
