@@ -454,13 +454,13 @@ public class Tile : Prim {
     }
 
     public int GetNumConnectedTiles() {
-        int ni = 0;
+        int numConnected = 0;
         for (int i = 0; i < numEdges; i++) {
             if (IsEdgeConnected(i)) {
-                ni++;
+                numConnected++;
             }
         }
-        return ni;
+        return numConnected;
     }
 
     /// <summary>
