@@ -974,11 +974,11 @@ public class Tile : Prim {
         bool connected = false;
         for (int j = 0; j < numEdges; j++) {
             if (connectedTiles[j] == tile) {
-                int edge2 = connectedBackToMeEdges[j];
-                if (tile.connectedTiles[edge2] == this && tile.connectedBackToMeEdges[edge2] == j) {
+                int backEdge = connectedBackToMeEdges[j];
+                if (tile.connectedTiles[backEdge] == this && tile.connectedBackToMeEdges[backEdge] == j) {
                     connected = true;
                 } else {
-                    Debug.LogError("half a connection " + name + "  " + j + " " + tile.name + " " + tile.connectedBackToMeEdges[edge2]);
+                    Debug.LogError("half a connection " + name + "  " + j + " " + tile.name + " " + tile.connectedBackToMeEdges[backEdge]);
                 }
             }
         }
