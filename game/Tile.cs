@@ -2631,14 +2631,14 @@ public class Tile : Prim {
         Circle3d c1 = GetCircleForTileRotation(a, edgeA, commonTileA, out vertA);
         Circle3d c2 = GetCircleForTileRotation(b, edgeB, commonTileB, out vertB);
 
-        Vector3 vertAA = a.GetVert(edgeA);
-        Vector3 vertBB = b.GetVert(edgeB);
+        Vector3 freeVertA = a.GetVert(edgeA);
+        Vector3 freeVertB = b.GetVert(edgeB);
         // The free corner is whichever end of the edge is not the shared vertex.
-        if ((commonVert - vertAA).magnitude < VectorEpsilon) {
-            vertAA = a.GetVert((edgeA + 1) % a.numEdges);
+        if ((commonVert - freeVertA).magnitude < VectorEpsilon) {
+            freeVertA = a.GetVert((edgeA + 1) % a.numEdges);
         }
-        if ((commonVert - vertBB).magnitude < VectorEpsilon) {
-            vertBB = b.GetVert((edgeB + 1) % b.numEdges);
+        if ((commonVert - freeVertB).magnitude < VectorEpsilon) {
+            freeVertB = b.GetVert((edgeB + 1) % b.numEdges);
         }
         // Plane(normal, point) stores distance = -dot(normal, point), so passing -center makes
         // distance equal dot(normal, center). Each plane is then normal·x = distance through its
@@ -2684,8 +2684,8 @@ public class Tile : Prim {
             Debug.DrawLine(secondPoint - 0.3f * Vector3.up, secondPoint + 0.3f * Vector3.up, Color.red, 2);
             // Of the two crossings, keep the one closer to both tiles' current free corners, so
             // the tiles turn the shorter way.
-            float firstDist = (firstPoint - vertAA).sqrMagnitude + (firstPoint - vertBB).sqrMagnitude;
-            float secondDist = (secondPoint - vertAA).sqrMagnitude + (secondPoint - vertBB).sqrMagnitude;
+            float firstDist = (firstPoint - freeVertA).sqrMagnitude + (firstPoint - freeVertB).sqrMagnitude;
+            float secondDist = (secondPoint - freeVertA).sqrMagnitude + (secondPoint - freeVertB).sqrMagnitude;
             if (secondDist < firstDist) {
                 firstPoint = secondPoint;
             }
