@@ -47,16 +47,16 @@ public class WorldSampler
 	{
 		return GetInfo(hit.collider != null ? hit.collider.gameObject : null, hit.point, hit.normal, hit.triangleIndex);
 	}
-	public static WorldSampleInfo GetInfo (GameObject obj, Vector3 point, Vector3 normal, int triIndex)
+	public static WorldSampleInfo GetInfo (GameObject hitObject, Vector3 point, Vector3 normal, int triIndex)
 	{
 		WorldSampleInfo sample = new WorldSampleInfo();
-		sample.gameObject = obj;
+		sample.gameObject = hitObject;
 		sample.point = point;
 		sample.normal = normal;
-		if(obj == null || triIndex < 0) return sample;
+		if(hitObject == null || triIndex < 0) return sample;
 		
 		// Check if we hit a loose shape.
-		Shape shape = obj.GetComponent<Shape>();
+		Shape shape = hitObject.GetComponent<Shape>();
 		if(shape != null) {
 			sample.hitType = WorldSampleInfo.HITTYPE.SHAPE;
 			sample.shape = shape;
@@ -68,7 +68,7 @@ public class WorldSampler
 		}
 		
 		// Check if we hit a construct.
-		Construct construct = obj.GetComponent<Construct>();
+		Construct construct = hitObject.GetComponent<Construct>();
 		sample.construct = construct;
 		if(construct != null && !construct.shapesActive) {
 			Construct.ShapeFace shapeFace = construct.GetShapeFaceFromTri(triIndex);
@@ -103,7 +103,7 @@ public class WorldSampler
 		}
 		
 		// Check if we hit a tile. (A tile could in theory be a shape face.)
-		Tile tile = obj.GetComponent<Tile>();
+		Tile tile = hitObject.GetComponent<Tile>();
 		if(tile != null) {
 			sample.hitType = WorldSampleInfo.HITTYPE.TOPTILE;
 			sample.substance = tile.substance;
