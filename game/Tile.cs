@@ -2074,16 +2074,16 @@ public class Tile : Prim {
             Vector3 seeNormal = Vector3.Cross(EdgeVector, seeHeight);
             // desHeight is where our free corner points from the hinge and seeHeight is where it
             // should point. The signed angle between them is the fold needed.
-            float angleotcon = Vector3.Angle(desHeight, seeHeight);
+            float foldAngle = Vector3.Angle(desHeight, seeHeight);
             if (Vector3.Dot(desHeight, seeNormal) < 0) {
-                angleotcon *= -1;
+                foldAngle *= -1;
             }
             Vector3 pos = transform.position;
             Quaternion rot = transform.rotation;
             //rotate the tile to be in the intended spot, then return if it doesnt fit
             float olddihedral = AngleOfOneConnected(connectingEdge);
-            RotateTileAroundAxisByAngle(-EdgeVector, dihedral, angleotcon, connectingEdge, (connectingEdge + 1) % numEdgesInHand);//actualy seek the connection
-            Debug.Log("Snap Rot delta " + angleotcon + " angle " + olddihedral + " then " + AngleOfOneConnected(connectingEdge) + " height " + desHeight + " idealHeight " + seeHeight);
+            RotateTileAroundAxisByAngle(-EdgeVector, dihedral, foldAngle, connectingEdge, (connectingEdge + 1) % numEdgesInHand);//actualy seek the connection
+            Debug.Log("Snap Rot delta " + foldAngle + " angle " + olddihedral + " then " + AngleOfOneConnected(connectingEdge) + " height " + desHeight + " idealHeight " + seeHeight);
             possible = true;
             int otherSide = (freeCornerIndex + 1) % numEdgesInHand;
             Vector3 otherSidePos = GetVert(otherSide);
@@ -2101,7 +2101,7 @@ public class Tile : Prim {
             // 0.9998 to 1.0002.
             if (Mathf.Abs((BTilepnt - otherSidePos).sqrMagnitude- scale*scale) > 0.02f * scale* 0.02f *scale) {//gotta compare to the scale
                 possible = false;
-                Debug.Log("After rotating " + angleotcon + " we failed x3 by " + ((BTilepnt - otherSidePos).sqrMagnitude - 1)+" scale "+scale);
+                Debug.Log("After rotating " + foldAngle + " we failed x3 by " + ((BTilepnt - otherSidePos).sqrMagnitude - 1)+" scale "+scale);
             }
             int behind = freeCornerIndex -1;
             if (behind < 0) {
@@ -2110,7 +2110,7 @@ public class Tile : Prim {
             Vector3 otherSidePos2 = GetVert(behind);
             if (Mathf.Abs((BTilepnt - otherSidePos2).sqrMagnitude- scale *scale) > 0.02f * scale * 0.02f * scale) {
                 possible = false;
-                Debug.Log("After rotating " + angleotcon + " we failed x1 by " + ((BTilepnt - connpnt0).sqrMagnitude - 1) + " scale " + scale);
+                Debug.Log("After rotating " + foldAngle + " we failed x1 by " + ((BTilepnt - connpnt0).sqrMagnitude - 1) + " scale " + scale);
             }
             //return to where we were
             if (!possible) {
