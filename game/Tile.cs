@@ -2806,7 +2806,7 @@ public class Tile : Prim {
 
             // Starting guess. Example: a wanted distance of 0.5 with a current gap of 2 starts at
             // 1 - 0.5/2 = 0.75.
-            float angleIfFailR = 1-distance / backDistance;
+            float slerpFraction = 1-distance / backDistance;
 
             Vector3 diff1 = radialDiff;
             Vector3 diff2 = radialDiffB;
@@ -2815,17 +2815,17 @@ public class Tile : Prim {
             // Stops once the gap is within VectorEpsilon of the wanted distance, or after 100
             // halvings.
             while (Mathf.Abs(backDistance - distance) >= VectorEpsilon) {
-                diff1 = Vector3.Slerp(c1.startDir * c1.radius, radialDiff, angleIfFailR);
-                diff2 = Vector3.Slerp(c2.startDir * c2.radius, radialDiffB, angleIfFailR);
+                diff1 = Vector3.Slerp(c1.startDir * c1.radius, radialDiff, slerpFraction);
+                diff2 = Vector3.Slerp(c2.startDir * c2.radius, radialDiffB, slerpFraction);
 
                 backDistance = ((c2.center + diff2) - (c1.center + diff1)).magnitude ;
 
                 if (backDistance > distance) {
-                    angleA = angleIfFailR;
-                    angleIfFailR = (angleA + angleB) / 2;
+                    angleA = slerpFraction;
+                    slerpFraction = (angleA + angleB) / 2;
                 } else {
-                    angleB = angleIfFailR;
-                    angleIfFailR = (angleA + angleB) / 2;
+                    angleB = slerpFraction;
+                    slerpFraction = (angleA + angleB) / 2;
                 }
                 osilationScrewLimit++;
                 if (osilationScrewLimit > 100) {
