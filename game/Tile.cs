@@ -165,11 +165,11 @@ public class Tile : Prim {
     /// These lists hold only one side of flat. InitializeAngleSets adds 180 and the 360-x mirrors,
     /// so the first entry of each list sets both fold limits.
     /// </summary>
-    static float[] allowedAnglesEtoE = {angThornEtoE, 70.52878f, ang90Square, 96.59452f, 98.89943f, 100.81232f, 74.75474f, angOctahedron, angSmallDrumEtoE, 138.1897f, 145.2219f, 150.2223f, 151.3303f, 153.9624f, 156.8662f, 159.1865f, 161.0833f, 162.6629f};
-    static float[] allowedAnglesStoS = {28.955025f, 30f, 32.727272f, 36f, 40f, 45f, 51.42857f, 60f, 72f, 75.52249f, ang90Square, anglePentagon, 120f, 135f};
-    static float[] allowedAnglesEtoS = {54.73561f, 73.221344f, ang90Square, 103.83616f, 114.73561f, angCuboctahedronStoE, 127.377365f, ang129, 141.5947f, 144.73561f};
-    static float[] allowedAnglesEtoI = {81.426895f, ang90Square, 93.96713f, 94.35924f, 94.76163f, 95.24664f, 95.84297f, 97.18197f, 97.57226f, 98.573105f, 99.28792f, angLeslieHedron, 155.14995f};
-    static float[] allowedAnglesStoI = {25.35f, 56.01f, angRampStoI, 75.03678f, 75.52249f, ang90Square, angTallDrumStoI, 105.50409f, 118.436584f, 121.09093f, 127.377365f, 134.81424f, 141.43903f, 147.5777f, 159.18326f};
+    static float[] allowedAnglesEtoE = {angThornEtoE, 70.52878f, ang90Square, 96.59452f, angHexAntiprismBase, angPentAntiprismBase, 74.75474f, angOctahedron, angSmallDrumEtoE, angPentPyramidWall, angHexAntiprismWall, angTallHeptAntiprismWall, angSquareCupolaAntiprismEtoE, angTallOctAntiprismWall, angTallNonaAntiprismWall, angTallDecaAntiprismWall, angTallHendecaAntiprismWall, angTallDodecaAntiprismWall};
+    static float[] allowedAnglesStoS = {ang29, 30f, angTallHendecaPyramidPrismWall, 36f, 40f, 45f, angTallHeptPyramidPrismWall, 60f, angTallPentPyramidPrismWall, 75.52249f, ang90Square, anglePentagon, 120f, 135f};
+    static float[] allowedAnglesEtoS = {54.73561f, angRampEtoS, ang90Square, angSmallDrumStoE, ang114, angCuboctahedronStoE, 127.377365f, ang129, angSquareCupolaAntiprismEtoS, truncatedoctTriToSquare};
+    static float[] allowedAnglesEtoI = {tallTetEtoI, ang90Square, angTallHexAntiprismBase, angTallDodecaAntiprismBase, angTallHendecaAntiprismBase, angTallDecaAntiprismBase, angTallNonaAntiprismBase, angAxeheadEtoI, angTallHeptAntiprismBase, angTallOctohedronEtoI, angDoorstopEtoI, angLeslieHedron, 155.14995f};
+    static float[] allowedAnglesStoI = {angDoorstopStoIBase, angDoorstopStoISide, angRampStoI, tallPyramidStoI, isocBase75, ang90Square, angTallDrumStoI, 105.50409f, 118.436584f, 121.09093f, 127.377365f, 134.81424f, 141.43903f, 147.5777f, 159.18326f};
     static float[] allowedAnglesItoISides = {angDoorstopItoI, tallTetItoI, axeSidesItoI, ang90TallPyramidItoI, angTallPentPyramidWall, angTallOctohedronItoI, angHexPyramidWall, angTallDrumItoI, angTallHeptPyramidWall, angTallOctPyramidWall, angTallHexAntiprismWall, angTallNonaPyramidWall, angTallDecaPyramidWall, angTallDodecaIsocAntiprismWall, angTallHendecaPyramidWall, angTallDodecaPyramidWall};
     static float[] allowedAnglesItoIBase = {ang29axe, 31.00818f, 56.873177f, angTallHexPyramidBase, 74.75474f, 89.62847f, angTallDodecaIsocAntiprismBase, 102.87804f, 115.15538f, 126.869896f, 138.3665f, 150.07356f};
     /// <summary>
@@ -454,13 +454,13 @@ public class Tile : Prim {
     }
 
     public int GetNumConnectedTiles() {
-        int ni = 0;
+        int numConnected = 0;
         for (int i = 0; i < numEdges; i++) {
             if (IsEdgeConnected(i)) {
-                ni++;
+                numConnected++;
             }
         }
-        return ni;
+        return numConnected;
     }
 
     /// <summary>
@@ -974,11 +974,11 @@ public class Tile : Prim {
         bool connected = false;
         for (int j = 0; j < numEdges; j++) {
             if (connectedTiles[j] == tile) {
-                int edge2 = connectedBackToMeEdges[j];
-                if (tile.connectedTiles[edge2] == this && tile.connectedBackToMeEdges[edge2] == j) {
+                int backEdge = connectedBackToMeEdges[j];
+                if (tile.connectedTiles[backEdge] == this && tile.connectedBackToMeEdges[backEdge] == j) {
                     connected = true;
                 } else {
-                    Debug.LogError("half a connection " + name + "  " + j + " " + tile.name + " " + tile.connectedBackToMeEdges[edge2]);
+                    Debug.LogError("half a connection " + name + "  " + j + " " + tile.name + " " + tile.connectedBackToMeEdges[backEdge]);
                 }
             }
         }
@@ -1000,8 +1000,7 @@ public class Tile : Prim {
     /// Not normalised; the length grows with tile size.
     /// </summary>
     public override Vector3 GetNormalForBase() {
-        Vector3 vertNormal = Vector3.Cross(GetVert(2) - GetVert(0), GetVert(1) - GetVert(0));
-        return vertNormal;
+        return Vector3.Cross(GetVert(2) - GetVert(0), GetVert(1) - GetVert(0));
     }
     /// <summary>
     /// dist is compared with a squared distance, so pass a squared radius.
@@ -1020,8 +1019,7 @@ public class Tile : Prim {
         // Unit vector lying in the tile plane, from the edge midpoint toward the far side.
         Vector3 midEdge = (GetVert(edge)+GetVert((edge+1)%numEdges))/2;
         Vector3 outPoint = GetFarSide(edge);
-        Vector3 outVector = (outPoint - midEdge).normalized;
-        return outVector;
+        return (outPoint - midEdge).normalized;
     }
 
     /// <summary>
@@ -1062,8 +1060,7 @@ public class Tile : Prim {
         if ((this == tile)) {
             Debug.LogError("this==tile " + this.name + " " + tile.name); 
         }
-        float angleAB = DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
-        return angleAB;
+        return DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
     }
 
     public float AngleBetweenConnectedTiles(Tile tile, int edgeA, int edgeB) {
@@ -1078,8 +1075,7 @@ public class Tile : Prim {
         if ((this == tile)) {
             Debug.LogError("this==tile " + this.name + " " + tile.name);
         }
-        float angleAB = DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
-        return angleAB;
+        return DihedralAngleBetweenConnectedTiles(this, tile, edgeA, edgeB);
     }
 
     /// <summary>
@@ -1628,18 +1624,18 @@ public class Tile : Prim {
         if (TTD.Count > 1) {
             // Selection sort, ascending on GetDistance.
             for (int i = 0; i < TTD.Count - 1; i++) {
-                int save = i;
-                float simm = TTD[i].GetDistance();
+                int minIndex = i;
+                float minDist = TTD[i].GetDistance();
                 for (int j = i + 1; j < TTD.Count; j++) {
-                    if (simm > TTD[j].GetDistance()) {
-                        save = j;
-                        simm = TTD[j].GetDistance();
+                    if (minDist > TTD[j].GetDistance()) {
+                        minIndex = j;
+                        minDist = TTD[j].GetDistance();
                     }
                 }
-                if (i != save) {
+                if (i != minIndex) {
                     TileToTileDist temp = TTD[i];
-                    TTD[i] = TTD[save];
-                    TTD[save] = temp;
+                    TTD[i] = TTD[minIndex];
+                    TTD[minIndex] = temp;
                 }
             }
         }
@@ -2078,16 +2074,16 @@ public class Tile : Prim {
             Vector3 seeNormal = Vector3.Cross(EdgeVector, seeHeight);
             // desHeight is where our free corner points from the hinge and seeHeight is where it
             // should point. The signed angle between them is the fold needed.
-            float angleotcon = Vector3.Angle(desHeight, seeHeight);
+            float foldAngle = Vector3.Angle(desHeight, seeHeight);
             if (Vector3.Dot(desHeight, seeNormal) < 0) {
-                angleotcon *= -1;
+                foldAngle *= -1;
             }
             Vector3 pos = transform.position;
             Quaternion rot = transform.rotation;
             //rotate the tile to be in the intended spot, then return if it doesnt fit
             float olddihedral = AngleOfOneConnected(connectingEdge);
-            RotateTileAroundAxisByAngle(-EdgeVector, dihedral, angleotcon, connectingEdge, (connectingEdge + 1) % numEdgesInHand);//actualy seek the connection
-            Debug.Log("Snap Rot delta " + angleotcon + " angle " + olddihedral + " then " + AngleOfOneConnected(connectingEdge) + " height " + desHeight + " idealHeight " + seeHeight);
+            RotateTileAroundAxisByAngle(-EdgeVector, dihedral, foldAngle, connectingEdge, (connectingEdge + 1) % numEdgesInHand);//actualy seek the connection
+            Debug.Log("Snap Rot delta " + foldAngle + " angle " + olddihedral + " then " + AngleOfOneConnected(connectingEdge) + " height " + desHeight + " idealHeight " + seeHeight);
             possible = true;
             int otherSide = (freeCornerIndex + 1) % numEdgesInHand;
             Vector3 otherSidePos = GetVert(otherSide);
@@ -2105,7 +2101,7 @@ public class Tile : Prim {
             // 0.9998 to 1.0002.
             if (Mathf.Abs((BTilepnt - otherSidePos).sqrMagnitude- scale*scale) > 0.02f * scale* 0.02f *scale) {//gotta compare to the scale
                 possible = false;
-                Debug.Log("After rotating " + angleotcon + " we failed x3 by " + ((BTilepnt - otherSidePos).sqrMagnitude - 1)+" scale "+scale);
+                Debug.Log("After rotating " + foldAngle + " we failed x3 by " + ((BTilepnt - otherSidePos).sqrMagnitude - 1)+" scale "+scale);
             }
             int behind = freeCornerIndex -1;
             if (behind < 0) {
@@ -2114,7 +2110,7 @@ public class Tile : Prim {
             Vector3 otherSidePos2 = GetVert(behind);
             if (Mathf.Abs((BTilepnt - otherSidePos2).sqrMagnitude- scale *scale) > 0.02f * scale * 0.02f * scale) {
                 possible = false;
-                Debug.Log("After rotating " + angleotcon + " we failed x1 by " + ((BTilepnt - connpnt0).sqrMagnitude - 1) + " scale " + scale);
+                Debug.Log("After rotating " + foldAngle + " we failed x1 by " + ((BTilepnt - connpnt0).sqrMagnitude - 1) + " scale " + scale);
             }
             //return to where we were
             if (!possible) {
@@ -2230,13 +2226,13 @@ public class Tile : Prim {
     }
 
     public override float GetMaxY() {
-        float lb = float.MinValue;
+        float maxY = float.MinValue;
         for (int i = 0; i < numEdges; i++) {
-            if (GetVert(i).y > lb) {
-                lb = GetVert(i).y;
+            if (GetVert(i).y > maxY) {
+                maxY = GetVert(i).y;
             }
         }
-        return lb;
+        return maxY;
     }
 
     /// <summary>
@@ -2381,8 +2377,7 @@ public class Tile : Prim {
 
     public static int GetNumFaces(Tile.TYPE type)
     {
-        Tile.TYPE[] matIndex = GetTileFaces(type);
-        return matIndex.Length;
+        return GetTileFaces(type).Length;
     }
 
     protected void UpdateUVsForMaterialAndState()
@@ -2436,14 +2431,13 @@ public class Tile : Prim {
         bool invert = Substance.IsInverted(sub);
         Vector2 offsetUV = Substance.GetUVOffset(sub);
 
-        TYPE[] mats = GetTileFaces(type);
+        TYPE[] faces = GetTileFaces(type);
         int triStart = 0;
-        for (int i = 0; i < mats.Length; i++) {
-            Vector2 newOffsetUV = offsetUV;
-            TileUV.SetUV_Tile(uvs, triangles, triStart * 3, mats[i], invert, newOffsetUV);
+        for (int i = 0; i < faces.Length; i++) {
+            TileUV.SetUV_Tile(uvs, triangles, triStart * 3, faces[i], invert, offsetUV);
             // Square faces span two triangles and the rest one. Example: an equilateral's faces
             // start at triangles 0, 1, 2, 4 and 6, which are index offsets 0, 3, 6, 12 and 18.
-            if (mats[i] == TYPE.SQUARE) {
+            if (faces[i] == TYPE.SQUARE) {
                 triStart += 2;
             } else {
                 triStart += 1;
@@ -2637,14 +2631,14 @@ public class Tile : Prim {
         Circle3d c1 = GetCircleForTileRotation(a, edgeA, commonTileA, out vertA);
         Circle3d c2 = GetCircleForTileRotation(b, edgeB, commonTileB, out vertB);
 
-        Vector3 vertAA = a.GetVert(edgeA);
-        Vector3 vertBB = b.GetVert(edgeB);
+        Vector3 freeVertA = a.GetVert(edgeA);
+        Vector3 freeVertB = b.GetVert(edgeB);
         // The free corner is whichever end of the edge is not the shared vertex.
-        if ((commonVert - vertAA).magnitude < VectorEpsilon) {
-            vertAA = a.GetVert((edgeA + 1) % a.numEdges);
+        if ((commonVert - freeVertA).magnitude < VectorEpsilon) {
+            freeVertA = a.GetVert((edgeA + 1) % a.numEdges);
         }
-        if ((commonVert - vertBB).magnitude < VectorEpsilon) {
-            vertBB = b.GetVert((edgeB + 1) % b.numEdges);
+        if ((commonVert - freeVertB).magnitude < VectorEpsilon) {
+            freeVertB = b.GetVert((edgeB + 1) % b.numEdges);
         }
         // Plane(normal, point) stores distance = -dot(normal, point), so passing -center makes
         // distance equal dot(normal, center). Each plane is then normal·x = distance through its
@@ -2690,8 +2684,8 @@ public class Tile : Prim {
             Debug.DrawLine(secondPoint - 0.3f * Vector3.up, secondPoint + 0.3f * Vector3.up, Color.red, 2);
             // Of the two crossings, keep the one closer to both tiles' current free corners, so
             // the tiles turn the shorter way.
-            float firstDist = (firstPoint - vertAA).sqrMagnitude + (firstPoint - vertBB).sqrMagnitude;
-            float secondDist = (secondPoint - vertAA).sqrMagnitude + (secondPoint - vertBB).sqrMagnitude;
+            float firstDist = (firstPoint - freeVertA).sqrMagnitude + (firstPoint - freeVertB).sqrMagnitude;
+            float secondDist = (secondPoint - freeVertA).sqrMagnitude + (secondPoint - freeVertB).sqrMagnitude;
             if (secondDist < firstDist) {
                 firstPoint = secondPoint;
             }
@@ -2812,7 +2806,7 @@ public class Tile : Prim {
 
             // Starting guess. Example: a wanted distance of 0.5 with a current gap of 2 starts at
             // 1 - 0.5/2 = 0.75.
-            float angleIfFailR = 1-distance / backDistance;
+            float slerpFraction = 1-distance / backDistance;
 
             Vector3 diff1 = radialDiff;
             Vector3 diff2 = radialDiffB;
@@ -2821,17 +2815,17 @@ public class Tile : Prim {
             // Stops once the gap is within VectorEpsilon of the wanted distance, or after 100
             // halvings.
             while (Mathf.Abs(backDistance - distance) >= VectorEpsilon) {
-                diff1 = Vector3.Slerp(c1.startDir * c1.radius, radialDiff, angleIfFailR);
-                diff2 = Vector3.Slerp(c2.startDir * c2.radius, radialDiffB, angleIfFailR);
+                diff1 = Vector3.Slerp(c1.startDir * c1.radius, radialDiff, slerpFraction);
+                diff2 = Vector3.Slerp(c2.startDir * c2.radius, radialDiffB, slerpFraction);
 
                 backDistance = ((c2.center + diff2) - (c1.center + diff1)).magnitude ;
 
                 if (backDistance > distance) {
-                    angleA = angleIfFailR;
-                    angleIfFailR = (angleA + angleB) / 2;
+                    angleA = slerpFraction;
+                    slerpFraction = (angleA + angleB) / 2;
                 } else {
-                    angleB = angleIfFailR;
-                    angleIfFailR = (angleA + angleB) / 2;
+                    angleB = slerpFraction;
+                    slerpFraction = (angleA + angleB) / 2;
                 }
                 osilationScrewLimit++;
                 if (osilationScrewLimit > 100) {

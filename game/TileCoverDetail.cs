@@ -220,9 +220,7 @@ public class TileCoverDetail : Detail
 				
 				// The first vertex normal stands for the whole flat face. MultiplyVector ignores
 				// position.
-				Vector3 res = objTransform.MultiplyVector(tileInfo.normals[tileInfo.indices[currIndex]]);
-				
-				return res;
+				return objTransform.MultiplyVector(tileInfo.normals[tileInfo.indices[currIndex]]);
 			}
 			
 			currIndex += 3;
@@ -407,7 +405,7 @@ public class TileCoverDetail : Detail
 			facePos += objTransform.MultiplyPoint3x4(tileInfo.vertices[tileInfo.indices[triStart + i]]);
 		}
 		// For a square, the six indices count its shared corners twice.
-		facePos /= (float)numIndices;
+		facePos /= numIndices;
 		
 		return facePos;
 	}
@@ -450,9 +448,7 @@ public class TileCoverDetail : Detail
 		triStart *= 3;
 		
 		PrimManager.MeshInfo tileInfo = PrimManager.instance.GetTileMeshInfo(type);
-		Vector3 normal = tileInfo.normals[tileInfo.indices[triStart]];
-
-		return normal;
+		return tileInfo.normals[tileInfo.indices[triStart]];
 	}
 	
 	/// <summary>
@@ -475,7 +471,7 @@ public class TileCoverDetail : Detail
 	}
 
 	public Tile ToTile(ShapeDetail parentShapeDetail) {
-		Transform objInstance = Pool.Instantiate(PrimManager.instance.GetCoverTilePrefab(type), position, rotation) as Transform;
+		Transform objInstance = Pool.Instantiate(PrimManager.instance.GetCoverTilePrefab(type), position, rotation);
 		objInstance.gameObject.active = true;
 		Tile objTile = objInstance.GetComponent<Tile>();
 
