@@ -563,33 +563,33 @@ using System.Collections.Generic;
 		float t1 = 1.0f;
 		for (int i = planeBufferAddr + numPlanes, j = planeBufferAddr; j < i; j++)
 		{
-			float num = Vector3.Dot(planeStack.values[j].normal, ba);
-			float num2 = planeStack.values[j].d - Vector3.Dot(planeStack.values[j].normal, a) - ALLOWED_PENETRATION_DEPTH;
+			float alongNormal = Vector3.Dot(planeStack.values[j].normal, ba);
+			float clearance = planeStack.values[j].d - Vector3.Dot(planeStack.values[j].normal, a) - ALLOWED_PENETRATION_DEPTH;
 			// Segment parallel to the plane: it is wholly outside if a lies beyond the shrunk
 			// plane, otherwise this plane sets no limit.
-			if (Mathf.Abs(num) < 0.0001f)
+			if (Mathf.Abs(alongNormal) < 0.0001f)
 			{
-				if (num2 < 0f)
+				if (clearance < 0f)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				float num3 = num2 / num;
+				float tCross = clearance / alongNormal;
 				// Moving against the normal the segment enters, raising the start t0; moving with
-				// it the segment leaves, lowering the end t1. E.g. num = 2, num2 = 1 gives t1 =
+				// it the segment leaves, lowering the end t1. E.g. alongNormal = 2, clearance = 1 gives t1 =
 				// 0.5.
-				if (num < 0f)
+				if (alongNormal < 0f)
 				{
-					if (num3 > t0)
+					if (tCross > t0)
 					{
-						t0 = num3;
+						t0 = tCross;
 					}
 				}
-				else if (num3 < t1)
+				else if (tCross < t1)
 				{
-					t1 = num3;
+					t1 = tCross;
 				}
 				// Empty interval: no part of the segment is inside all planes.
 				if (t0 > t1)
@@ -606,8 +606,8 @@ using System.Collections.Generic;
 		for (int i = planeBufferAddr + numPlanes, j = planeBufferAddr; j < i; j++)
 		{
 			// No penetration allowance here: a point on a face counts as inside.
-			float num = Vector3.Dot(planeStack.values[j].normal, p) - planeStack.values[j].d;
-			if (num > 0f)
+			float distance = Vector3.Dot(planeStack.values[j].normal, p) - planeStack.values[j].d;
+			if (distance > 0f)
 			{
 				return false;
 			}
@@ -620,10 +620,10 @@ using System.Collections.Generic;
 		// Edge insersection not found, due to both verts being outside the halfspace of any plane in the convex polyhedron.
 		for (int i = planeBufferAddr + numPlanes, j = planeBufferAddr; j < i; j++)
 		{
-			float num = Vector3.Dot(planeStack.values[j].normal, a) - planeStack.values[j].d;
-			float num2 = Vector3.Dot(planeStack.values[j].normal, b) - planeStack.values[j].d;
+			float distanceA = Vector3.Dot(planeStack.values[j].normal, a) - planeStack.values[j].d;
+			float distanceB = Vector3.Dot(planeStack.values[j].normal, b) - planeStack.values[j].d;
 			// Strictly outside only; an endpoint on the plane keeps the edge for the exact test.
-			if (num > 0f && num2 > 0f)
+			if (distanceA > 0f && distanceB > 0f)
 			{
 				return true;
 			}
