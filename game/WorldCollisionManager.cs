@@ -561,7 +561,7 @@ using System.Collections.Generic;
 		Vector3 ba = b - a;
 		float t0 = 0;
 		float t1 = 1.0f;
-		for (int i = planeBufferAddr + numPlanes, j = planeBufferAddr; j < i; j++)
+		for (int end = planeBufferAddr + numPlanes, j = planeBufferAddr; j < end; j++)
 		{
 			float alongNormal = Vector3.Dot(planeStack.values[j].normal, ba);
 			float clearance = planeStack.values[j].d - Vector3.Dot(planeStack.values[j].normal, a) - ALLOWED_PENETRATION_DEPTH;
@@ -603,7 +603,7 @@ using System.Collections.Generic;
 
 	static bool PointInsidePolyhedron (Vector3 p, int planeBufferAddr, int numPlanes)
 	{
-		for (int i = planeBufferAddr + numPlanes, j = planeBufferAddr; j < i; j++)
+		for (int end = planeBufferAddr + numPlanes, j = planeBufferAddr; j < end; j++)
 		{
 			// No penetration allowance here: a point on a face counts as inside.
 			float distance = Vector3.Dot(planeStack.values[j].normal, p) - planeStack.values[j].d;
@@ -618,7 +618,7 @@ using System.Collections.Generic;
 	static bool EdgeOutsideHalfspace (Vector3 a, Vector3 b, int planeBufferAddr, int numPlanes)
 	{
 		// Edge insersection not found, due to both verts being outside the halfspace of any plane in the convex polyhedron.
-		for (int i = planeBufferAddr + numPlanes, j = planeBufferAddr; j < i; j++)
+		for (int end = planeBufferAddr + numPlanes, j = planeBufferAddr; j < end; j++)
 		{
 			float distanceA = Vector3.Dot(planeStack.values[j].normal, a) - planeStack.values[j].d;
 			float distanceB = Vector3.Dot(planeStack.values[j].normal, b) - planeStack.values[j].d;
