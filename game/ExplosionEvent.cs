@@ -376,8 +376,7 @@ public class ExplosionEvent : DestructionEvent {
                             continue;
                         }
                         aggregateCentersAtOldPosition = aggregateCentersAtOldPosition / rbNo;
-                        Rigidbody[] array2 = allRB;
-                        foreach (Rigidbody rb in array2) {
+                        foreach (Rigidbody rb in allRB) {
                             if (rb != c.rigidbody) {
                                 Vector3 v = rb.worldCenterOfMass - aggregateCentersAtOldPosition;
                                 float y = Vector3.Dot(v, Vector3.up);
