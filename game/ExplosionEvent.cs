@@ -292,8 +292,8 @@ public class ExplosionEvent : DestructionEvent {
             }
 
             // Spawn powerups for the dude
-            int skipFactor2 = GameManager.instance.conservativeTileMode ? 1 : FacesSkippedPerCollectibleSpawn;
-            for (int face = 0; face < explodedShape.sd.GetNumFaces(); face += skipFactor2) {
+            int rewardFaceStep = GameManager.instance.conservativeTileMode ? 1 : FacesSkippedPerCollectibleSpawn;
+            for (int face = 0; face < explodedShape.sd.GetNumFaces(); face += rewardFaceStep) {
                 DestructionManager.instance.TileBreakReward(explodedShape.sd, face);
             }
             // One frame per shape, so a blast gathering 200 shapes takes at least 200 frames to
