@@ -393,11 +393,11 @@ public class ExplosionEvent : DestructionEvent {
         }
 
         if (DestructionManager.instance.reconstructAfterExplosion) {
-            foreach (Construct c2 in constructsForReconstruction) {
+            foreach (Construct c in constructsForReconstruction) {
                 // Remeshed when there is no map, when the split produced no islands, or when its
                 // first child rigidbody is its own and it is not an island.
-                if (!haveAdjacencyMap || adjacencyMap[c2] == null || (c2.GetComponentInChildren<Rigidbody>() == c2.rigidbody && !dontReconstruct.Contains(c2))) {
-                    WorldConstructionBench.instance.AddConstructToRemesh(c2);
+                if (!haveAdjacencyMap || adjacencyMap[c] == null || (c.GetComponentInChildren<Rigidbody>() == c.rigidbody && !dontReconstruct.Contains(c))) {
+                    WorldConstructionBench.instance.AddConstructToRemesh(c);
                 }
                 yield return null;
             }
