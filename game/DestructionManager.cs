@@ -429,10 +429,10 @@ public class DestructionManager : MonoBehaviour {
 				continue;
 			}
 			hitSubstance = shape.substance;
-			float subYoungs = Substance.GetImpactDestructionMomentum(hitSubstance);
+			float destructionMomentum = Substance.GetImpactDestructionMomentum(hitSubstance);
 			// A destruction momentum below 0 or at least 1000 means the substance never breaks.
 			// Otherwise speed times mass must reach it.
-			if(subYoungs < 0.0f || subYoungs >= 1000.0f || momentum * incomingBody.mass < subYoungs)
+			if(destructionMomentum < 0.0f || destructionMomentum >= 1000.0f || momentum * incomingBody.mass < destructionMomentum)
 			{
 				continue;
 			}
