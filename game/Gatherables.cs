@@ -394,14 +394,14 @@ public class Gatherables : MonoBehaviour {
 			// Go through each dude - linear time here, but we're pretending
 			// there will only be ~8 dudes at once.
 			foreach (Dude dudeIt in mDudes) {
-				float pickupRadiusSquared =
+				float captureRadiusSquared =
 					dudeIt.captureRadius * dudeIt.captureRadius;
 				// A piece is caught near either the dude's cog or its targetVector. Both checks
 				// use captureRadius.
 				Vector3 dirTo = dudeIt.cog - mCollectables[collectableIndex].xform.position;
 				Vector3 dirToTarget = dudeIt.targetVector - mCollectables[collectableIndex].xform.position;
-				if (dirTo.sqrMagnitude < pickupRadiusSquared ||
-					dirToTarget.sqrMagnitude < pickupRadiusSquared) {
+				if (dirTo.sqrMagnitude < captureRadiusSquared ||
+					dirToTarget.sqrMagnitude < captureRadiusSquared) {
 					// When captures are full, the piece stays collectable and is tried again next
 					// frame.
 					if (mFirstUnusedCapture < mCaptures.Length) {
