@@ -326,10 +326,10 @@ public class Gatherables : MonoBehaviour {
 				numRemoved++;
 				continue;
 			}
-			float r2ToIncrementPullSpeed = dudeIt.captureRadius * dudeIt.captureRadius;
+			float r2ToShrink = dudeIt.captureRadius * dudeIt.captureRadius;
 			// Inside captureRadius the piece shrinks 5% per frame until its x scale reaches
 			// captureMinimumScale.
-			if (dirTo.sqrMagnitude < r2ToIncrementPullSpeed) {
+			if (dirTo.sqrMagnitude < r2ToShrink) {
 				Vector3 scaleVec = mCaptures[capIndex].xform.localScale;
 				if (scaleVec.x > captureMinimumScale) {
 					mCaptures[capIndex].xform.localScale *= 0.95f;
