@@ -167,9 +167,9 @@ public class Gatherables : MonoBehaviour {
 			Destroy(itCapture.xform.gameObject.rigidbody);
 		}
 		Substance.SetMainTexUVs(itCapture.xform.gameObject.renderer.material, substance);
-		int retInt = mFirstUnusedCapture++;
-		mCaptures[retInt] = itCapture;
-		return retInt;
+		int slot = mFirstUnusedCapture++;
+		mCaptures[slot] = itCapture;
+		return slot;
 	}
 
 	private int SpawnWithoutCollider(Transform prefab, float timeout,
@@ -201,9 +201,9 @@ public class Gatherables : MonoBehaviour {
 			Destroy(itSpawn.xform.gameObject.rigidbody);
 		}
 		Substance.SetMainTexUVs(itSpawn.xform.gameObject.renderer.material, substance);
-		int retInt = mFirstUnusedSpawn++;
-		mSpawns[retInt] = itSpawn;
-		return retInt;
+		int slot = mFirstUnusedSpawn++;
+		mSpawns[slot] = itSpawn;
+		return slot;
 	}
 
 	public bool Spawn(Transform prefab, Substance.Type substance, Vector3 pos, Quaternion rot,
