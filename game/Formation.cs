@@ -107,9 +107,9 @@ public class Formation : MonoBehaviour, IChildTriggerInterface, IConstructShapeR
 			{
 				// This is the squared-distance ratio: 0 at the centre and 1 at the radius. At 5
 				// units it is 25 / 100 = 0.25, so the target width is 0.75.
-				float distance = Vector3.SqrMagnitude(GameManager.instance.dude.transform.position - pos) / (FORMATION_TRIGGER_RADIUS * FORMATION_TRIGGER_RADIUS);
+				float sqrDistanceRatio = Vector3.SqrMagnitude(GameManager.instance.dude.transform.position - pos) / (FORMATION_TRIGGER_RADIUS * FORMATION_TRIGGER_RADIUS);
 				// The width eases 10% of the remaining gap toward the target each frame.
-				outlineWidth = Mathf.Lerp(outlineWidth, 1.0f - distance, 0.1f);
+				outlineWidth = Mathf.Lerp(outlineWidth, 1.0f - sqrDistanceRatio, 0.1f);
 			}
 			else
 			{
