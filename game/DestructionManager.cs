@@ -212,20 +212,20 @@ public class DestructionManager : MonoBehaviour {
 		
 		if (IsLegitTarget(s, face))
 		{
-			ShapeExplosionEvent be = new ShapeExplosionEvent();
-			be.targetShape = s;
-			be.targetFace = face;
-			be.targetConstruct = c;
-			be.Init(center);
+			ShapeExplosionEvent shapeExplosion = new ShapeExplosionEvent();
+			shapeExplosion.targetShape = s;
+			shapeExplosion.targetFace = face;
+			shapeExplosion.targetConstruct = c;
+			shapeExplosion.Init(center);
 			// Starting now runs the event up to its first yield before this returns, instead of
 			// waiting for the next Update.
 			if (immediate)
 			{
-				instance.StartCoroutine(be.Go());
+				instance.StartCoroutine(shapeExplosion.Go());
 			}
 			else
 			{
-				instance.eventQueue.Add(be);
+				instance.eventQueue.Add(shapeExplosion);
 			}
 		}
 	}
@@ -240,9 +240,9 @@ public class DestructionManager : MonoBehaviour {
 		
 		if (IsLegitTarget(c))
 		{
-			ShapeRemovalEvent be = new ShapeRemovalEvent();
-			be.Init(c, sd);
-			instance.eventQueue.Add(be);
+			ShapeRemovalEvent shapeRemoval = new ShapeRemovalEvent();
+			shapeRemoval.Init(c, sd);
+			instance.eventQueue.Add(shapeRemoval);
 		}
 	}
 	
