@@ -311,9 +311,9 @@ using System.Collections.Generic;
 		// With shapes active, the construct's own shape colliders are in the world too and would
 		// otherwise be hit.
 		if(construct.shapesActive) {
-			Dictionary<int,Shape>.Enumerator it2 = construct.GetShapeEnumerator();
-			while(it2.MoveNext()) {
-				Shape s = it2.Current.Value;
+			Dictionary<int,Shape>.Enumerator shapeIt = construct.GetShapeEnumerator();
+			while(shapeIt.MoveNext()) {
+				Shape s = shapeIt.Current.Value;
 				if(!objectsToIgnore.Contains(s.collider))
 					objectsToIgnore.Add(s.collider); // Procedures here don't expect the current construct's shapes in the world search list.
 			}
