@@ -304,7 +304,7 @@ public class Gatherables : MonoBehaviour {
 	void Update () {
 		// Rolled once per frame and shared by every capture. Each component is in 0.5..2 and is
 		// added to the spin, so spin keeps growing while a piece is in flight.
-		Vector3 ourRandom = new Vector3(
+		Vector3 randomSpin = new Vector3(
 			UnityEngine.Random.Range(0.5f, 2.0f),
 			UnityEngine.Random.Range(0.5f, 2.0f),
 			UnityEngine.Random.Range(0.5f, 2.0f));
@@ -349,7 +349,7 @@ public class Gatherables : MonoBehaviour {
 					// start moving without this minimum nudge.
 					mCaptures[capIndex].xform.rigidbody.velocity += dirTo.normalized * 0.05f;
 				}
-				mCaptures[capIndex].xform.rigidbody.angularVelocity += ourRandom;
+				mCaptures[capIndex].xform.rigidbody.angularVelocity += randomSpin;
 			} else {
 				mCaptures[capIndex].velocity += dirTo.normalized *
 					(mCaptures[capIndex].velocity.magnitude * 1.01f);
@@ -360,7 +360,7 @@ public class Gatherables : MonoBehaviour {
 				} else if (velMag < 0.05f) {
 					mCaptures[capIndex].velocity += dirTo.normalized * 0.05f;
 				}
-				mCaptures[capIndex].angularVelocity += ourRandom;
+				mCaptures[capIndex].angularVelocity += randomSpin;
 				mCaptures[capIndex].xform.position += mCaptures[capIndex].velocity * Time.deltaTime;
 				mCaptures[capIndex].xform.localRotation *=
 					Quaternion.Euler(mCaptures[capIndex].angularVelocity * Time.deltaTime);
