@@ -212,20 +212,20 @@ public class DestructionManager : MonoBehaviour {
 		
 		if (IsLegitTarget(s, face))
 		{
-			ShapeExplosionEvent be = new ShapeExplosionEvent();
-			be.targetShape = s;
-			be.targetFace = face;
-			be.targetConstruct = c;
-			be.Init(center);
+			ShapeExplosionEvent shapeExplosion = new ShapeExplosionEvent();
+			shapeExplosion.targetShape = s;
+			shapeExplosion.targetFace = face;
+			shapeExplosion.targetConstruct = c;
+			shapeExplosion.Init(center);
 			// Starting now runs the event up to its first yield before this returns, instead of
 			// waiting for the next Update.
 			if (immediate)
 			{
-				instance.StartCoroutine(be.Go());
+				instance.StartCoroutine(shapeExplosion.Go());
 			}
 			else
 			{
-				instance.eventQueue.Add(be);
+				instance.eventQueue.Add(shapeExplosion);
 			}
 		}
 	}
@@ -240,9 +240,9 @@ public class DestructionManager : MonoBehaviour {
 		
 		if (IsLegitTarget(c))
 		{
-			ShapeRemovalEvent be = new ShapeRemovalEvent();
-			be.Init(c, sd);
-			instance.eventQueue.Add(be);
+			ShapeRemovalEvent shapeRemoval = new ShapeRemovalEvent();
+			shapeRemoval.Init(c, sd);
+			instance.eventQueue.Add(shapeRemoval);
 		}
 	}
 	
@@ -429,10 +429,10 @@ public class DestructionManager : MonoBehaviour {
 				continue;
 			}
 			hitSubstance = shape.substance;
-			float subYoungs = Substance.GetImpactDestructionMomentum(hitSubstance);
+			float destructionMomentum = Substance.GetImpactDestructionMomentum(hitSubstance);
 			// A destruction momentum below 0 or at least 1000 means the substance never breaks.
 			// Otherwise speed times mass must reach it.
-			if(subYoungs < 0.0f || subYoungs >= 1000.0f || momentum * incomingBody.mass < subYoungs)
+			if(destructionMomentum < 0.0f || destructionMomentum >= 1000.0f || momentum * incomingBody.mass < destructionMomentum)
 			{
 				continue;
 			}

@@ -292,8 +292,8 @@ public class ExplosionEvent : DestructionEvent {
             }
 
             // Spawn powerups for the dude
-            int skipFactor2 = GameManager.instance.conservativeTileMode ? 1 : FacesSkippedPerCollectibleSpawn;
-            for (int face = 0; face < explodedShape.sd.GetNumFaces(); face += skipFactor2) {
+            int rewardFaceStep = GameManager.instance.conservativeTileMode ? 1 : FacesSkippedPerCollectibleSpawn;
+            for (int face = 0; face < explodedShape.sd.GetNumFaces(); face += rewardFaceStep) {
                 DestructionManager.instance.TileBreakReward(explodedShape.sd, face);
             }
             // One frame per shape, so a blast gathering 200 shapes takes at least 200 frames to
@@ -376,8 +376,7 @@ public class ExplosionEvent : DestructionEvent {
                             continue;
                         }
                         aggregateCentersAtOldPosition = aggregateCentersAtOldPosition / rbNo;
-                        Rigidbody[] array2 = allRB;
-                        foreach (Rigidbody rb in array2) {
+                        foreach (Rigidbody rb in allRB) {
                             if (rb != c.rigidbody) {
                                 Vector3 v = rb.worldCenterOfMass - aggregateCentersAtOldPosition;
                                 float y = Vector3.Dot(v, Vector3.up);
@@ -394,11 +393,11 @@ public class ExplosionEvent : DestructionEvent {
         }
 
         if (DestructionManager.instance.reconstructAfterExplosion) {
-            foreach (Construct c2 in constructsForReconstruction) {
+            foreach (Construct c in constructsForReconstruction) {
                 // Remeshed when there is no map, when the split produced no islands, or when its
                 // first child rigidbody is its own and it is not an island.
-                if (!haveAdjacencyMap || adjacencyMap[c2] == null || (c2.GetComponentInChildren<Rigidbody>() == c2.rigidbody && !dontReconstruct.Contains(c2))) {
-                    WorldConstructionBench.instance.AddConstructToRemesh(c2);
+                if (!haveAdjacencyMap || adjacencyMap[c] == null || (c.GetComponentInChildren<Rigidbody>() == c.rigidbody && !dontReconstruct.Contains(c))) {
+                    WorldConstructionBench.instance.AddConstructToRemesh(c);
                 }
                 yield return null;
             }

@@ -167,9 +167,9 @@ public class Gatherables : MonoBehaviour {
 			Destroy(itCapture.xform.gameObject.rigidbody);
 		}
 		Substance.SetMainTexUVs(itCapture.xform.gameObject.renderer.material, substance);
-		int retInt = mFirstUnusedCapture++;
-		mCaptures[retInt] = itCapture;
-		return retInt;
+		int slot = mFirstUnusedCapture++;
+		mCaptures[slot] = itCapture;
+		return slot;
 	}
 
 	private int SpawnWithoutCollider(Transform prefab, float timeout,
@@ -201,9 +201,9 @@ public class Gatherables : MonoBehaviour {
 			Destroy(itSpawn.xform.gameObject.rigidbody);
 		}
 		Substance.SetMainTexUVs(itSpawn.xform.gameObject.renderer.material, substance);
-		int retInt = mFirstUnusedSpawn++;
-		mSpawns[retInt] = itSpawn;
-		return retInt;
+		int slot = mFirstUnusedSpawn++;
+		mSpawns[slot] = itSpawn;
+		return slot;
 	}
 
 	public bool Spawn(Transform prefab, Substance.Type substance, Vector3 pos, Quaternion rot,
@@ -304,7 +304,7 @@ public class Gatherables : MonoBehaviour {
 	void Update () {
 		// Rolled once per frame and shared by every capture. Each component is in 0.5..2 and is
 		// added to the spin, so spin keeps growing while a piece is in flight.
-		Vector3 ourRandom = new Vector3(
+		Vector3 randomSpin = new Vector3(
 			UnityEngine.Random.Range(0.5f, 2.0f),
 			UnityEngine.Random.Range(0.5f, 2.0f),
 			UnityEngine.Random.Range(0.5f, 2.0f));
@@ -326,10 +326,10 @@ public class Gatherables : MonoBehaviour {
 				numRemoved++;
 				continue;
 			}
-			float r2ToIncrementPullSpeed = dudeIt.captureRadius * dudeIt.captureRadius;
+			float r2ToShrink = dudeIt.captureRadius * dudeIt.captureRadius;
 			// Inside captureRadius the piece shrinks 5% per frame until its x scale reaches
 			// captureMinimumScale.
-			if (dirTo.sqrMagnitude < r2ToIncrementPullSpeed) {
+			if (dirTo.sqrMagnitude < r2ToShrink) {
 				Vector3 scaleVec = mCaptures[capIndex].xform.localScale;
 				if (scaleVec.x > captureMinimumScale) {
 					mCaptures[capIndex].xform.localScale *= 0.95f;
@@ -349,7 +349,7 @@ public class Gatherables : MonoBehaviour {
 					// start moving without this minimum nudge.
 					mCaptures[capIndex].xform.rigidbody.velocity += dirTo.normalized * 0.05f;
 				}
-				mCaptures[capIndex].xform.rigidbody.angularVelocity += ourRandom;
+				mCaptures[capIndex].xform.rigidbody.angularVelocity += randomSpin;
 			} else {
 				mCaptures[capIndex].velocity += dirTo.normalized *
 					(mCaptures[capIndex].velocity.magnitude * 1.01f);
@@ -360,7 +360,7 @@ public class Gatherables : MonoBehaviour {
 				} else if (velMag < 0.05f) {
 					mCaptures[capIndex].velocity += dirTo.normalized * 0.05f;
 				}
-				mCaptures[capIndex].angularVelocity += ourRandom;
+				mCaptures[capIndex].angularVelocity += randomSpin;
 				mCaptures[capIndex].xform.position += mCaptures[capIndex].velocity * Time.deltaTime;
 				mCaptures[capIndex].xform.localRotation *=
 					Quaternion.Euler(mCaptures[capIndex].angularVelocity * Time.deltaTime);
@@ -394,14 +394,14 @@ public class Gatherables : MonoBehaviour {
 			// Go through each dude - linear time here, but we're pretending
 			// there will only be ~8 dudes at once.
 			foreach (Dude dudeIt in mDudes) {
-				float pickupRadiusSquared =
+				float captureRadiusSquared =
 					dudeIt.captureRadius * dudeIt.captureRadius;
 				// A piece is caught near either the dude's cog or its targetVector. Both checks
 				// use captureRadius.
 				Vector3 dirTo = dudeIt.cog - mCollectables[collectableIndex].xform.position;
 				Vector3 dirToTarget = dudeIt.targetVector - mCollectables[collectableIndex].xform.position;
-				if (dirTo.sqrMagnitude < pickupRadiusSquared ||
-					dirToTarget.sqrMagnitude < pickupRadiusSquared) {
+				if (dirTo.sqrMagnitude < captureRadiusSquared ||
+					dirToTarget.sqrMagnitude < captureRadiusSquared) {
 					// When captures are full, the piece stays collectable and is tried again next
 					// frame.
 					if (mFirstUnusedCapture < mCaptures.Length) {
