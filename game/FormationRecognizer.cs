@@ -75,8 +75,8 @@ public abstract class FormationRecognizer
 		formationDescription = new FormationDescription(formationId);
 		FillFormationDescription(formationDescription);
 
-		// Maps block shape type to the formation indices it could start from. For the forge, 5
-		// maps to [0, 2, 4, 5, 6] and 4 maps to [1, 3].
+		// Maps block shape type to the formation indices it could start from. For the forge, 3
+		// (the pyramid) maps to [0, 2, 4, 5, 6] and 1 (the tetrahedron) maps to [1, 3].
 		for (int i = 0; i < formationDescription.shapeDetails.Length; ++i)
 		{
 			int shapeIndex = formationDescription.shapeDetails[i].shapeIndex;
